@@ -42,6 +42,11 @@ public class Globle
     public static bool is_tourist = false;
 
     /// <summary>
+    /// 存档版本号 (登录时写入 save[SAVE_STATE.SAVE_DATA])
+    /// </summary>
+    public static byte VERNo_Value = 1;
+
+    /// <summary>
     /// 邮件标识
     /// </summary>
     public static bool Mail_Is = false;

@@ -48,7 +48,7 @@ public class LuckBag_Control : MonoBehaviour
 	{
 		// The && binds tighter than ||, so the tutorial scene runs the timer even while paused or
 		// outside GAME.
-		if (BaseGame.game_state == GAME_STATE.GAME && !BaseGame.isPause && BaseGame.game_type == Game_Type.Normal || Application.loadedLevelName == Scene_Type.Game_Tutorial.ToString())
+		if (BaseGame.game_state == GAME_STATE.GAME && !BaseGame.isPause && BaseGame.game_type == GAME_TYPE.NORMAL || Application.loadedLevelName == Scene_Type.Game_Tutorial.ToString())
 		{
 			m_Timer 			-= Time.deltaTime;
 

@@ -166,7 +166,7 @@ public class Meteo_Control : MonoBehaviour
 
 	void Update()
 	{
-        if (BaseGame.game_state == GAME_STATE.GAME && !BaseGame.isPause && BaseGame.game_type == Game_Type.Normal || 
+        if (BaseGame.game_state == GAME_STATE.GAME && !BaseGame.isPause && BaseGame.game_type == GAME_TYPE.NORMAL || 
             Application.loadedLevelName == Scene_Type.Game_Tutorial.ToString())
 		{
 			if(m_state == METEOCNT_STATE.READY || m_state == METEOCNT_STATE.WARNING)

@@ -273,3 +273,299 @@ public class IDLV_INFO
 	public int LV;
 	public int CNT;
 }
+
+public class DUNGEON_INFO
+{
+	public int DLIMIT;	//하루 최대 횟수
+	public int DCNT;	//남은 횟수
+	public int DNEXTDT;	//다음 충전 시간
+	public int DPUNCH;	//입장 주먹
+}
+
+public class AT_INFO
+{
+	public int DAY;
+	public int ID;		//보상 아이템
+	public int CNT;		//보상 갯수
+}
+
+public class ATTENDANCES_DATA
+{
+	public int ATDC;	//출석 일수
+	public bool ATRW;	//보상 수령 가능
+	public int ATNRD;
+	public int ADDGP;
+	public System.Collections.Generic.List<AT_INFO> AT;
+
+    public ATTENDANCES_DATA()
+    {
+        AT = new System.Collections.Generic.List<AT_INFO>();
+    }
+}
+
+/// <summary>
+/// Item grant and the new balances, sent back by purchases and rewards.
+/// </summary>
+public class ShopBuy_Data
+{
+	public int ITID;	//받은 아이템
+	public int ITCNT;	//갯수
+	public int GD;		//코인
+	public int BL;		//여의주
+	public int PN;		//주먹
+	public int PNDT;	//다음 주먹 시간
+	public int GP;		//뽑기 포인트
+	public int ADDGP;
+}
+
+public class FRINV_DATA
+{
+	public int NOW;
+	public int INVCNT;	//초대 횟수
+	public int INVRIDX;	//초대 보상 인덱스, -1 은 보상 없음
+	public int ADDGP;
+	public ShopBuy_Data SHOPDATA;
+}
+
+public class ACHLIST_DATA
+{
+	public int WK;
+	public System.Collections.Generic.List<int> AID;
+
+    public ACHLIST_DATA()
+    {
+        AID = new System.Collections.Generic.List<int>();
+    }
+}
+
+public class ACHRW_DATA
+{
+	public int WK;
+	public bool GOT;
+	public ShopBuy_Data SHOPDATA;
+}
+
+public class WF_DATA
+{
+	public string FID;	//친구 아이디
+	public int RK;		//순위
+	public long CPT;	//점수
+	public int CGN;
+}
+
+public class RW_INFO
+{
+	public int IDX;
+	public int ITID;
+	public int ITCNT;
+}
+
+public class WEEKRW_DATA
+{
+	public int WK;
+	public bool GOT;
+	public System.Collections.Generic.List<WF_DATA> F;
+	public System.Collections.Generic.List<RW_INFO> RW;
+	public ShopBuy_Data SHOPDATA;
+
+    public WEEKRW_DATA()
+    {
+        F = new System.Collections.Generic.List<WF_DATA>();
+        RW = new System.Collections.Generic.List<RW_INFO>();
+    }
+}
+
+public class RANKTOTAL_DATA
+{
+	public int WK;
+	public System.Collections.Generic.List<WF_DATA> F;
+
+    public RANKTOTAL_DATA()
+    {
+        F = new System.Collections.Generic.List<WF_DATA>();
+    }
+}
+
+public class MS_DATA
+{
+	public int GN;		//스테이지
+	public int MID;		//미션1 종류
+	public int VL;		//미션1 목표
+	public int MID2;	//미션2 종류
+	public int VL2;		//미션2 목표
+	public int RWID;
+	public int RWVL;
+	public int RWID2;
+	public int RWVL2;
+	public int PUNCH;	//클리어 주먹 수
+}
+
+public class AC_DATA
+{
+	public int AIDX;
+	public int TID;
+	public int AID;
+	public int VL;
+	public int RWID;
+	public int RWVL;
+}
+
+public class WEEK_DATA
+{
+	public System.Collections.Generic.List<MS_DATA> MS;
+	public System.Collections.Generic.List<AC_DATA> AC;
+
+    public WEEK_DATA()
+    {
+        MS = new System.Collections.Generic.List<MS_DATA>();
+        AC = new System.Collections.Generic.List<AC_DATA>();
+    }
+}
+
+public class MailData
+{
+	public int KEY;
+	public string FID;	//보낸 사람
+	public string TXT;
+	public int ITID;
+	public int CNT;
+	public int DT;
+	public bool ISFRIREQMAIL;	//친구 요청 메일
+}
+
+public class PUNCH_DATA
+{
+	public int SUC;		//0 : 성공, 1 : DT 후에 다시
+	public int DT;
+	public int ADDGP;
+}
+
+public class ALLRANK_INFO
+{
+	public int gate;
+	public int point;
+	public int rwDt;
+	public int star;
+	public string nickname;
+	public int chid;
+}
+
+public class GAMES_DATA
+{
+	public int WK;
+	public int PK;		//게임 키
+	public int PN;
+	public int PNDT;
+	public int ADDGP;
+	public System.Collections.Generic.List<ALLRANK_INFO> GateRank;
+
+    public GAMES_DATA()
+    {
+        GateRank = new System.Collections.Generic.List<ALLRANK_INFO>();
+    }
+}
+
+public class GAMEF_DATA
+{
+	public int WK;
+	public bool RW;
+	public int RWIT0ID;	//미션1 보상
+	public int RWIT0CNT;
+	public int RWIT1ID;	//미션2 보상
+	public int RWIT1CNT;
+	public int ST;		//별
+	public int SRWGD;
+	public int SRWBL;
+	public int LASTGATE;	//-1 이하는 보상 없음
+	public int GRWITID;
+	public int GRWITCNT;
+	public int GD;
+	public int BL;
+	public int PN;
+	public int PNDT;
+	public int ADDGP;
+}
+
+public class DUNGEONS_DATA
+{
+	public int PK;
+	public int PN;
+	public int PNDT;
+	public int ADDGP;
+	public DUNGEON_INFO DUNGEONINFO;
+}
+
+public class DUNGEONF_DATA
+{
+	public int GD;
+	public int BL;
+	public int PN;
+	public int PNDT;
+	public DUNGEON_INFO DUNGEONINFO;
+}
+
+public class EVENTDIRECT_DATA
+{
+	public int SUCCESS;
+	public ShopBuy_Data SHOPDATA;
+}
+
+public class ACCGAMBLE_DATA
+{
+	public System.Collections.Generic.List<RW_INFO> MISS;
+	public ShopBuy_Data SHOPDATA;
+
+    public ACCGAMBLE_DATA()
+    {
+        MISS = new System.Collections.Generic.List<RW_INFO>();
+    }
+}
+
+public class MONTHCARD_DATA
+{
+	public int COUNT;	//남은 일수
+	internal MonthcardState STATE;
+	public MissionAward AWARD;
+}
+
+public class RANKAWARD_DATA
+{
+	public bool isgetreward;
+	public int rank;
+}
+
+public class INFINITY_DATA
+{
+	public bool STATE;	//true : 보상 받기 전
+	public MissionAward[] AWARD = new MissionAward[2];
+}
+
+public class FIGHT_DATA
+{
+	public string NICKNAME;
+	public int POINT;
+	public bool ISOVER;
+	public int rewardType;
+	public int rewardnum;
+	public string IMG;
+}
+
+/// <summary>
+/// Arena fights 0 to 3 (0, 1 coin; 2, 3 dragon ball): win streak, reward and entry fee of each.
+/// </summary>
+public class FIGHTINFO
+{
+	public int WhichFight;
+	public int[] WinAgain = new int[4];
+	public float[] FightReward = new float[4];
+	public int[] FightWaste = new int[4];
+	public string WinAgainMsg;
+}
+
+public class ACTIVITY_RANK
+{
+	public int RANK;
+	public string NICKNAME;
+	public int POINT;
+	public string IMG;
+}

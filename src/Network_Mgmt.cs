@@ -451,7 +451,7 @@ public class Network_Mgmt : MonoBehaviour {
 		case NetProcess.TimeOut:
 		case NetProcess.ConnectError:
 			{
-				if( net_state != NetState.NONE )
+				if( net_state != NetState.NULL )
 				{
 					menu_popup.instance.Set_Popup( Message_State.NET_NOTCONNECT );
 				}

@@ -64,7 +64,7 @@ public class Sound_Control : MonoBehaviour
     public void Clear()
     {
         // Awake allocates audio_clips, so calling this before Awake would fail on a null array.
-        for (int i = 0; i < (int)Re_Sound.Max; i++)
+        for (int i = 0; i < (int)Re_Sound.SOUND_MAX; i++)
         {
             audio_clips[i] = null;
         }
@@ -111,8 +111,8 @@ public class Sound_Control : MonoBehaviour
         // The main source starts as audio_music; FadeBgm swaps it with audio_music2 on each
         // crossfade.
         audio_music_main = audio_music;
-        audio_clips = new AudioClip[(int)Re_Sound.Max];
-        for (int i = 0; i < (int)Re_Sound.Max; i++)
+        audio_clips = new AudioClip[(int)Re_Sound.SOUND_MAX];
+        for (int i = 0; i < (int)Re_Sound.SOUND_MAX; i++)
         {
             audio_clips[i] = null;
         }
@@ -121,7 +121,7 @@ public class Sound_Control : MonoBehaviour
         {
             // With _testSoundList on, this only checks each name can be loaded and stops at the
             // first one missing; nothing is kept.
-            for (int i = 0; i < (int)Re_Sound.Max; i++)
+            for (int i = 0; i < (int)Re_Sound.SOUND_MAX; i++)
             {
                 if (Resources.Load(_audioClipNames[i]) == null)
                 {
@@ -219,7 +219,7 @@ public class Sound_Control : MonoBehaviour
     {
         AudioClip clip = GetAudioClip((int)_index);
         // The clip is loaded even when sound is off, so the cache still fills.
-        if (SaveLoad.instance.Get_Data().option[(int)Option.Sound])
+        if (SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.EFFECT])
         {
             audio_effect[_audioindex].loop = _isloop;
             audio_effect[_audioindex].clip = clip;
@@ -230,7 +230,7 @@ public class Sound_Control : MonoBehaviour
     public void Play_OneShot(Re_Sound _index)
     {
         AudioClip clip = GetAudioClip((int)_index);
-        if (SaveLoad.instance.Get_Data().option[(int)Option.Sound])
+        if (SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.EFFECT])
         {
             audio_oneshot.PlayOneShot(clip);
         }
@@ -253,7 +253,7 @@ public class Sound_Control : MonoBehaviour
     //　BGM再生
     void Play_Music(Re_Sound _index, bool _isloop, AudioSource source)
     {
-        if (SaveLoad.instance.Get_Data().option[(int)Option.BGM])
+        if (SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.SOUND])
         {
             AudioClip clip = GetAudioClip((int)_index);
             source.loop = _isloop;
@@ -294,7 +294,7 @@ public class Sound_Control : MonoBehaviour
     {
         // Checks the BGM setting and then Play_Music checks it again, so looping sounds follow the
         // BGM setting, not the sound setting.
-        if (SaveLoad.instance.Get_Data().option[(int)Option.BGM])
+        if (SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.SOUND])
         {
             Play_Music(_index, true, audio_loop);
         }
@@ -437,7 +437,7 @@ public class Sound_Control : MonoBehaviour
     {
         // Mutes without pausing, so the track keeps its place and Reaume_MainPlay brings it
         // straight back.
-        if (SaveLoad.instance.Get_Data().option[(int)Option.BGM])
+        if (SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.SOUND])
         {
             audio_music_main.volume = 0.0f;
         }
@@ -446,7 +446,7 @@ public class Sound_Control : MonoBehaviour
     // ボリュームオン
     public void Reaume_MainPlay()
     {
-        if (SaveLoad.instance.Get_Data().option[(int)Option.BGM])
+        if (SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.SOUND])
         {
             audio_music_main.volume = 1.0f;
         }

@@ -51,7 +51,7 @@ public class Title_Control : MonoBehaviour
                 Network_Mgmt.Instance.Request_Process(NetState.ACC_LOGIN, Event_NetWork);
 				// The version number is saved when login is requested, before the server reply
 				// arrives.
-				SaveLoad.instance.Get_Data().save[(int)Save.VERNo] = Globle.VERNo_Value;
+				SaveLoad.instance.Get_Data().save[(int)SAVE_STATE.SAVE_DATA] = Globle.VERNo_Value;
 				SaveLoad.instance.Save_Data();
                 break;
             case Title_State.SERVER_FRINVLIST:
@@ -108,7 +108,7 @@ public class Title_Control : MonoBehaviour
 
                     // Weekly data is fetched again when the saved week doesn't match the server's,
                     // or when the bidMachine save entry is 0.
-                    if (SaveLoad.instance.Get_Data().weekData != Data_NetWork.Instance.logindata.WK || SaveLoad_Other.instance.Get_Data().save[(int)OtherSave.bidMachine] == 0)
+                    if (SaveLoad.instance.Get_Data().weekData != Data_NetWork.Instance.logindata.WK || SaveLoad_Other.instance.Get_Data().save[(int)SAVEOTHER_STATE.SAVE_DATA] == 0)
                     {
                         Change_State(Title_State.SERVER_WEEK);
                     }

@@ -30,6 +30,11 @@ public class UiGame_Control : MonoBehaviour
 
 	#region Test
 
+	void Awake ()
+	{
+		BaseGame.uigamecontrol = this;
+	}
+
 	void OnDestroy ()
 	{
 		BaseGame.uigamecontrol = null;

@@ -46,6 +46,11 @@ public class Ui_Control : MonoBehaviour
 		"75_menu_notice",   		    //ok 34
 	};
 		
+	void Awake ()
+	{
+		BaseGame.uicontrol = this;
+	}
+
 	#region Control UI Method
 
 	//判断指定UI是否在画面上

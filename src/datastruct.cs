@@ -116,8 +116,56 @@ class Buy_Info
     public int buy_price = 0;								            // 구매 금액
     public int buy_count = 0;                                           // 구매하는 아이템 갯수
     public int buy_dc_percent = 0;                                      // 할인율
-    public SHOP_ITEM buy_item = SHOP_ITEM.NONE;		                    // 구매하는 아이템
+    public SHOP_ITEM buy_item = SHOP_ITEM.NULL;		                    // 구매하는 아이템
 
     public SHOP_TYPE buy_item_type = SHOP_TYPE.NONE;                    // 구매하는 아이템 종류
     public bool buy_immediately = false;                                // 즉시 구매할때...
+}
+
+/// <summary>
+/// 게임 중 미션 한 칸 (BaseGame.mission[2]). A value type: BaseGame.mission[i].init() and
+/// Set_Data() change the array element itself.
+/// </summary>
+public struct Missions
+{
+    public MISSION_TYPE type;                                           // 미션 종류
+    public float type_goal;                                             // 목표치
+    public MISSION_STATE state;                                         // 진행 상태
+
+    public UILabel title;                                               // 미션 제목
+    public UILabel label;                                               // 미션 진행
+    public UISprite mark;                                               // 성공/실패 마크
+
+    public void init()
+    {
+        type = MISSION_TYPE.S_NULL;
+        type_goal = 0;
+        state = MISSION_STATE.NULL;
+        title = null;
+        label = null;
+        mark = null;
+    }
+
+    // 보상(_item, _count)은 게임 종료 때 서버가 준다 (GAMEF_DATA.RWIT0ID / RWIT1ID).
+    public void Set_Data(MISSION_TYPE _type, int _goal, SHOP_ITEM _item, int _count)
+    {
+        type = _type;
+        type_goal = _goal;
+        state = MISSION_STATE.NULL;
+    }
+}
+
+/// <summary>
+/// 맵 파일 한 개 (Util_Map.Load_fileData). Per object: data[i,0..2] bytes (kind, type, sub
+/// count), pos/scale[i,0..2], and sub-part triples subpos/subscale[i,k,0..2].
+/// </summary>
+public struct LoadInfo
+{
+    public bool isload;                                                 // 읽었나
+    public int count;                                                   // 오브젝트 갯수
+    public byte[,] data;
+    public float[,] pos;
+    public float[,] scale;
+    public float[,,] subpos;
+    public float[,,] subscale;
 }

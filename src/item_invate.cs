@@ -18,7 +18,7 @@ public class item_invate : MonoBehaviour
 	
 	public void Send_ItemBtn()
 	{
-		if (menu_invate.Instance.Get_State() == MENU_INVATE_STATE.IDLE)
+		if (menu_invate.Instance.Get_State() == INVATE_STATE.INIT)
 		{
 			menu_invate.Instance.Send_Message(this);
 		}

@@ -22,7 +22,7 @@ public class item_message : MonoBehaviour
 	{
 		Data_NetWork.Instance.selectedUserId = m_data.FID;
 		Globle.Mail_Is = true;
-		if (menu_message.Instance.Get_State() == MENU_MESSAGE_STATE.IDLE)
+		if (menu_message.Instance.Get_State() == MESSAGE_STATE.INIT)
 		{
 			menu_message.Instance.Get_Message(this);
 			Set_SendBtn(false);
@@ -34,7 +34,7 @@ public class item_message : MonoBehaviour
 		Data_NetWork.Instance.selectedUserId = m_data.FID;
 		Globle.Mail_Is = false;
 		
-		if (menu_message.Instance.Get_State() == MENU_MESSAGE_STATE.IDLE)
+		if (menu_message.Instance.Get_State() == MESSAGE_STATE.INIT)
 		{
 			menu_message.Instance.Send_Message(this);
 		}

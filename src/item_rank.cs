@@ -55,7 +55,7 @@ public class item_rank : MonoBehaviour {
 	{
 		// A punch is only sent while the main menu is in the VIEW state; clicks in any other state
 		// are ignored.
-		if (menu_main.Instance.Get_State() == MENU_MAIN_STATE.VIEW)
+		if (menu_main.Instance.Get_State() == Main_State.Init)
 		{
 			menu_main.Instance.Send_Message(this);
 		}

@@ -40,7 +40,7 @@ public class menu_missionpopup : MonoBehaviour {
 			Set_GameReady();
 		}  else {
 			for(int i=0; i<2; i++) {
-				if (BaseGame.mission[i].type == MISSION_TYPE.NONE) {
+				if (BaseGame.mission[i].type == MISSION_TYPE.S_NULL) {
 					m_mission_label[i].text = string.Empty;
 				} else {
 					m_mission_early++;

@@ -382,7 +382,7 @@ public class menu_popup : MonoBehaviour
 		if (popup_type != 0)
 		{
 			m_item_number = (int)BaseGame.buyinfo[BaseGame.buy_select].buy_item;
-			if (BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_HP)
+			if (BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_BODY)
 			{
 				// Item numbers are offset by type: character HP from 600, character items from
 				// 500, skills from 400, pets from 700. For example, item number 603 gives
@@ -586,7 +586,7 @@ public class menu_popup : MonoBehaviour
 	/// </summary>
 	private void Set_HpView()
 	{
-		if (BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_HP)
+		if (BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_BODY)
 		{
 			Set_PopupParts(POPUP_PARTS.HP, true);
 			Set_PopupParts(POPUP_PARTS.MARK, false);

@@ -141,7 +141,7 @@ public class menu_result_new : MonoBehaviour
 			bool isOk = Game_Mgmt.instance.Check_MissionResult();
 			for (int i = 0; i < 2; i++)
 			{
-				if (BaseGame.mission[i].type == MISSION_TYPE.NULL)
+				if (BaseGame.mission[i].type == MISSION_TYPE.S_NULL)
 				{
 					this.mission_obj[i].SetActive(false);
 				}

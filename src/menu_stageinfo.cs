@@ -114,7 +114,7 @@ public class menu_stageinfo : MonoBehaviour {
 				image_item.spriteName = Util_Game.Get_ItemSpriteName(item);
 			}
 			
-			if (title == MISSION_TYPE.none) {
+			if (title == MISSION_TYPE.S_NULL) {
 				text_mission.text = string.Format(" ");
 			} else  {
 				text_mission.text = string.Format("{0} {1}",Text_Game.Get_MissionTitle(title), Util_Game.Get_MissionText(title, cout));

@@ -185,9 +185,118 @@ public enum READY_STATE
 	LIGHT_START,
 }
 
+public enum GAME_STATE
+{
+	NULL = 0,
+	GAME_CHECK,
+	MENU_INIT,
+	NOTICE,
+	MENU_SCENE,
+
+	// 하단 탭 : menu_bottom 은 (int)game_state - 5 를 btn_back 인덱스로 쓴다
+	MENU_MAIN = 5,
+	MENU_CHR,
+	MENU_PET,
+	WORLD_MAP,
+	STAGE_INFO,
+	WORLD_SCENE,
+	GAME_SCENE,
+
+	//게임
+	GAME_LOAD,
+	GAME_INIT,
+	GAME_READY,
+	GAME,
+	GAME_MISSION,
+	GAME_REVIVAL,
+	GAME_CLEAR,
+	GAME_RESULT,
+}
+
+public enum GAME_TYPE
+{
+	NORMAL = 0,		//스테이지
+	DUNGEON,
+	ENDLESS,
+	// 스테이지 게임의 다른 이름 : menu_gateway 는 MISSION, menu_result_new 는 STAGE 로 본다
+	MISSION = NORMAL,
+	STAGE = NORMAL,
+}
+
+/// <summary>
+/// Slots of BaseGame.game_count (15), in MISSION_TYPE order: slot = MISSION_TYPE - 100, then ORB.
+/// </summary>
+public enum MCOUNT_TYPE
+{
+	WALL = 0,		// 벽파괴
+	NPC,			// npc치기
+	DISTANCE,		// 거리
+	COMBO,			// 콤보
+	FEVER,			// 피버
+	SCORE,			// 점수
+	TRAP,			// 덫 부수기
+	COIN,			// 코인 먹기
+	TIME,			// 시간 제한
+	JUMP,			// 점프 회수
+	WARP,			// 워프 회수
+	LUCKBAG,		// 럭키백 회수
+	DISTANCE_LIMITE,// 제한 시간안에 러닝
+	JUMPSTAY,		// 무지주
+	ORB,			// 여의주
+}
+
+public enum CHR_STATE
+{
+	READY = 0,
+	RUN,
+	PUNCH1,
+	JUMP_UP,
+	JUMP_DOWN,
+	JUMP_WARP1,
+	JUMP_WARP2,
+	FEVER_START,
+	FEVER_MOVE,
+	FIVER_END,
+	HIT,
+	DEATH,
+	REVIVAL,
+}
+
+public enum CAMERA_STATE
+{
+	INIT = 0,
+	INACTIVE,
+	ACTIVE,
+	IDLE,
+	ZOOM_OUT,
+	ZOOM_IN,
+	FOCUS,
+	SHAKE_SMALL,
+	SHAKE_BIG,
+}
+
 
 //================================
 //---------EFFECT--------------
+
+public enum CHR_EFFECT
+{
+	CLOUD_LINE = 0,
+}
+
+public enum EFFECT_BLOCK
+{
+	WALL_NOR = 0,
+	ITEM_NOR,
+	ITEM_COIN,
+	ITEM_JUMP,
+	ITEM_HP,
+}
+
+public enum FIXED_EFFEC
+{
+	FEVER = 0,
+}
 
 public enum Re_Sound
 {
@@ -266,6 +375,73 @@ public enum MESSAGE_STATE
 	VIEW_SEND,
 	VIEW_LIST,
 	VIEW_Fri_GET,
+}
+
+//친구초대
+public enum INVATE_STATE
+{
+	INIT = 0,
+	SET_DATA,
+	VIEW,
+	POPUP_INVATE,
+	SERVER_SEND,
+	COMPLETE_SERVER,
+}
+
+//지난주 랭킹
+public enum LASTRANK_STATE
+{
+	INIT = 0,
+	SERVER_LASTRANK,
+	SERVER_FIRINFO,
+	CREATE_ITEM,
+	VIEW_ITEM,
+	EXIT,
+}
+
+//출석
+public enum ATTEND_STATE
+{
+	INIT = 0,
+	SERVER_LOAD,
+	VIEW,
+	EXIT,
+}
+
+//자랑하기
+public enum BOAST_STATE
+{
+	INIT = 0,
+	SET_DATA,
+	ANI_MOVE,
+	END_MOVE,
+	POPUP_BOAST,
+	SERVER_BOAST,
+	SERVER_COMPLETE,
+	SERVER_ERROR,
+	EXIT,
+}
+
+//뽑기
+public enum GACHA_STATE
+{
+	INIT = 0,
+	SET_DATA,
+	SERVER_GACHA,
+	SERVER_COMPLETE,
+	SERVER_ERROR,
+	SETDATA_ITEM,
+	VIEW_ITEM,
+	VIEW_SELECT,
+	VIEW_END,
+	EXIT,
+}
+
+//하단 메뉴 new 표시 (btn_new 인덱스)
+public enum Menu_Bottom
+{
+	BTN_CHR = 2,		// Set_btn_new(2) 로 켜고 Set_Pet 에서 끈다
+	BTN_GAMECHA = 3,
 }
 //==========================================================
 //----------------기타------------------------------------/
@@ -465,6 +641,38 @@ public enum REVIVAL_STATE
 	INACTIVE_ITEM
 }
 
+//부활 무료 아이템
+public enum FREEITEM_TYPE
+{
+	NONE = 0,
+	INVATE,			//친구초대 보상
+}
+
+//여의주 구매
+public enum COMSUME_TYPE
+{
+	INIT = 0,
+}
+
+//게이트웨이 (스테이지 입구)
+public enum GATEWAY_STATE
+{
+	INIT = 0,
+	NET_START,
+	NET_START_COMPLETE,
+	NET_START_ERROR,
+	NET_BUY,
+	NET_BUY_COMPLETE,
+}
+
+public enum GATEWAY_TYPE
+{
+	SHOP = 0,
+	SKILLNITEM,
+	MISSION,
+	DUNGEON,
+}
+
 public enum RESLUT_STATE
 {
 	INIT = 0,
@@ -590,6 +798,7 @@ public enum WELFAREITEM_STATE
 
 public enum SHOP_TYPE
 {
+	NONE		= -1,	//구매 정보 없음
 	CHR_BODY	= 0,
 	CHR_ITEM	= 1,
 	CHR_SKILL	= 2,
@@ -676,6 +885,72 @@ public enum SHOP_ITEM
 	ITEM_GAME_7 = 907
 
 }
+
+/// <summary>
+/// Item ids as int constants, for switch labels and offsets (SHOP_JUMP + n is menuitem_buy[n]).
+/// They are the SHOP_ITEM ids; COIN, DRAGONBALL and JUMUCK are the PAY_TYPE values (pay icons).
+/// </summary>
+public static class ITEMS
+{
+	public const int COIN			= (int)PAY_TYPE.COIN;
+	public const int DRAGONBALL		= (int)PAY_TYPE.DRAGONBALL;
+	public const int JUMUCK			= (int)PAY_TYPE.JOOMUCK;
+
+	public const int SALE_ORB01		= (int)SHOP_ITEM.DRAGONBALL;		//100
+	public const int SALE_ORB02		= (int)SHOP_ITEM.DRAGONBALL_2;
+	public const int SALE_ORB03		= (int)SHOP_ITEM.DRAGONBALL_3;
+	public const int SALE_ORB04		= (int)SHOP_ITEM.DRAGONBALL_4;
+	public const int SALE_ORB05		= (int)SHOP_ITEM.DRAGONBALL_5;
+	public const int SALE_ORB06		= (int)SHOP_ITEM.DRAGONBALL_6;
+	public const int SALE_ORB07		= (int)SHOP_ITEM.DRAGONBALL_7;
+
+	public const int SALE_COIN01	= (int)SHOP_ITEM.COIN;				//200
+	public const int SALE_COIN02	= (int)SHOP_ITEM.COIN_2;
+	public const int SALE_COIN03	= (int)SHOP_ITEM.COIN_3;
+	public const int SALE_COIN04	= (int)SHOP_ITEM.COIN_4;
+	public const int SALE_COIN05	= (int)SHOP_ITEM.COIN_5;
+	public const int SALE_COIN06	= (int)SHOP_ITEM.COIN_6;
+	public const int SALE_COIN07	= (int)SHOP_ITEM.COIN_7;
+
+	public const int SALE_JUMUCK01	= (int)SHOP_ITEM.JOOMUCK;			//300
+	public const int SALE_JUMUCK02	= (int)SHOP_ITEM.JOOMUCK_2;
+	public const int SALE_JUMUCK03	= (int)SHOP_ITEM.JOOMUCK_3;
+	public const int SALE_JUMUCK04	= (int)SHOP_ITEM.JOOMUCK_4;
+	public const int SALE_JUMUCK05	= (int)SHOP_ITEM.JOOMUCK_5;
+	public const int SALE_JUMUCK06	= (int)SHOP_ITEM.JOOMUCK_6;
+	public const int SALE_JUMUCK07	= (int)SHOP_ITEM.JOOMUCK_7;
+
+	public const int SKILL_CPUNCH	= (int)SHOP_ITEM.SKILL_1;			//400 스킬은 연속
+	public const int SKILL_CLOUD	= (int)SHOP_ITEM.SKILL_2;
+	public const int SKILL_BIGBODY	= (int)SHOP_ITEM.SKILL_3;
+	public const int SKILL_PALM		= (int)SHOP_ITEM.SKILL_4;
+
+	public const int ABILITY_MASK	= (int)SHOP_ITEM.ITEM_FACE;			//500 장비는 연속
+	public const int ABILITY_TAIL	= (int)SHOP_ITEM.ITEM_TAIL;
+	public const int ABILITY_GLOVE	= (int)SHOP_ITEM.ITEM_GLOVE;
+	public const int ABILITY_SHOE	= (int)SHOP_ITEM.ITEM_SHOES;
+
+	public const int SHOP_JUMP		= (int)SHOP_ITEM.ITEM_ITEM_10;		//510 상점 아이템은 연속, SHOP_SPEED 가 마지막
+	public const int SHOP_SHERE		= (int)SHOP_ITEM.ITEM_ITEM_11;
+	public const int SHOP_FEVER		= (int)SHOP_ITEM.ITEM_ITEM_12;
+	public const int SHOP_CLOUD		= (int)SHOP_ITEM.ITEM_ITEM_13;
+	public const int SHOP_CONTINUE	= (int)SHOP_ITEM.ITEM_ITEM_14;
+	public const int SHOP_SHIELD	= (int)SHOP_ITEM.ITEM_ITEM_15;
+	public const int SHOP_SPEED		= (int)SHOP_ITEM.ITEM_ITEM_16;
+
+	public const int CHR_0			= (int)SHOP_ITEM.CHR_0;				//600
+	public const int CHR_1			= (int)SHOP_ITEM.CHR_1;
+	public const int CHR_2			= (int)SHOP_ITEM.CHR_2;
+	public const int CHR_3			= (int)SHOP_ITEM.CHR_3;
+	public const int CHR_4			= (int)SHOP_ITEM.CHR_4;
+
+	public const int PET_0			= (int)SHOP_ITEM.PET_CLOUD;			//700
+	public const int PET_1			= (int)SHOP_ITEM.PET_HAK;
+	public const int PET_2			= (int)SHOP_ITEM.PET_2;
+	public const int PET_3			= (int)SHOP_ITEM.PET_3;
+	public const int PET_4			= (int)SHOP_ITEM.PET_4;
+	public const int PET_5			= (int)SHOP_ITEM.PET_5;
+}
 //==========================================================
 //-----------------------Player System--------------------------
 //==========================================================
@@ -690,10 +965,12 @@ public enum SHOP_EQUIPMENT
 
 public enum PAY_TYPE
 {
+	NONE = -1,		//구매 방식 없음
 	CASH = 0,
 	COIN,
 	DRAGONBALL,
-    JOOMUCK
+    JOOMUCK,
+	FREE			//무료 : 항상 결제 성공
 }
 
 //==========================================================
@@ -889,6 +1166,7 @@ public enum WMISSION_STATE
 
 public enum WITHDRAW_STATE
 {
+	NONE = -1,
 	INIT = 0,
 	SERVER_WITHDRAW,
 	GAME_LOGOUT,
@@ -983,6 +1261,18 @@ public enum METEOCNT_STATE
 	END
 }
 
+//럭키백
+public enum LUCKBAG_STATE
+{
+	/// <summary>
+	/// game_luckbag indexes its animation names by this value, so HIT stays 2.
+	/// </summary>
+	INIT = 0,
+	ACTIVE,
+	HIT,
+	INACTIVE
+}
+
 //==========================================================
 //----------------Item list---------
 //==========================================================
@@ -991,6 +1281,28 @@ public enum SHILD_TYPE
 	NONE = 0,
 	TIME = 1,
 	ITEM = 2,
+}
+
+//맵 아이템 : 맵 데이터 값, game_item 의 sprite_name 순서
+public enum MAPITEM_TYPE
+{
+	GAME_ITEM_SLIVER = 0,	//실버코인
+	GAME_ITEM_GOLD,			//골드코인
+	GAME_ITEM_FEATHER,		//깃털
+	GAME_ITEM_MAGNET,		//자석
+	GAME_ITEM_FOOD,			//먹이
+	GAME_ITEM_PROTECTIVE,	//보호
+	GAME_ITEM_JEWEL,		//보석
+	GAME_ITEM_ORB,			//여의주
+}
+
+public enum ITEM_STATE
+{
+	INIT = 0,
+	CREATE,
+	ACTIVE,
+	GET,
+	INACTIVE
 }
 public enum PET_TYPE
 {
@@ -1065,6 +1377,12 @@ public enum ROAD_TYPE
 
 }
 
+//deco : 맵 데이터 값
+public enum DECO_TYPE
+{
+	DECO_TYPE_01 = 0,
+}
+
 //==========================================================
 //--------------------Trap list-------------
 //==========================================================
@@ -1083,6 +1401,29 @@ public enum TRAP_TYPE
 {
 	TRAP_TYPE_01= 0,
 	TRAP_TYPE_02
+}
+
+//==========================================================
+//--------------------Cannon, Event list-------------
+//==========================================================
+
+public enum CANNON_STATE
+{
+	INIT = 0,
+	ACTIVE,
+	INACTIVE
+}
+
+//맵 데이터 값
+public enum CANNON_TYPE
+{
+	CANNON_TYPE_01 = 0,
+}
+
+//맵 데이터 값
+public enum EVENT_TYPE
+{
+	EVENT_TYPE_01 = 0,
 }
 	
 	

@@ -1,0 +1,182 @@
+using System.IO;
+using System.Text.Json;
+using UnityEngine;
+
+/// <summary>
+/// The local save: UserData (options, stages, selections, weekly missions and the account) kept
+/// as JSON in a file under Globle.WriteablePath and read back on first use.
+/// </summary>
+public class SaveLoad {
+    static SaveLoad _instance = null;
+    static readonly JsonSerializerOptions m_options = new JsonSerializerOptions { IncludeFields = true };
+
+    private UserData m_data;
+
+    public static SaveLoad instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new SaveLoad();
+                _instance.Load_Data();
+            }
+            return _instance;
+        }
+    }
+
+    string Get_Path()
+    {
+        return Path.Combine(Globle.WriteablePath, "userdata.json");
+    }
+
+    #region .....读取/保存
+    void Load_Data()
+    {
+        m_data = null;
+        string temppath = Get_Path();
+        if (File.Exists(temppath))
+        {
+            try
+            {
+                m_data = JsonSerializer.Deserialize<UserData>(File.ReadAllText(temppath), m_options);
+            }
+            catch (JsonException e)
+            {
+                Debug.Log("SaveLoad: " + e.Message);
+            }
+        }
+
+        // A new install (or an unreadable file) starts from the reset values, userid "NULL".
+        if (m_data == null)
+            m_data = New_Data();
+        Fill_Data(m_data);
+    }
+
+    public void Save_Data()
+    {
+        Directory.CreateDirectory(Globle.WriteablePath);
+        File.WriteAllText(Get_Path(), JsonSerializer.Serialize(m_data, m_options));
+    }
+
+    /// <summary>
+    /// Back to a new install (logout, withdrawal), saved at once.
+    /// </summary>
+    public void Reset()
+    {
+        m_data = New_Data();
+        Save_Data();
+    }
+
+    UserData New_Data()
+    {
+        UserData tempdata = new UserData();
+        // 0 sound, 1 effect, 2 push, 3 quality: all on
+        for (int i = 0; i < tempdata.option.Length; i++)
+            tempdata.option[i] = true;
+        Fill_Data(tempdata);
+        return tempdata;
+    }
+
+    // UserData leaves its stage and weekly entries null.
+    void Fill_Data(UserData _data)
+    {
+        for (int i = 0; i < _data.stage_data.Length; i++)
+        {
+            if (_data.stage_data[i] == null)
+                _data.stage_data[i] = new Stage_Info();
+        }
+        for (int i = 0; i < _data.weekms.Length; i++)
+        {
+            if (_data.weekms[i] == null)
+                _data.weekms[i] = new Weekms_Info();
+        }
+        if (_data.userinfo == null)
+            _data.userinfo = new UserInfo();
+    }
+    #endregion
+
+    #region .....数据
+    public UserData Get_Data()
+    {
+        return m_data;
+    }
+
+    public UserInfo Get_UserInfo()
+    {
+        return m_data.userinfo;
+    }
+
+    public void setUser_Info(UserInfo _info)
+    {
+        m_data.userinfo = _info;
+    }
+
+    public Weekms_Info Get_WeekInfo(int _index)
+    {
+        return m_data.weekms[_index];
+    }
+
+    /// <summary>
+    /// Before the login reply is applied: stage records, pets, run items and character items go
+    /// back to their reset values, so what the server leaves out does not keep old values. The
+    /// stage missions (stage_data[].data) come from the week data and are kept.
+    /// </summary>
+    public void Init_SerVerData()
+    {
+        for (int i = 0; i < m_data.stage_data.Length; i++)
+        {
+            m_data.stage_data[i].star = 0;
+            m_data.stage_data[i].score = 0;
+        }
+
+        Data_NetWork tempnet = Data_NetWork.Instance;
+        for (int i = 0; i < tempnet.pet_level.Length; i++)
+            tempnet.pet_level[i] = -1;
+        for (int i = 0; i < tempnet.menuitem_buy.Length; i++)
+            tempnet.menuitem_buy[i] = 0;
+        for (int i = 0; i < tempnet.chr_data.Length; i++)
+            tempnet.chr_data[i] = new Chr_Info();
+    }
+
+    /// <summary>
+    /// Week data: each MS row is the mission pair of stage GN, stored as
+    /// [type, goal, reward item, reward count] x 2; each AC row is weekly mission AIDX, stored as
+    /// [id, count type, goal, reward item, reward count] with its progress cleared.
+    /// </summary>
+    public void Set_MissionData(WEEK_DATA _week)
+    {
+        for (int i = 0; i < _week.MS.Count; i++)
+        {
+            MS_DATA tempms = _week.MS[i];
+            if (tempms.GN < 0 || tempms.GN >= m_data.stage_data.Length)
+                continue;
+
+            int[] tempdata = m_data.stage_data[tempms.GN].data;
+            tempdata[0] = tempms.MID;
+            tempdata[1] = tempms.VL;
+            tempdata[2] = tempms.RWID;
+            tempdata[3] = tempms.RWVL;
+            tempdata[4] = tempms.MID2;
+            tempdata[5] = tempms.VL2;
+            tempdata[6] = tempms.RWID2;
+            tempdata[7] = tempms.RWVL2;
+        }
+
+        for (int i = 0; i < _week.AC.Count; i++)
+        {
+            AC_DATA tempac = _week.AC[i];
+            if (tempac.AIDX < 0 || tempac.AIDX >= m_data.weekms.Length)
+                continue;
+
+            Weekms_Info tempinfo = new Weekms_Info();
+            tempinfo.data[0] = tempac.AID;
+            tempinfo.data[1] = tempac.TID;
+            tempinfo.data[2] = tempac.VL;
+            tempinfo.data[3] = tempac.RWID;
+            tempinfo.data[4] = tempac.RWVL;
+            m_data.weekms[tempac.AIDX] = tempinfo;
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,59 @@
+// Stands in for Unity's UnityEngine.Object: base of every engine object; destroyed objects compare equal to null.
+using System;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        string objName;
+        internal bool destroyed;
+        static int count;
+        internal readonly int id = ++count;
+
+        public virtual string name { get { return objName; } set { objName = value; } }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = (object)a == null, bn = (object)b == null;
+            if (an && bn) return true;
+            if (bn) return a.destroyed;
+            if (an) return b.destroyed;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return (object)o != null && !o.destroyed; }
+
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+
+        // Done at the end of the current frame (at once outside a frame).
+        public static void Destroy(Object obj) { Engine.Destroy(obj, false); }
+        public static void DestroyImmediate(Object obj) { Engine.Destroy(obj, true); }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.Root.gameObject.keepOnLoad = true;
+        }
+
+        // First object of the type on an active game object.
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (GameObject go in Engine.objects)
+            {
+                if (go.destroyed || !go.activeInHierarchy) continue;
+                foreach (Component c in go.components)
+                    if (type.IsInstanceOfType(c)) return c;
+            }
+            return null;
+        }
+
+        public static Object Instantiate(Object original) { return Engine.Clone(original); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            Object copy = Engine.Clone(original);
+            Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            return copy;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stands in for Unity's UnityEngine.SystemInfo.
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace UnityEngine
+{
+    public sealed class SystemInfo
+    {
+        static string id;
+
+        // A stable hex id for this machine and user (Unity gives a per-device hash).
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                if (id == null)
+                {
+                    byte[] h = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+                    id = Convert.ToHexString(h).ToLowerInvariant();
+                }
+                return id;
+            }
+        }
+    }
+}
