@@ -53,8 +53,8 @@ public class item_rank : MonoBehaviour {
 	// 펀치 날리기
 	public void Send_PunchBtn()
 	{
-		// A punch is only sent while the main menu is in the VIEW state; clicks in any other state
-		// are ignored.
+		// A punch is only sent while the main menu is idle (Init, where it rests after the view);
+		// clicks in any other state are ignored.
 		if (menu_main.Instance.Get_State() == Main_State.Init)
 		{
 			menu_main.Instance.Send_Message(this);
