@@ -1,7 +1,6 @@
 // Builds the game's scenes from the compact list in SceneList.cs: the objects a Unity scene would hold,
 // their components, and blank objects for what the scene would have set in serialized fields.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;

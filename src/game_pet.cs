@@ -203,13 +203,13 @@ public class game_pet : MonoBehaviour
 			return;
 		}
 		
-		// When the INIT or INACTIVE clip is not playing, the pet advances, so INIT leads to MOVE
+		// When the APPEAR or INACTIVE clip has finished, the pet advances, so APPEAR leads to MOVE
 		// and INACTIVE back to INIT.
-		if (state == PET_STATE.INIT || state == PET_STATE.INACTIVE)
+		if (state == PET_STATE.APPEAR || state == PET_STATE.INACTIVE)
 		{
 			if (pet_animation.IsPlaying(Get_AnimationName(type, state)) == false)
 			{
-				if (state == PET_STATE.INIT)
+				if (state == PET_STATE.APPEAR)
 				{
 					Change_State(PET_STATE.MOVE);
 				}

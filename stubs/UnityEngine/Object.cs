@@ -1,5 +1,6 @@
 // Stands in for Unity's UnityEngine.Object: base of every engine object; destroyed objects compare equal to null.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -45,6 +46,20 @@ namespace UnityEngine
                     if (type.IsInstanceOfType(c)) return c;
             }
             return null;
+        }
+
+        // Every object of the type on an active game object (GameObject itself too).
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = new List<Object>();
+            foreach (GameObject go in Engine.objects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy) continue;
+                if (type.IsInstanceOfType(go)) found.Add(go);
+                foreach (Component c in go.components)
+                    if (type.IsInstanceOfType(c)) found.Add(c);
+            }
+            return found.ToArray();
         }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original); }
