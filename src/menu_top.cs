@@ -183,7 +183,7 @@ public class menu_top : MonoBehaviour {
 		{
 			int plus_num = 1;
 			int time_k = 0;
-			for(int index = Util_Game.Get_Joomuck();index < 5 ; index ++)
+			for(int index = Util_Game.Get_Joomuck() + 1;index < 5 ; index ++)
 			{
 				time_k = Update_PaddleTime(index);
 				leaveTime += time_k;
