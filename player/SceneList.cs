@@ -262,7 +262,7 @@ item_infinity | rank_reward_btn+UIButton, rank_reward_btn/02_rank_btn_arrow+UISp
     m_sendbtn/Label+UILabel
 menu_fight | fightGrid+UIGrid, fightPrefab~item_fight
 menu_match | Match_Panel*3, match_serch+Animation
-menu_notice | Content+NoticeContent, Content!, Flag+NoticeRank, Flag!, Notice~Notice_Item
+menu_notice | grid=List/grid, Content+NoticeContent, Content!, Flag+NoticeRank, Flag!, Notice~Notice_Item
 Notice_Item | Button
 NoticeContent | contentGrid=Panel/Drag/contentGrid, Panel+UIPanel, contentPrefab~ContentItem, ReturnObject=../List
 NoticeRank | activityGrid+UIGrid, activityPrefab~item_activity_rank, ReturnObject=../List

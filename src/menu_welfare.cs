@@ -61,7 +61,7 @@ public class menu_welfare : MonoBehaviour
 			{
 			case WELFAREITEM_STATE.RECEIVE:
 				ReceiveRank_btn.transform.FindChild("popup_buy_sprite").gameObject.GetComponentInChildren<UISprite>().spriteName = "welfare_get";
-				ReceiveRank_btn.GetComponent<UIButton>().isEnabled =false;
+				ReceiveRank_btn.GetComponent<UIButton>().isEnabled =true;
 				break;
 			case WELFAREITEM_STATE.RECEIVED:
 				ReceiveRank_btn.transform.FindChild("popup_buy_sprite").gameObject.GetComponentInChildren<UISprite>().spriteName = "welfare_getfinish";

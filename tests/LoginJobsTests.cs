@@ -1,9 +1,11 @@
-using Xunit;
+using System;
 using UnityEngine;
+using Xunit;
 
 // Jobs of the start and the login: from the logo to the main menu.
 public class LoginJobsTests
 {
+    // 2, 5, 7
     [Fact]
     public void TouristStartReachesTheMainMenuWithTheServersBalances()
     {
@@ -15,5 +17,109 @@ public class LoginJobsTests
         Assert.Contains("01_top_coin_num \"" + Play.User.Gd + "\"", top);
         Assert.Contains("01_top_dragonball_num \"" + Play.User.Bl + "\"", top);
         Assert.True(Globle.is_tourist);
+    }
+
+    // A name nobody has taken yet on the server stand-in (it lives as long as the test process).
+    static string NewName(string prefix)
+    {
+        return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
+    }
+
+    // The account scene (where the game goes after a withdrawal).
+    static void AccountScene()
+    {
+        Play.Boot();
+        Application.LoadLevel(Scene_Type.LoginSystem.ToString());
+        Play.Do("wait 0.1");
+    }
+
+    // 1
+    [Fact]
+    public void TheVersionCheckFindsNoNewerVersionAndTheStartGoesOn()
+    {
+        Play.Boot();
+        string shown = Play.Do("wait 3", "show UIMessage");
+        Assert.DoesNotContain("有新版本", shown);
+        Assert.Contains("\"游客登录\"", shown);
+    }
+
+    // 3
+    [Fact]
+    public void APlayerLogsInWithNameAndPassword()
+    {
+        string name = NewName("player");
+        lock (Play.Server.Lock) Play.Server.Accounts[name] = new GameServer.Account { UserId = name, Password = "secret1" };
+        AccountScene();
+
+        Play.Do("click MainPanel/BtnLogin", "wait 0.1", "type LoginPanel/username " + name, "type LoginPanel/password secret2",
+            "click LoginPanel/BtnLogin", "wait 0.2");
+        Assert.Contains("errorMessage \"*用户名或密码不正确！\"", Play.Do("show LoginPanel"));
+
+        Play.Do("type LoginPanel/password secret1", "click LoginPanel/BtnLogin", "wait 0.2");
+        Assert.Equal("Menu_Splash", Application.loadedLevelName);
+        Assert.Equal(name, SaveLoad.instance.Get_UserInfo().userid);
+    }
+
+    // 4
+    [Fact]
+    public void ANewAccountIsRegisteredUnderAFreeNameWithItsNickname()
+    {
+        string taken = NewName("taken"), name = NewName("newbie"), nick = NewName("nick");
+        lock (Play.Server.Lock) Play.Server.Accounts[taken] = new GameServer.Account { UserId = taken, Password = "secret1" };
+        AccountScene();
+
+        Play.Do("click MainPanel/BtnRegist", "wait 0.1", "type RegistPanel/userName " + taken, "click RegistPanel/userName", "wait 0.2");
+        Assert.Contains("errorMessage \"*该用户名已经被注册！\"", Play.Do("show RegistPanel"));
+
+        string shown = Play.Do("type RegistPanel/userName " + name, "click RegistPanel/userName", "wait 0.2",
+            "type RegistPanel/password secret1", "type RegistPanel/againPassword secret1", "click RegistPanel/btnRegist", "wait 0.2",
+            "type RegistPanel/nickName " + nick, "click RegistPanel/NickName/BtnYes", "wait 0.2");
+        Assert.True(Application.loadedLevelName == "Menu_Splash", shown);
+        lock (Play.Server.Lock)
+        {
+            Assert.Equal("secret1", Play.Server.Accounts[name].Password);
+            Assert.Equal(nick, Play.Server.Users[Play.Server.Accounts[name].UserId].Nick);
+        }
+    }
+
+    // 6
+    [Fact]
+    public void TheAnySdkChannelGoesOnWithoutAnAccount()
+    {
+        PlatformChannel platform = Globle.Platform_Channel;
+        string channel = Globle.Channel;
+        try
+        {
+            Globle.Platform_Channel = PlatformChannel.AnySDK;
+            Play.Boot();
+            Play.Do("wait 3");
+            Assert.Equal("Menu_Splash", Application.loadedLevelName);
+            Assert.Equal(anysdk.AnySDK.getChannelId(), Globle.Channel);
+            Assert.Equal("", Globle.User_Info.userid);
+        }
+        finally
+        {
+            Globle.Platform_Channel = platform;
+            Globle.Channel = channel;
+        }
+    }
+
+    // 7
+    [Fact]
+    public void TheServerLoginSendsANewPlayerToTheTutorialAndAReturningOneToTheMenu()
+    {
+        foreach (int tuto in new[] { 0, 111 })
+        {
+            Play.Boot();
+            lock (Play.Server.Lock)
+            {
+                GameServer.User user;
+                if (!Play.Server.Users.TryGetValue(Globle.Mac, out user))
+                    Play.Server.Users[Globle.Mac] = user = new GameServer.User { Id = Globle.Mac };
+                user.Tuto = tuto;
+            }
+            Play.Do("wait 3", "click UIMessage/Message/ok", "wait 5");
+            Assert.Equal(tuto == 0 ? "Game_Tutorial" : "Menu_Main", Application.loadedLevelName);
+        }
     }
 }

@@ -27,6 +27,7 @@ static class Rig
         Reload();
         Globle.User_Info = new UserInfo();
         Globle.is_tourist = false;
+        QQMainPanel.StartLogin = true;
         BaseGame.buyinfo = null;
         BaseGame.game_sdata = null;
         BaseGame.clearGlobalData();
@@ -37,6 +38,7 @@ static class Rig
         BaseGame.game_count = null;
         BaseGame.mission = null;
         BaseGame.isPause = false;
+        BaseGame.isTutorial = false;
         BaseGame.gamecontrol = null;
         BaseGame.gameui = null;
         BaseGame.effectfont = null;

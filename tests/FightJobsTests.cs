@@ -1,0 +1,82 @@
+using System.IO;
+using System.Net.Sockets;
+using Xunit;
+using UnityEngine;
+
+// The arena: the game against a second player who speaks the fight socket's framing from here.
+public class FightJobsTests
+{
+    // The next package of that command the server sends to the second player.
+    static PackageCmd Read(Stream s, int cmd)
+    {
+        while (true)
+        {
+            byte[] head = new byte[4];
+            ReadFull(s, head, 0, 4);
+            int len = head[0] << 24 | head[1] << 16 | head[2] << 8 | head[3];
+            byte[] all = new byte[4 + len];
+            head.CopyTo(all, 0);
+            ReadFull(s, all, 4, len);
+            PackageCmd p = NetPackage.UnPackage(all);
+            if (p.Cmd == cmd)
+                return p;
+        }
+    }
+
+    static void Send(Stream s, string body, int cmd)
+    {
+        byte[] p = NetPackage.CombinationPackage(body, cmd);
+        s.Write(p, 0, p.Length);
+    }
+
+    static void ReadFull(Stream s, byte[] b, int at, int n)
+    {
+        for (int k; n > 0; at += k, n -= k)
+            if ((k = s.Read(b, at, n)) == 0)
+                throw new EndOfStreamException();
+    }
+
+    // 36
+    [Fact]
+    public void ArenaFightAgainstASecondPlayerShowsTheLossAndTheServersTotals()
+    {
+        lock (Play.Server.Lock)
+        {
+            Play.Server.Users["rival2"] = new GameServer.User { Id = "rival2", Nick = "对手二" };
+            Play.Server.Users[Globle.Mac] = new GameServer.User { Id = Globle.Mac, Nick = "游客", Tuto = 111, Gd = 5000, WeekBest = 1000000 };
+        }
+        Play.ToMainMenu();
+        using (TcpClient rival = new TcpClient("127.0.0.1", GameServer.Server.SocketPort))
+        {
+            Stream s = rival.GetStream();
+            s.ReadTimeout = 10000;
+            Send(s, "[\"rival2\"]", 10000);
+            Send(s, "[0]", 10003);
+            Read(s, 10000);
+
+            Play.Do("send 11_menu_bottom Set_Fight", "wait 0.5", "send 72_menu_fight CoinFight0", "wait 0.5");
+            string match = Read(s, 10002).Str;
+            Play.Do("wait 14");
+            Assert.Equal("Game_Main", Application.loadedLevelName);
+            Assert.StartsWith("[" + BaseGame.game_stage + ",", match);
+
+            for (int i = 0; i < 300 && BaseGame.game_state != GAME_STATE.GAME_REVIVAL; i++)
+                Play.Do("wait 1");
+            Play.Do("send 02_game_revival Set_Exit", "wait 1");
+            Send(s, "[" + BaseGame.game_stage + ",999999,true,0]", 10004);
+            Play.Do("wait 1");
+        }
+        lock (Play.Server.Lock)
+            Play.Server.Users.Remove("rival2");
+
+        string result = Play.Do("show 73_match_popup");
+        Assert.True(result.Contains("result2_victory [fight_failed]"), result);
+        Assert.Contains("result2_score0_label \"" + Util_Game.Get_TotalScore() + "\"", result);
+        Assert.Equal(5000 - 388, GameParms.GetCoin());
+        lock (Play.Server.Lock)
+        {
+            Assert.Equal(GameParms.GetCoin(), Play.User.Gd);
+            Assert.Equal(GameParms.Get_Dragonball(), Play.User.Bl);
+        }
+    }
+}
