@@ -112,11 +112,6 @@ namespace SimpleJSON
             }
         }
 
-        public float AsFloat
-        {
-            get { return (float)AsDouble; }
-        }
-
         public int AsInt
         {
             get

@@ -67,9 +67,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     float mTime;
     int mFrame;
 
-    public tk2dSpriteAnimationClip CurrentClip { get { return mClip; } }
-    public bool Playing { get { return mPlaying; } }
-
     // A name missing from `clips` plays a one-frame clip of that name.
     public void Play(string name)
     {

@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         internal bool done = true;
         internal AsyncOperation() { }
-        public bool isDone { get { return done; } }
         public float progress { get { return done ? 1f : 0f; } }
     }
 }

@@ -30,7 +30,7 @@ namespace UnityEngine
         static AsyncOperation pendingOp;
         static double fixedTime;
 
-        sealed class Timer { public MonoBehaviour owner; public string name; public double at; public float repeat; }
+        sealed class Timer { public MonoBehaviour owner; public string name; public double at; }
 
         // ---- driver ----
 
@@ -491,19 +491,9 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void Invoke(MonoBehaviour b, string name, float time, float repeat)
+        internal static void Invoke(MonoBehaviour b, string name, float time)
         {
-            timers.Add(new Timer { owner = b, name = name, at = Time.now + time, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour b, string name)
-        {
-            timers.RemoveAll(t => t.owner == (object)b && (name == null || t.name == name));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour b, string name)
-        {
-            return timers.Exists(t => t.owner == (object)b && t.name == name);
+            timers.Add(new Timer { owner = b, name = name, at = Time.now + time });
         }
 
         static void RunTimers()
@@ -513,7 +503,7 @@ namespace UnityEngine
                 if (!timers.Contains(t)) continue;
                 if (t.owner.destroyed) { timers.Remove(t); continue; }
                 if (Time.now + 1e-6 < t.at) continue;
-                if (t.repeat > 0f) t.at += t.repeat; else timers.Remove(t);
+                timers.Remove(t);
                 Call(t.owner, t.name, null, false);
             }
         }

@@ -86,13 +86,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { Engine.Send(this, methodName, null, false); }
         public void SendMessage(string methodName, object value) { Engine.Send(this, methodName, value, true); }
-        public void BroadcastMessage(string methodName) { Broadcast(methodName, null, false); }
-        public void BroadcastMessage(string methodName, object value) { Broadcast(methodName, value, true); }
-        void Broadcast(string methodName, object value, bool hasArg)
-        {
-            Engine.Send(this, methodName, value, hasArg);
-            foreach (Transform child in tr.children.ToArray()) child.go.Broadcast(methodName, value, hasArg);
-        }
 
         // Active objects only; "a/b/c" matches an object named c under b under a ("/a/..." starts at a root).
         public static GameObject Find(string name)

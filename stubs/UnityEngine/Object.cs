@@ -63,12 +63,5 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Engine.Clone(original); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object copy = Engine.Clone(original);
-            Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return copy;
-        }
     }
 }

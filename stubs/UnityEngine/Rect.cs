@@ -10,7 +10,5 @@ namespace UnityEngine
 
         public float width { get { return w; } set { w = value; } }
         public float height { get { return h; } set { h = value; } }
-
-        public override string ToString() { return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, w, h); }
     }
 }

@@ -11,7 +11,5 @@ namespace UnityEngine
 
         public byte[] bytes { get { return data; } }
         public string text { get { return WWW.Decode(data); } }
-
-        public override string ToString() { return text; }
     }
 }

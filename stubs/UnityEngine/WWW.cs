@@ -85,9 +85,7 @@ namespace UnityEngine
 
         public string url { get; private set; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public string error { get; private set; }
-        public byte[] bytes { get { return data; } }
         public string text { get { return Decode(data); } }
         public Texture2D texture { get { return new Texture2D(data); } }
 

@@ -6,8 +6,6 @@ public class IgnoreTimeScale : MonoBehaviour
     float mLast = -1f;
     float mDelta;
 
-    public float realTimeDelta { get { return mDelta; } }
-
     protected virtual void OnEnable()
     {
         mLast = Time.realtimeSinceStartup;

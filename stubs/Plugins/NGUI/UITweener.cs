@@ -19,8 +19,6 @@ public abstract class UITweener : IgnoreTimeScale
     bool mStarted;
     float mWait;
 
-    public float tweenFactor { get { return mFactor; } }
-
     protected void Update()
     {
         float delta = ignoreTimeScale ? UpdateRealTimeDelta() : Time.deltaTime;
