@@ -35,13 +35,13 @@ public static partial class Scenes
         List<string> lines = new List<string>();
         foreach (string raw in List.Split('\n'))
         {
-            string line = raw.TrimEnd();
-            if (line.Trim().Length == 0 || line.TrimStart().StartsWith("//"))
+            string line = raw.Trim();
+            if (line.Length == 0 || line.StartsWith("//"))
                 continue;
-            if (char.IsWhiteSpace(line[0]) && lines.Count > 0 && !line.TrimStart().StartsWith("["))
-                lines[lines.Count - 1] += " " + line.Trim();
+            if (char.IsWhiteSpace(raw[0]))
+                lines[lines.Count - 1] += " " + line;
             else
-                lines.Add(line.Trim());
+                lines.Add(line);
         }
         string section = null;
         foreach (string line in lines)
@@ -62,36 +62,31 @@ public static partial class Scenes
                 continue;
             }
             int colon = head.IndexOf(':');
-            string name = colon < 0 ? head.Trim() : head.Substring(0, colon).Trim();
-            string types = colon < 0 ? "" : head.Substring(colon + 1).Trim();
-            sceneRoots[section].Add(new string[] { name, types, dirs });
+            sceneRoots[section].Add(new string[] { head.Substring(0, colon).Trim(), head.Substring(colon + 1), dirs });
         }
     }
 
     // ---- building ----
 
-    class Building
-    {
-        public Dictionary<string, GameObject> roots = new Dictionary<string, GameObject>();
-        public GameObject prefabs;
-        public HashSet<Component> filled = new HashSet<Component>();
-    }
-
-    static Building current;
+    // the scene being built: its roots, the prefabs' holder, the components already filled
+    static Dictionary<string, GameObject> roots;
+    static GameObject prefabs;
+    static HashSet<Component> filled;
 
     static void Build(string scene)
     {
-        Building b = current = new Building();
+        roots = new Dictionary<string, GameObject>();
+        filled = new HashSet<Component>();
         // Prefabs are assets, not scene objects: they wait under an inactive holder, so only their copies run.
-        b.prefabs = new GameObject("(prefabs)");
-        b.prefabs.SetActive(false);
+        prefabs = new GameObject("(prefabs)");
+        prefabs.SetActive(false);
         List<string[]> list = sceneRoots[scene];
         List<GameObject> made = new List<GameObject>();
         foreach (string[] r in list)
         {
             GameObject go = Root(r[0].TrimEnd('!'));
             foreach (string t in r[1].Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
-                Add(go, FindType(t));
+                AddComp(go, FindType(t));
             made.Add(go);
         }
         for (int i = 0; i < list.Count; i++)
@@ -106,27 +101,23 @@ public static partial class Scenes
         for (int i = 0; i < list.Count; i++)
             if (list[i][0].EndsWith("!"))
                 made[i].SetActive(false);
-        current = null;
     }
 
     static GameObject Root(string name)
     {
         GameObject go;
-        if (!current.roots.TryGetValue(name, out go))
-        {
-            go = new GameObject(name);
-            current.roots[name] = go;
-        }
+        if (!roots.TryGetValue(name, out go))
+            roots[name] = go = new GameObject(name);
         return go;
     }
 
-    static readonly string[] assemblies = { ", Game", ", Plugins", ", UnityEngine", "UnityEngine." };
+    static readonly string[] assemblies = { "{0}, Game", "{0}, Plugins", "UnityEngine.{0}, UnityEngine" };
 
     static Type FindType(string name)
     {
         foreach (string a in assemblies)
         {
-            Type t = Type.GetType(a.StartsWith(",") ? name + a : a + name + ", UnityEngine");
+            Type t = Type.GetType(string.Format(a, name));
             if (t != null)
                 return t;
         }
@@ -161,14 +152,6 @@ public static partial class Scenes
         return t.Assembly.GetName().Name == "Game";
     }
 
-    static Component Add(GameObject go, Type t)
-    {
-        if (t == typeof(Transform))
-            return go.transform;
-        Component c = GetComp(go, t);
-        return c != null ? c : AddComp(go, t);
-    }
-
     // The fields a Unity scene would have serialized: public instance fields, not readonly.
     static IEnumerable<FieldInfo> SerializedFields(Type t)
     {
@@ -182,7 +165,7 @@ public static partial class Scenes
     static void Fill(Component c, int depth)
     {
         Type type = c.GetType();
-        if (!IsGameType(type) || depth > 4 || !current.filled.Add(c))
+        if (!IsGameType(type) || depth > 4 || !filled.Add(c))
             return;
         Component[] self = { c };
         List<string> dirs = new List<string>();
@@ -195,14 +178,17 @@ public static partial class Scenes
         foreach (string d in dirs)
             Apply(c.gameObject, self, d, false);
         foreach (FieldInfo f in SerializedFields(type))
-            if (IsGameType(f.DeclaringType) && (f.GetValue(c) == null || (f.GetValue(c) is UnityEngine.Object && (UnityEngine.Object)f.GetValue(c) == null)))
+        {
+            object v = f.GetValue(c);
+            if (IsGameType(f.DeclaringType) && (v == null || v is UnityEngine.Object o && o == null))
                 f.SetValue(c, Blank(c.gameObject, f.Name, f.FieldType, depth));
+        }
         foreach (string d in dirs)
             Apply(c.gameObject, self, d, true);
     }
 
     // What Unity gives a serialized field the scene left empty: a blank object of the declared type
-    // (a child named after the field), an empty array, string or list.
+    // (a child named after the field), an empty array or string.
     static object Blank(GameObject owner, string name, Type t, int depth)
     {
         if (t == typeof(GameObject))
@@ -211,20 +197,14 @@ public static partial class Scenes
             return Made(Child(owner, name), t, depth);
         if (t.IsArray && Serializable(t.GetElementType()))
             return Array.CreateInstance(t.GetElementType(), 0);
-        if (t == typeof(string))
-            return "";
-        if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && Serializable(t.GetGenericArguments()[0]))
-            return Activator.CreateInstance(t);
-        if (t.IsClass && IsGameType(t) && t.IsSerializable && t.GetConstructor(Type.EmptyTypes) != null && !typeof(UnityEngine.Object).IsAssignableFrom(t))
-            return Activator.CreateInstance(t);
-        return null;
+        return t == typeof(string) ? "" : null;
     }
 
-    // What Unity serializes as the element of an array or list (not arrays or lists themselves).
+    // What Unity serializes as the element of an array (not arrays or lists themselves).
     static bool Serializable(Type t)
     {
         return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(UnityEngine.Object).IsAssignableFrom(t)
-            || (t.IsValueType && t.Namespace == "UnityEngine") || (!t.IsArray && !t.IsGenericType && t.IsSerializable);
+            || (t.IsValueType && t.Namespace == "UnityEngine") || (!t.IsArray && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false));
     }
 
     // The component of type t on go, added (and filled) when missing.
@@ -234,8 +214,6 @@ public static partial class Scenes
             return go.transform;
         if (t == typeof(Collider))
             t = typeof(BoxCollider);
-        if (t.IsAbstract)
-            return null;
         Component c = GetComp(go, t);
         if (c != null)
             return c;
@@ -301,19 +279,34 @@ public static partial class Scenes
         return found;
     }
 
-    static FieldInfo FieldOf(Component[] comps, string name, out Component owner)
+    const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+    // The field of that name on one of comps, and its owner.
+    static FieldInfo Need(Component[] comps, string name, out Component owner)
     {
         foreach (Component c in comps)
         {
-            FieldInfo f = c.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+            FieldInfo f = c.GetType().GetField(name, Any);
+            owner = c;
             if (f != null)
-            {
-                owner = c;
                 return f;
-            }
         }
-        owner = null;
-        return null;
+        throw new InvalidOperationException("scene list: no field " + name + " on " + comps[0].gameObject.name);
+    }
+
+    // The field refers to the objects (or their components of its type); an array field to all of them.
+    static void Refer(FieldInfo f, Component owner, List<GameObject> objs)
+    {
+        Type et = f.FieldType.GetElementType();
+        if (et == null)
+        {
+            f.SetValue(owner, Ref(objs[0], f.FieldType));
+            return;
+        }
+        Array arr = Array.CreateInstance(et, objs.Count);
+        for (int i = 0; i < objs.Count; i++)
+            arr.SetValue(Ref(objs[i], et), i);
+        f.SetValue(owner, arr);
     }
 
     // Directives, comma-separated; values (":=") in the second pass, everything else in the first:
@@ -348,24 +341,14 @@ public static partial class Scenes
             {
                 FieldInfo f = Need(comps, d.Substring(0, eq).Trim(), out owner);
                 string target = d.Substring(eq + 1).Trim();
+                List<GameObject> objs = new List<GameObject>();
                 if (target.StartsWith("@"))
-                {
-                    string[] names = (string[])owner.GetType().GetField(target.Substring(1), BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-                    Array arr = Array.CreateInstance(f.FieldType.GetElementType(), names.Length);
-                    for (int i = 0; i < names.Length; i++)
-                        arr.SetValue(Ref(Root(names[i]), f.FieldType.GetElementType()), i);
-                    f.SetValue(owner, arr);
-                }
-                else if (f.FieldType.IsArray)
-                {
-                    string[] paths = target.Split(';');
-                    Array arr = Array.CreateInstance(f.FieldType.GetElementType(), paths.Length);
-                    for (int i = 0; i < paths.Length; i++)
-                        arr.SetValue(Ref(Path(go, paths[i].Trim()), f.FieldType.GetElementType()), i);
-                    f.SetValue(owner, arr);
-                }
+                    foreach (string name in (string[])owner.GetType().GetField(target.Substring(1), Any).GetValue(owner))
+                        objs.Add(Root(name));
                 else
-                    f.SetValue(owner, Ref(Path(go, target), f.FieldType));
+                    foreach (string path in target.Split(';'))
+                        objs.Add(Path(go, path.Trim()));
+                Refer(f, owner, objs);
                 continue;
             }
             int times = d.IndexOf('*');
@@ -385,19 +368,12 @@ public static partial class Scenes
                 FieldInfo f = Need(comps, d.Substring(0, tilde), out owner);
                 string[] spec = d.Substring(tilde + 1).Split('#');
                 GameObject prefab = new GameObject(f.Name);
-                prefab.transform.parent = current.prefabs.transform;
+                prefab.transform.parent = prefabs.transform;
                 if (spec.Length > 1)
                     prefab.tag = spec[1];
                 foreach (string t in spec[0].Split('+'))
                     Made(prefab, FindType(t), 0);
-                if (f.FieldType.IsArray)
-                {
-                    Array arr = Array.CreateInstance(f.FieldType.GetElementType(), 1);
-                    arr.SetValue(Ref(prefab, f.FieldType.GetElementType()), 0);
-                    f.SetValue(owner, arr);
-                }
-                else
-                    f.SetValue(owner, Ref(prefab, f.FieldType));
+                Refer(f, owner, new List<GameObject> { prefab });
                 continue;
             }
             int wire = d.IndexOf('>');
@@ -439,55 +415,34 @@ public static partial class Scenes
             float.Parse(v[2], CultureInfo.InvariantCulture));
     }
 
-    static FieldInfo Need(Component[] comps, string name, out Component owner)
-    {
-        FieldInfo f = FieldOf(comps, name, out owner);
-        if (f == null)
-            throw new InvalidOperationException("scene list: no field " + name + " on " + comps[0].gameObject.name);
-        return f;
-    }
-
     static object Ref(GameObject go, Type t)
     {
-        if (t == typeof(GameObject))
-            return go;
-        return Made(go, t, 0);
+        return t == typeof(GameObject) ? go : Made(go, t, 0);
     }
 
+    // chain: field.member... on comps (or path:Type.member on that object); the last member a field or property.
     static void SetValue(GameObject go, Component[] comps, string chain, string value)
     {
         Component owner;
         int colon = chain.LastIndexOf(':');
         if (colon > 0)
         {
-            // path:Type.member
             string[] tm = chain.Substring(colon + 1).Split(new char[] { '.' }, 2);
             comps = new Component[] { Made(Path(go, chain.Substring(0, colon)), FindType(tm[0]), 0) };
             chain = tm[1];
         }
         string[] names = chain.Split('.');
-        FieldOf(comps, names[0], out owner);
-        if (owner == null)
-            throw new InvalidOperationException("scene list: no member " + chain);
+        Need(comps, names[0], out owner);
         object on = owner;
-        for (int i = 0; i < names.Length; i++)
-        {
-            Type t = on.GetType();
-            FieldInfo f = t.GetField(names[i], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-            PropertyInfo p = f == null ? t.GetProperty(names[i]) : null;
-            if (f == null && p == null)
-                throw new InvalidOperationException("scene list: no member " + chain);
-            if (i < names.Length - 1)
-            {
-                on = f != null ? f.GetValue(on) : p.GetValue(on);
-                continue;
-            }
-            Type mt = f != null ? f.FieldType : p.PropertyType;
-            object v = mt.IsEnum ? Enum.Parse(mt, value) : Convert.ChangeType(value, mt, CultureInfo.InvariantCulture);
-            if (f != null)
-                f.SetValue(on, v);
-            else
-                p.SetValue(on, v);
-        }
+        for (int i = 0; i < names.Length - 1; i++)
+            on = on.GetType().GetField(names[i], Any).GetValue(on);
+        string last = names[names.Length - 1];
+        FieldInfo f = on.GetType().GetField(last, Any);
+        PropertyInfo p = f == null ? on.GetType().GetProperty(last) : null;
+        object v = Convert.ChangeType(value, f != null ? f.FieldType : p.PropertyType, CultureInfo.InvariantCulture);
+        if (f != null)
+            f.SetValue(on, v);
+        else
+            p.SetValue(on, v);
     }
 }

@@ -175,11 +175,9 @@ namespace GameServer {
 
         // The client has no error path for this one (FriendsSystem), so a bad session gets an empty list.
         JsonObject Get20Player(Req r) {
-            var rows = new List<JsonObject>();
-            if (Users.TryGetValue(r["ID"], out var me) && r["SK"] == me.Sk.ToString())
-                rows = Users.Values.Where(x => x != me && !me.Friends.Contains(x.Id)).Take(20).Select(x =>
-                    O("nickname", x.Nick, "userid", x.Id, "profile_image_url", x.Img, "message_blocked", me.Invited.Contains(x.Id))).ToList();
-            return O("RC", 0, "frList", O("friends_info", rows));
+            var me = Session(r);
+            return O("RC", 0, "frList", O("friends_info", me == null ? new JsonObject[0] : Users.Values.Where(x => x != me && !me.Friends.Contains(x.Id)).Take(20).Select(x =>
+                O("nickname", x.Nick, "userid", x.Id, "profile_image_url", x.Img, "message_blocked", me.Invited.Contains(x.Id)))));
         }
 
         JsonObject WeekRw(Req r) {
@@ -349,17 +347,22 @@ namespace GameServer {
                 "rwDt", (int)(Now - x.Stages[gn].At), "star", x.Stages[gn].St, "nickname", x.Nick, "chid", x.Chid))));
         }
 
-        /// <summary>Consumes the items the run used; returns the number of coin revives (599).</summary>
-        int UseItems(User u, Req r) {
+        /// <summary>What both finishes check and take: the game key (game: the finish is for the running game), its MD5,
+        /// the coins and dragonballs collected (less 3600 coins a coin revive, 599) and the items the run used; returns {GD, BL}.</summary>
+        int[] EndGame(User u, Req r, bool game) {
+            int pk = r.Int("PK");
+            if (u.Pk == 0 || pk != u.Pk || !game) throw new Rc(5);
+            if (r["MD5"] != Md5($"{u.Id}_dae_{pk}_bak")) throw new Rc(2);
+            int gd = r.Int("GD"), bl = r.Int("BL");
             var ids = r.All("ITID"); var cnts = r.All("ITCNT");
-            if (ids.Count != cnts.Count) throw new Rc(1);
-            int revives = 0;
+            if (gd < 0 || bl < 0 || ids.Count != cnts.Count) throw new Rc(1);
             for (int i = 0; i < ids.Count; i++) {
                 if (!int.TryParse(ids[i], out int id) || !int.TryParse(cnts[i], out int n) || n < 0) throw new Rc(1);
-                if (id == 599) revives += n;
+                if (id == 599) gd -= 3600 * n;
                 else if (id >= 510 && id < 530) u.Items[id] = Math.Max(0, u.Items.GetValueOrDefault(id) - n);
             }
-            return revives;
+            u.Pk = 0;
+            return new[] { gd, bl };
         }
 
         static int Stars(int g, int pt, bool rw) {
@@ -369,14 +372,10 @@ namespace GameServer {
 
         JsonObject PlayFinish(Req r) {
             var u = U(r); Wk(r);
-            int gn = r.Int("GN"), pk = r.Int("PK");
-            if (u.Pk == 0 || pk != u.Pk || !(gn == u.PkGn || u.PkGn == DungeonGn && gn < 0)) throw new Rc(5);
-            if (r["MD5"] != Md5($"{u.Id}_dae_{pk}_bak")) throw new Rc(2);
-            int pt = r.Int("PT"), gd = r.Int("GD"), bl = r.Int("BL");
+            int gn = r.Int("GN"), pt = r.Int("PT");
             bool rw = r.Bool("RW");
-            if (pt < 0 || gd < 0 || bl < 0) throw new Rc(1);
-            int revives = UseItems(u, r);
-            u.Pk = 0;
+            if (pt < 0) throw new Rc(1);
+            var e = EndGame(u, r, gn == u.PkGn || u.PkGn == DungeonGn && gn < 0);
             int st = 0, srwgd = 0, srwbl = 0, last = -1;
             int[] rw0 = { 0, 0 }, rw1 = { 0, 0 }, grw = { 0, 0 };
             if (gn >= 0 && gn < 40) {
@@ -392,8 +391,8 @@ namespace GameServer {
                 s.Rw |= rw; s.St = Math.Max(s.St, stars); st = s.St;
             } else if (gn == 9999) u.EndlessBest = Math.Max(u.EndlessBest, pt);
             u.WeekBest = Math.Max(u.WeekBest, pt); u.WeekSum += pt;
-            u.Gd = Math.Max(0, u.Gd + gd + srwgd - 3600 * revives);
-            u.Bl += bl + srwbl;
+            u.Gd = Math.Max(0, u.Gd + e[0] + srwgd);
+            u.Bl += e[1] + srwbl;
             foreach (var g in new[] { rw0, rw1, grw }) Grant(u, g[0], g[1], u.Chid);
             u.Gp += FinishGp;
             return Bal(u, O("RC", 0, "WK", week, "RW", rw, "RWIT0ID", rw0[0], "RWIT0CNT", rw0[1], "RWIT1ID", rw1[0], "RWIT1CNT", rw1[1], "ST", st,
@@ -412,15 +411,9 @@ namespace GameServer {
 
         JsonObject FinishDungeon(Req r) {
             var u = U(r);
-            int pk = r.Int("PK");
-            if (u.Pk == 0 || pk != u.Pk || u.PkGn != DungeonGn) throw new Rc(5);
-            if (r["MD5"] != Md5($"{u.Id}_dae_{pk}_bak")) throw new Rc(2);
-            int gd = r.Int("GD"), bl = r.Int("BL");
-            if (gd < 0 || bl < 0) throw new Rc(1);
-            int revives = UseItems(u, r);
-            u.Pk = 0;
-            u.Gd = Math.Max(0, u.Gd + gd - 3600 * revives);
-            u.Bl += bl;
+            var e = EndGame(u, r, u.PkGn == DungeonGn);
+            u.Gd = Math.Max(0, u.Gd + e[0]);
+            u.Bl += e[1];
             return Bal(u, Dungeon(u, O("RC", 0)));
         }
 

@@ -22,7 +22,7 @@ namespace GameServer {
         // lobby rows: reward and entry fee per fight type (0-1 coins, 2-3 dragonballs)
         static readonly int[] FightReward = { 1000, 4000, 10, 100 }, FightFee = { 388, 1888, 1, 18 };
         /// <summary>How long a player waits for an opponent before 10008 (match failed).</summary>
-        public int MatchWaitMs = 30000;
+        const int MatchWaitMs = 30000;
         readonly List<Conn> conns = new List<Conn>();
         readonly Dictionary<int, Conn> waiting = new Dictionary<int, Conn>();
         readonly Dictionary<int, Fight> fights = new Dictionary<int, Fight>();
@@ -82,7 +82,7 @@ namespace GameServer {
                     break;
                 case 10003:                                          // join matchmaking
                     int type = (int)a[0];
-                    foreach (var k in waiting.Where(w => w.Value == c).Select(w => w.Key).ToList()) waiting.Remove(k);
+                    Unqueue(c);
                     if (u != null) Regen(u);
                     if (u == null || type < 0 || type > 3 || (type < 2 ? u.Gd : u.Bl) <= FightFee[type] || u.Pn <= 0) { Send(c, 10008, new JsonArray()); break; }
                     if (waiting.TryGetValue(type, out var o) && o.UserId != c.UserId && Users.ContainsKey(o.UserId)) {
@@ -156,10 +156,12 @@ namespace GameServer {
             }
         }
 
+        void Unqueue(Conn c) { foreach (var k in waiting.Where(w => w.Value == c).Select(w => w.Key).ToList()) waiting.Remove(k); }
+
         /// <summary>A closed connection leaves the queue; its running fights end with its last score.</summary>
         void Drop(Conn c) {
             conns.Remove(c);
-            foreach (var k in waiting.Where(w => w.Value == c).Select(w => w.Key).ToList()) waiting.Remove(k);
+            Unqueue(c);
             foreach (var f in fights.Values.Where(f => !f.Done && f.C.Contains(c)).ToList()) {
                 int i = f.C[0] == c ? 0 : 1;
                 f.C[i] = null;

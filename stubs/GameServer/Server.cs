@@ -130,15 +130,10 @@ namespace GameServer {
                 string[] lines = Encoding.ASCII.GetString(ms.GetBuffer(), 0, end).Split("\r\n");
                 string[] first = lines[0].Split(' ');
                 int len = 0;
-                bool expect = false;
                 foreach (var l in lines.Skip(1)) {
                     int i = l.IndexOf(':');
-                    if (i < 0) continue;
-                    string k = l.Substring(0, i).Trim().ToLowerInvariant(), v = l.Substring(i + 1).Trim();
-                    if (k == "content-length") len = int.Parse(v);
-                    if (k == "expect" && v.Equals("100-continue", StringComparison.OrdinalIgnoreCase)) expect = true;
+                    if (i > 0 && l.Substring(0, i).Trim().Equals("content-length", StringComparison.OrdinalIgnoreCase)) len = int.Parse(l.Substring(i + 1));
                 }
-                if (expect && ms.Length < end + 4 + len) await s.WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
                 while (ms.Length < end + 4 + len) if (!await More(s, ms, b)) return;
                 string target = first.Length > 1 ? first[1] : "/";
                 int q = target.IndexOf('?');
@@ -216,11 +211,9 @@ namespace GameServer {
             return u;
         }
 
-        /// <summary>The session: ID must be a user and SK the key of its last login, else RC 3.</summary>
-        User U(Req r) {
-            if (Users.TryGetValue(r["ID"], out var u) && u.Sk != 0 && r["SK"] == u.Sk.ToString()) return u;
-            throw new Rc(3);
-        }
+        /// <summary>The session: ID must be a user and SK the key of its last login (else null; U: RC 3).</summary>
+        User Session(Req r) => Users.TryGetValue(r["ID"], out var u) && u.Sk != 0 && r["SK"] == u.Sk.ToString() ? u : null;
+        User U(Req r) => Session(r) ?? throw new Rc(3);
 
         void Wk(Req r) { if (r.Int("WK") != week) throw new Rc(4); }
 
@@ -240,7 +233,7 @@ namespace GameServer {
             return o;
         }
 
-        JsonObject ShopReply(User u, int itid, int cnt, int addgp = 0) => Bal(u, O("RC", 0, "ITID", itid, "ITCNT", cnt, "ADDGP", addgp));
+        JsonObject ShopReply(User u, int itid, int cnt) => Bal(u, O("RC", 0, "ITID", itid, "ITCNT", cnt, "ADDGP", 0));
         JsonObject AchReply(User u, int itid, int cnt, string result) => Bal(u, O("RC", 0, "WK", week, "ITID", itid, "ITCNT", cnt, "result", result));
 
         JsonObject Dungeon(User u, JsonObject o) {
