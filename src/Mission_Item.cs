@@ -28,12 +28,8 @@ public class Mission_Item : MonoBehaviour
 			m_label_progress.text = string.Format("{0}/{1}", _miss.ProgessOne, _miss.AllProgessOne);
 		}
 		
-		if (_miss.Mission_Award != null && _miss.Mission_Award.Count > 0)
-		{
-			Set_Award(_miss.Mission_Award[0]);
-		}
-		
-		Set_Button(_miss.Mission_State == MissionState.Reward);
+		Set_Award(_miss.Mission_Award[0]);
+		btnAward.isEnabled = (_miss.Mission_State == MissionState.Reward);
 	}
 	
 	/// <summary>
@@ -44,22 +40,12 @@ public class Mission_Item : MonoBehaviour
 		m_label_progress.text = string.Format("{0}", _data.COUNT);
 		
 		Set_Award(_data.AWARD);
-		Set_Button(_data.STATE == MonthcardState.Reward);
+		btnAward.isEnabled = (_data.STATE == MonthcardState.Reward);
 	}
 	
 	void Set_Award(MissionAward _award)
 	{
 		m_award_img.spriteName = Util_Game.Get_ItemSpriteName((int)_award.AwardType);
 		m_award_cnt.text = string.Format("x{0}", _award.AwardNumber);
-	}
-	
-	void Set_Button(bool _isActive)
-	{
-		if (btnAward == null)
-		{
-			btnAward = transform.FindChild("BtnGet").GetComponent<UIButton>();
-		}
-		
-		btnAward.isEnabled = _isActive;
 	}
 }

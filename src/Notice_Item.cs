@@ -15,18 +15,11 @@ public class Notice_Item : MonoBehaviour
 	public UILabel subtitle;
 	// 时间
 	public UILabel time;
-	// 图片
-	public UITexture texture;
 
 	public void SetData(Notice data)
 	{
 		title.text = data.Title;
 		subtitle.text = data.Subtitle;
 		time.text = data.StartTime + "-" + data.EndTime;
-		
-		if (data.Texture_2d != null)
-		{
-			texture.mainTexture = data.Texture_2d;
-		}
 	}
 }

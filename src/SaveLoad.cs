@@ -1,6 +1,5 @@
 using System.IO;
 using System.Text.Json;
-using UnityEngine;
 
 /// <summary>
 /// The local save: UserData (options, stages, selections, weekly missions and the account) kept
@@ -33,24 +32,12 @@ public class SaveLoad {
     #region .....读取/保存
     void Load_Data()
     {
-        m_data = null;
+        // A new install starts from the reset values, userid "NULL".
         string temppath = Get_Path();
         if (File.Exists(temppath))
-        {
-            try
-            {
-                m_data = JsonSerializer.Deserialize<UserData>(File.ReadAllText(temppath), m_options);
-            }
-            catch (JsonException e)
-            {
-                Debug.Log("SaveLoad: " + e.Message);
-            }
-        }
-
-        // A new install (or an unreadable file) starts from the reset values, userid "NULL".
-        if (m_data == null)
+            m_data = JsonSerializer.Deserialize<UserData>(File.ReadAllText(temppath), m_options);
+        else
             m_data = New_Data();
-        Fill_Data(m_data);
     }
 
     public void Save_Data()
@@ -74,25 +61,12 @@ public class SaveLoad {
         // 0 sound, 1 effect, 2 push, 3 quality: all on
         for (int i = 0; i < tempdata.option.Length; i++)
             tempdata.option[i] = true;
-        Fill_Data(tempdata);
+        // UserData leaves its stage and weekly entries null.
+        for (int i = 0; i < tempdata.stage_data.Length; i++)
+            tempdata.stage_data[i] = new Stage_Info();
+        for (int i = 0; i < tempdata.weekms.Length; i++)
+            tempdata.weekms[i] = new Weekms_Info();
         return tempdata;
-    }
-
-    // UserData leaves its stage and weekly entries null.
-    void Fill_Data(UserData _data)
-    {
-        for (int i = 0; i < _data.stage_data.Length; i++)
-        {
-            if (_data.stage_data[i] == null)
-                _data.stage_data[i] = new Stage_Info();
-        }
-        for (int i = 0; i < _data.weekms.Length; i++)
-        {
-            if (_data.weekms[i] == null)
-                _data.weekms[i] = new Weekms_Info();
-        }
-        if (_data.userinfo == null)
-            _data.userinfo = new UserInfo();
     }
     #endregion
 
@@ -149,9 +123,6 @@ public class SaveLoad {
         for (int i = 0; i < _week.MS.Count; i++)
         {
             MS_DATA tempms = _week.MS[i];
-            if (tempms.GN < 0 || tempms.GN >= m_data.stage_data.Length)
-                continue;
-
             int[] tempdata = m_data.stage_data[tempms.GN].data;
             tempdata[0] = tempms.MID;
             tempdata[1] = tempms.VL;
@@ -166,9 +137,6 @@ public class SaveLoad {
         for (int i = 0; i < _week.AC.Count; i++)
         {
             AC_DATA tempac = _week.AC[i];
-            if (tempac.AIDX < 0 || tempac.AIDX >= m_data.weekms.Length)
-                continue;
-
             Weekms_Info tempinfo = new Weekms_Info();
             tempinfo.data[0] = tempac.AID;
             tempinfo.data[1] = tempac.TID;

@@ -1,6 +1,5 @@
 using System.IO;
 using System.Text.Json;
-using UnityEngine;
 
 /// <summary>
 /// The second local save: OtherData (energy cost of each stage and its flags), kept as JSON in a
@@ -32,20 +31,10 @@ public class SaveLoad_Other {
 
     void Load_Data()
     {
-        m_data = null;
         string temppath = Get_Path();
         if (File.Exists(temppath))
-        {
-            try
-            {
-                m_data = JsonSerializer.Deserialize<OtherData>(File.ReadAllText(temppath), m_options);
-            }
-            catch (JsonException e)
-            {
-                Debug.Log("SaveLoad_Other: " + e.Message);
-            }
-        }
-        if (m_data == null)
+            m_data = JsonSerializer.Deserialize<OtherData>(File.ReadAllText(temppath), m_options);
+        else
             m_data = new OtherData();
     }
 
@@ -83,8 +72,7 @@ public class SaveLoad_Other {
         for (int i = 0; i < _week.MS.Count; i++)
         {
             MS_DATA tempms = _week.MS[i];
-            if (tempms.GN >= 0 && tempms.GN < m_data.stage_punch.Length)
-                m_data.stage_punch[tempms.GN] = tempms.PUNCH;
+            m_data.stage_punch[tempms.GN] = tempms.PUNCH;
         }
         m_data.save[(int)SAVEOTHER_STATE.SAVE_DATA] = 1;
         Save_Data();

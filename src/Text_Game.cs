@@ -15,29 +15,22 @@ public class Text_Game {
     {
         Dictionary<string, List<string>> temptable = new Dictionary<string, List<string>>();
         TextAsset tempasset = Resources.Load("text/" + _type.ToString(), typeof(TextAsset)) as TextAsset;
-        if (tempasset != null)
+        string[] templines = tempasset.text.Split('\n');
+        for (int i = 0; i < templines.Length; i++)
         {
-            string[] templines = tempasset.text.Split('\n');
-            for (int i = 0; i < templines.Length; i++)
-            {
-                string templine = templines[i].TrimEnd('\r');
-                int temptab = templine.IndexOf('\t');
-                if (temptab < 1)
-                    continue;
+            string templine = templines[i].TrimEnd('\r');
+            int temptab = templine.IndexOf('\t');
+            if (temptab < 1)
+                continue;
 
-                string tempkey = templine.Substring(0, temptab);
-                List<string> templist;
-                if (!temptable.TryGetValue(tempkey, out templist))
-                {
-                    templist = new List<string>();
-                    temptable.Add(tempkey, templist);
-                }
-                templist.Add(templine.Substring(temptab + 1).Replace("\\n", "\n"));
+            string tempkey = templine.Substring(0, temptab);
+            List<string> templist;
+            if (!temptable.TryGetValue(tempkey, out templist))
+            {
+                templist = new List<string>();
+                temptable.Add(tempkey, templist);
             }
-        }
-        else
-        {
-            Debug.Log("Text_Game: no text/" + _type.ToString());
+            templist.Add(templine.Substring(temptab + 1).Replace("\\n", "\n"));
         }
         m_text[_type] = temptable;
     }

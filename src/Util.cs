@@ -246,8 +246,8 @@ public class Util {
         return (int)_type - (int)MISSION_TYPE.S_WALL;
     }
 
-    // The character's colliders: its body on the object "Chr", and the magnet range
-    // "00_magnet_collider" (a child of Chr), which also picks items up.
+    // The character's body collider is the object "Chr"; its magnet range "00_magnet_collider"
+    // only pulls items toward it (game_item).
     public static bool Check_ChrBody(string _name)
     {
         return _name == "Chr";
@@ -255,7 +255,7 @@ public class Util {
 
     public static bool Check_ChrGet(string _name)
     {
-        return _name == "Chr" || _name == "00_magnet_collider";
+        return _name == "Chr";
     }
 
     public static bool Check_ChrCrash(string _name)

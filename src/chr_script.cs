@@ -26,7 +26,7 @@ public class chr_script : MonoBehaviour
 	}
 	
 	Transform myTransform;
-	Collider m_magnet;				// 자석 아이템 충돌체 "00_magnet_collider" (없어도 됨)
+	Collider m_magnet;				// 자석 아이템 충돌체 "00_magnet_collider"
 	
 	float m_hp, m_hpMax;
 	float m_vy;						// 위아래 속도
@@ -48,10 +48,7 @@ public class chr_script : MonoBehaviour
 	{
 		myTransform = transform;
 		
-		if (m_magnet == null && myTransform.FindChild("00_magnet_collider") != null)
-		{
-			m_magnet = myTransform.FindChild("00_magnet_collider").collider;
-		}
+		m_magnet = myTransform.FindChild("00_magnet_collider").collider;
 		
 		if (_isinit)
 		{
@@ -562,11 +559,7 @@ public class chr_script : MonoBehaviour
 	void Set_Magnet(bool _isActive)
 	{
 		m_magnettime = _isActive ? 5f : 0f;
-		
-		if (m_magnet != null)
-		{
-			m_magnet.enabled = _isActive;
-		}
+		m_magnet.enabled = _isActive;
 	}
 	
 	/// <summary>
