@@ -48,7 +48,7 @@ public class MenuJobsTests
 
     // A returning tourist at the main menu, past both tutorials, today's attendance and last week's
     // ranking (with no score last week its screen closes at once).
-    public static void ToMainMenu(Action<User> change = null)
+    internal static void ToMainMenu(Action<User> change = null)
     {
         Tourist(u => {
             u.Tuto = 207; u.TutoRw = true; u.Tags = "TUTORIALMENU_7"; u.AttDay = Today; u.LastWeekBest = 0;

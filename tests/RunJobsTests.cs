@@ -105,6 +105,24 @@ public class RunJobsTests
         Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", pt) + "\"", result);
     }
 
+    // 30: the result's retry button, through the retry shop, starts the next run on the server
+    [Fact]
+    public void RetryFromTheResultStartsANewRunOnTheServer()
+    {
+        var u = Returning(1000);
+        StartStage();
+        WaitFor(GAME_STATE.GAME_REVIVAL);
+        Play.Do("send 02_game_revival Set_Exit", "wait 8", "send 53_game_result_new Set_Result_Retry", "wait 1");
+        Assert.NotNull(GameObject.Find("54_game_result_shop"));
+        int energy = Lock(() => u.Pn);
+
+        Play.Do("send 54_game_result_shop Set_Retry", "wait 3");
+        Assert.Equal(energy - 1, Lock(() => u.Pn));
+        Assert.NotEqual(0, Lock(() => u.Pk));
+        Assert.Equal("Game_Main", Application.loadedLevelName);
+        Assert.Equal(GAME_STATE.GAME_MISSION, BaseGame.game_state);
+    }
+
     // 32
     [Fact]
     public void ReviveWithCoinsGoesBackIntoTheRunAndTheServerCharges()
