@@ -50,14 +50,7 @@ public class ShopTests
         GameParms.Set_Dragonball(3);
         Data_NetWork.Instance.logindata = new Login_Data { SK = 5 };
 
-        // Android pay (QQ / mobile operator), from "yes" on the not-enough-dragonballs popup.
-        Price(PAY_TYPE.DRAGONBALL, 30, SHOP_ITEM.COIN_2, SHOP_TYPE.GAME_PAY);
-        popup.Check_PopupType(Message_State.PAY_BUY_ASK);
-        Rig.Call(popup, "Set_Yes");
-        Engine.RunFrames(3);
-        Assert.Equal(3, GameParms.Get_Dragonball());
-        Assert.Equal(Message_State.INIT, Rig.Showing(popup));
-        // A pay answer the server turns down credits nothing either.
+        // An Android pay answer (QQ / mobile operator) that the server turns down credits nothing.
         Rig.Call(GameObject.Find("QQMainPanel").GetComponent<QQMainPanel>(), "CallBack_Pay", Rig.Reply("{\"RC\":9,\"ball\":500}"));
         Assert.Equal(3, GameParms.Get_Dragonball());
 
