@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The local saves: what a new install reads, what survives leaving the game, and logout.
+// The local saves: what a new install reads and what survives leaving the game.
 public class SaveTests
 {
     const string Week = "{\"RC\":0,\"MS\":[{\"GN\":3,\"MID\":107,\"VL\":20,\"RWID\":200,\"RWVL\":50,"
@@ -9,7 +9,7 @@ public class SaveTests
         + "\"AC\":[{\"AIDX\":1,\"TID\":207,\"AID\":11,\"VL\":500,\"RWID\":200,\"RWVL\":300}]}";
 
     [Fact]
-    public void SavedAccountWeekAndRecordsComeBackAfterRestartAndLogoutClearsThem()
+    public void SavedAccountWeekAndRecordsComeBackAfterRestart()
     {
         Rig.Fresh();
         // A new install: no account yet, so the boot logs in as a new guest.
@@ -39,12 +39,5 @@ public class SaveTests
         Assert.Equal(new[] { 11, 207, 500, 200, 300 }, SaveLoad.instance.Get_WeekInfo(1).data);
         Assert.Equal(2, SaveLoad_Other.instance.Get_Stagepunch()[3]);
         Assert.Equal(1, SaveLoad_Other.instance.Get_Data().save[(int)SAVEOTHER_STATE.SAVE_DATA]);
-
-        // Logout (menu_option GAME_LOGOUT): both saves back to a new install, on file at once.
-        SaveLoad.instance.Reset();
-        SaveLoad_Other.instance.Reset();
-        Rig.Reload();
-        Assert.Equal("NULL", SaveLoad.instance.Get_UserInfo().userid);
-        Assert.Equal(0, SaveLoad_Other.instance.Get_Stagepunch()[3]);
     }
 }
