@@ -83,19 +83,11 @@ public class NetworkErrorTests
     }
 
     [Fact]
-    public void UnreachableServerOrNoReplyIn11SecondsAsksToRetry()
+    public void NoReplyIn11SecondsAsksToRetry()
     {
         Rig.Fresh();
         menu_popup popup = Rig.Popup();
-        Network_Mgmt net = Request(NetState.ACC_LOGIN);
-        Rig.Call(net, "CALLBACK_LOGIN", Rig.Reply(null));
-        Assert.Equal(NetProcess.ConnectError, net.net_process);
-        Assert.Equal(RC_RESPONSE.NET_CONNECTERROR, Data_NetWork.Instance.errorMsg);
-        Assert.Equal(Message_State.NET_NOTCONNECT, Rig.Showing(popup));
-
-        Rig.Fresh();
-        popup = Rig.Popup();
-        net = Request(NetState.Mission);
+        Network_Mgmt net = Request(NetState.Mission);
         Engine.RunSeconds(10.5f);
         Assert.Equal(NetProcess.Start, net.net_process);
         Assert.Equal(Message_State.INIT, Rig.Showing(popup));

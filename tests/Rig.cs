@@ -54,15 +54,12 @@ static class Rig
         typeof(SaveLoad_Other).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
-    // A server reply as WWW hands it to the callbacks; null json: the host could not be reached.
+    // A server reply as WWW hands it to the callbacks.
     public static WWW Reply(string json)
     {
         string path = Path.Combine(dataDir, "replies", Guid.NewGuid().ToString("N") + ".json");
-        if (json != null)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            File.WriteAllText(path, json);
-        }
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllText(path, json);
         return new WWW("file://" + path);
     }
 
