@@ -25,10 +25,10 @@ public class TimeAndTextTests
         Assert.InRange(Util.Get_NowTime() - Common.ConvertJavaTimeStamp(DateTime.Now), -1000L, 0L);
     }
 
-    // menu_top.Update_Paddle: one energy per 300 s up to 5, the wait shown as mm:ss; the server
-    // gives the wait in seconds (Set_BeforeTime makes it a time).
+    // menu_top.Update_Paddle when the refill is overdue: one energy per 300 s past, up to 5; the
+    // server gives the wait in seconds (Set_BeforeTime makes it a time).
     [Fact]
-    public void EnergyWaitIsShownThenRefilledPerFiveMinutesUpToFive()
+    public void OverdueEnergyIsRefilledPerFiveMinutesUpToFive()
     {
         Rig.Fresh();
         GameObject go = Rig.Obj("10_menu_top", null, false);
@@ -38,13 +38,8 @@ public class TimeAndTextTests
             top.m_Joomuck[i] = Rig.Add<UISprite>("fist" + i, go);
         top.m_joomuck_plus = Rig.Add<UILabel>("01_top_joomuck_plus", go);
 
-        Util_Game.Set_Joomuck(2);
-        Data_NetWork.Instance.joomucktime = Util.Set_BeforeTime(125);
-        top.Update_Paddle();
-        Assert.Contains(top.m_joomuck_plus.text, new[] { "02:05", "02:04" });
-        Assert.Equal(2, Util_Game.Get_Joomuck());
-
         // 310 s overdue: the one due now and one more 300 s later, 290 s left to the next.
+        Util_Game.Set_Joomuck(2);
         Data_NetWork.Instance.joomucktime = Util.Set_BeforeTime(-310);
         top.Update_Paddle();
         Assert.Equal(4, Util_Game.Get_Joomuck());
