@@ -42,7 +42,7 @@ public class chr_script : MonoBehaviour
 	readonly float m_jumppower = 3.0f;
 	readonly float m_gravity = 9.0f;
 	readonly float m_hitdamage = 10f;		// 맞으면 깎이는 HP (먹이는 그만큼 채운다)
-	readonly float m_hpdown = 1f;			// 달리는 동안 초당 깎이는 HP
+	readonly float m_hpdown = 0.5f;			// 달리는 동안 초당 깎이는 HP (HP 50 : 100초)
 
 	public void Init_Chr(bool _isinit)
 	{

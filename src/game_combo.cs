@@ -15,7 +15,9 @@ public class game_combo : MonoBehaviour
 	{
 		m_combo = 0;
 		BaseGame.combo_time = 0;
-		BaseGame.combo_timeMax = 3f;
+		// Longer than the slowest chunk takes to pass (10.5 at 2 a second), so a wall in each
+		// chunk keeps the combo going.
+		BaseGame.combo_timeMax = 6f;
 		
 		// Get_ComboScore reads the running combo from here.
 		Util_Game.Set_SCount(SGAME_DATA.COMBO, 0);
