@@ -41,12 +41,13 @@ public class game_ui : MonoBehaviour
 	
 	/// <summary>
 	/// Distance score is the distance count times score_distance_value, as the result screen
-	/// counts it; stars are only earned in stage runs.
+	/// counts it; the total is the score mission's count; stars are only earned in stage runs.
 	/// </summary>
 	public void Update_GameScore()
 	{
 		BaseGame.score_distance = Util_Game.Get_SCount(SGAME_DATA.DISTANCE) * BaseGame.score_distance_value;
 		BaseGame.score = Util_Game.Get_TotalScore();
+		Game_Mgmt.instance.Set_Count(MCOUNT_TYPE.SCORE, BaseGame.score);
 		
 		m_label_score.text = string.Format("{0:###,###,###,##0}", BaseGame.score);
 		
