@@ -135,7 +135,7 @@ namespace GameServer {
         /// <summary>This week's stage table: MID, VL, RWID, RWVL, MID2, VL2, RWID2, RWVL2, PUNCH.</summary>
         int[] Ms(int gn) {
             int a = MTypes[(gn + week) % 6], b = MTypes[(gn + week + 3) % 6];
-            Func<int, int> goal = t => t == 102 ? 4000 + 200 * gn : t == 103 ? 15 + gn / 4 * 5 : t == 105 ? 1000 + 200 * gn : 30 + 5 * gn;
+            Func<int, int> goal = t => t == 102 ? 400 + 20 * gn : t == 103 ? 15 + gn / 4 * 5 : t == 105 ? 1000 + 200 * gn : 30 + 5 * gn;
             return new[] { a, goal(a), 200, 300 + 50 * gn, b, goal(b), 100, 1 + gn / 10, 1 };
         }
 
