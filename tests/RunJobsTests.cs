@@ -1,8 +1,8 @@
 using Xunit;
 using UnityEngine;
 
-// Jobs of a run: the tutorial, the world map, the gateway, a stage run to its result, revive, pause,
-// endless, dungeon and the rank-up popup.
+// Jobs of a run: the tutorial, the world map, the gateway, a stage run to its result, a stage cleared,
+// revive, pause, endless, dungeon and the rank-up popup.
 public class RunJobsTests
 {
     // A returning player (tutorial done, already first in the week's ranking, so that a run
@@ -121,6 +121,33 @@ public class RunJobsTests
         Assert.NotEqual(0, Lock(() => u.Pk));
         Assert.Equal("Game_Main", Application.loadedLevelName);
         Assert.Equal(GAME_STATE.GAME_MISSION, BaseGame.game_state);
+    }
+
+    // 31: played as one who sees the road: a punch as each wall or NPC comes within reach
+    [Fact]
+    public void StagePlayedWellIsClearedWithThreeStarsAndOpensTheNextStage()
+    {
+        var u = Returning(1000);
+        StartStage();
+        for (int i = 0; i < 9000 && BaseGame.game_state == GAME_STATE.GAME; i++)
+        {
+            float near = 9;
+            foreach (Component c in Object.FindObjectsOfType(typeof(game_wall)))
+                if (c.collider.enabled && c.transform.position.x > -0.3f) near = System.Math.Min(near, c.transform.position.x);
+            foreach (Component c in Object.FindObjectsOfType(typeof(game_cannon)))
+                if (c.collider.enabled && c.transform.position.x > -0.3f) near = System.Math.Min(near, c.transform.position.x - 0.1f);
+            if (near < 0.6f && BaseGame.chrscript.Chr_State != CHR_STATE.PUNCH1)
+                Play.Do("press 00_game_ui_panel/200_punch_btn", "release 00_game_ui_panel/200_punch_btn");
+            Play.Do(near < 1.5f ? "wait 0.03" : "wait 0.1");
+        }
+        Assert.Equal(GAME_STATE.GAME_CLEAR, BaseGame.game_state);
+        Assert.Equal(3, BaseGame.gameui.m_current_star);
+        Assert.True(Game_Mgmt.instance.Check_MissionResult());
+
+        Play.Do("wait 10", "click 53_game_result_new/01_result_btn_main", "wait 3", "send 11_menu_bottom Set_Start", "wait 0.5");
+        Assert.Equal(3, Lock(() => u.Stages[0].St));
+        Play.Do("click 30_world_map/stage_info_1/m_stage_btn", "wait 0.5");
+        Assert.Contains("m_label_stage \"2\"", Play.Do("show 55_game_gateway"));
     }
 
     // 32
