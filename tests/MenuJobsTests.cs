@@ -79,9 +79,12 @@ public class MenuJobsTests
     [Fact]
     public void MenuTutorialStepsToTheNoticesAndIsRecordedOnTheServer()
     {
-        Tourist(u => { u.AttDay = -1; u.Tags = null; u.LastWeekBest = 0; u.Gp = 100; });
+        // A new player: the tutorial's reward brings the points the menu tutorial's gacha draw spends.
+        lock (Play.Server.Lock)
+            Play.Server.Users.Remove(Globle.Mac);
         Play.ToMainMenu();
         Assert.Equal("欢迎来到主菜单！", Label("74_menu_toturial/explane/tutorialexplane"));
+        Assert.Equal(100, Tourist().Gp);
 
         // Steps 2 to 8, each a tap on the highlighted spot; step 6 waits for the gacha draw.
         for (int step = 2; step <= 8; step++)
@@ -90,6 +93,7 @@ public class MenuJobsTests
         Assert.NotNull(GameObject.Find("75_menu_notice/List"));
         Assert.Equal("TUTORIALMENU_7", Tourist().Tags);
         Assert.Equal(207, Tourist().Tuto);
+        Assert.Equal(0, Tourist().Gp);
     }
 
     // 11

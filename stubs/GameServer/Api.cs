@@ -479,8 +479,8 @@ namespace GameServer {
             var u = U(r);
             if (u.TutoRw) throw new Rc(1);
             u.TutoRw = true;
-            u.Gd += 3000;
-            return ShopReply(u, 200, 3000);
+            u.Gd += 3000; u.Gp += GambleCost;                      // the menu tutorial's gacha draw
+            return ShopReply(u, 200, 3000, GambleCost);
         }
 
         JsonObject RevRw(Req r) {

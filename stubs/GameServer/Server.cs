@@ -233,7 +233,7 @@ namespace GameServer {
             return o;
         }
 
-        JsonObject ShopReply(User u, int itid, int cnt) => Bal(u, O("RC", 0, "ITID", itid, "ITCNT", cnt, "ADDGP", 0));
+        JsonObject ShopReply(User u, int itid, int cnt, int addgp = 0) => Bal(u, O("RC", 0, "ITID", itid, "ITCNT", cnt, "ADDGP", addgp));
         JsonObject AchReply(User u, int itid, int cnt, string result) => Bal(u, O("RC", 0, "WK", week, "ITID", itid, "ITCNT", cnt, "result", result));
 
         JsonObject Dungeon(User u, JsonObject o) {
