@@ -203,6 +203,20 @@ public class MenuJobsTests
         }
     }
 
+    // 15: a content notice opens its text
+    [Fact]
+    public void ContentNoticeOpensItsText()
+    {
+        ToMainMenu();
+        Notice_Item notice = Row<Notice_Item>("75_menu_notice/List", n => n.is_rank == 0);
+        notice.transform.Find("Button").gameObject.SendMessage("OnClick");
+        Play.Do("wait 1");
+        Assert.Null(GameObject.Find("75_menu_notice/List"));
+        ContentItem content = Row<ContentItem>("75_menu_notice/Content", c => true);
+        Assert.Equal(notice.title.text, content.title.text);
+        Assert.NotEqual("", content.content.text);
+    }
+
     // 24
     [Fact]
     public void AchievementRewardIsCollectedFromTheServer()

@@ -242,7 +242,9 @@ namespace GameServer {
             U(r);
             string Date(long t) => DateTime.UnixEpoch.AddSeconds(t).ToString("yyyy-MM-dd HH:mm:ss");
             return O("RC", 0, "acboardlist", new[] { O("id", 1, "title", "每周冲榜", "content", "本周累计得分最高的玩家可获得如意珠奖励",
-                "start_time", Date(WeekEnd - 7 * 86400), "end_time", Date(WeekEnd), "img", "", "reward", "100,10", "subtitle", "累计得分", "is_rank", 1) });
+                "start_time", Date(WeekEnd - 7 * 86400), "end_time", Date(WeekEnd), "img", "", "reward", "100,10", "subtitle", "累计得分", "is_rank", 1),
+                O("id", 2, "title", "每日签到", "content", "每天登录即可签到领取奖励，连续签到第七天可获得如意珠10颗",
+                "start_time", Date(WeekEnd - 7 * 86400), "end_time", Date(WeekEnd), "img", "notice_attend", "reward", "", "subtitle", "签到奖励", "is_rank", 0) });
         }
 
         // ---- tasks, attendance, month card ----
