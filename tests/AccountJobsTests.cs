@@ -88,15 +88,14 @@ public class AccountJobsTests
     {
         Options();
         Play.Do("send 15_menu_option ShowAC");
-        UILabel code = GameObject.Find("15_menu_option/AC_label").GetComponent<UILabel>();
-        code.text = "NO-SUCH-CODE";
-        Assert.Contains("AC_MSG \"激活码无效\"", Play.Do("send 15_menu_option SetAC", "wait 0.2", "show 15_menu_option"));
+        Assert.Contains("AC_MSG \"激活码无效\"", Play.Do("type 15_menu_option/AC_label NO-SUCH-CODE", "send 15_menu_option SetAC", "wait 0.2", "show 15_menu_option"));
 
         string gift = "GIFT" + Guid.NewGuid().ToString("N").Substring(0, 8);
         Play.Server.AddCode(gift, 201, 1);
         int mails = Play.User.Mails.Count;
-        code.text = gift;
-        Assert.Contains("AC_MSG \"请到邮件收取奖励\"", Play.Do("send 15_menu_option SetAC", "wait 0.2", "show 15_menu_option"));
+        Assert.Contains("AC_MSG \"请到邮件收取奖励\"", Play.Do("type 15_menu_option/AC_label " + gift, "send 15_menu_option SetAC", "wait 0.2", "show 15_menu_option"));
+        // once a player
+        Assert.Contains("AC_MSG \"激活码已使用\"", Play.Do("send 15_menu_option SetAC", "wait 0.2", "show 15_menu_option"));
         lock (Play.Server.Lock) Assert.Equal(mails + 1, Play.User.Mails.Count);
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -41,6 +42,43 @@ public class LoginJobsTests
         string shown = Play.Do("wait 3", "show UIMessage");
         Assert.DoesNotContain("有新版本", shown);
         Assert.Contains("\"游客登录\"", shown);
+    }
+
+    // 1
+    [Fact]
+    public void ANewerVersionIsDownloadedAndHandedToTheInstaller()
+    {
+        Play.Server.Version = "1.2.0";
+        try
+        {
+            Play.Boot();
+            Assert.Contains("text \"有新版本可以更新啦！\"", Play.Do("wait 3", "show UIMessage"));
+            string apk = Globle.WriteablePath + "/Bird.apk";
+            Assert.Contains("Android installer: " + apk, Play.Do("click UIMessage/Message/Yes", "wait 1"));
+            Assert.StartsWith("runner-game 1.2.0", File.ReadAllText(apk));
+        }
+        finally
+        {
+            Play.Server.Version = GameServer.Server.ClientVersion;
+        }
+    }
+
+    // 1: put off at the logo, the update is asked for again by the title's login
+    [Fact]
+    public void APutOffUpdateIsAskedForAtTheTitle()
+    {
+        Play.Server.Version = "1.2.0";
+        try
+        {
+            Play.Boot();
+            Play.Do("wait 3", "click UIMessage/Message/No", "wait 1", "click UIMessage/Message/ok", "wait 5");
+            Assert.Equal("Menu_Title", Application.loadedLevelName);
+            Assert.Equal(Message_State.NET_VERSIONUP, Rig.Showing(menu_popup.instance));
+        }
+        finally
+        {
+            Play.Server.Version = GameServer.Server.ClientVersion;
+        }
     }
 
     // 3

@@ -28,7 +28,7 @@ namespace GameServer {
             routes = new Dictionary<string, Func<Req, JsonObject>> {
                 ["login/userLogin"] = UserLogin, ["login/tryPlay"] = TryPlay, ["login/checkUsername"] = CheckUsername,
                 ["login/userRegist"] = UserRegist, ["login/bind"] = Bind,
-                ["acc/clientinfo"] = r => O("RC", 0), ["acc/version"] = r => O("RC", 0, "version", Version, "url", ""),
+                ["acc/clientinfo"] = r => O("RC", 0), ["acc/version"] = r => O("RC", 0, "version", Version, "url", Version == ClientVersion ? "" : $"http://play.server.example:{HttpPort}{PackagePath}"),
                 ["acc/login"] = AccLogin, ["acc/notice"] = Notice, ["week/getWeek"] = GetWeek, ["fr/info"] = FrInfo,
                 ["acc/getmonthcard"] = r => { var u = U(r); return O("RC", 0, "lastCount", u.CardDays, "todayState", CardState(u)); },
                 ["acc/grankreward"] = r => { var u = U(r); return O("RC", 0, "isgetreward", u.RankRwGot, "rank", u.LastWeekRank); },

@@ -63,7 +63,10 @@ namespace GameServer {
         /// <summary>The fight socket port: the same value as NetSocket's port constant in src/NetSocket.cs
         /// (the server can't reference the game assembly).</summary>
         public const int SocketPort = 9000;
-        public const string Version = "1.1.1";
+        public const string ClientVersion = "1.1.1", PackagePath = "/download/Bird.apk";
+        /// <summary>The version the server publishes: the client's own unless it is started with a newer one,
+        /// whose package it then serves at PackagePath.</summary>
+        public string Version = ClientVersion;
         const int MaxPn = 5, PnSec = 300, DLimit = 3, DPunch = 1, GambleCost = 100;
 
         public readonly object Lock = new object();
@@ -139,13 +142,23 @@ namespace GameServer {
                 int q = target.IndexOf('?');
                 var form = Form(q < 0 ? "" : target.Substring(q + 1));
                 form.AddRange(Form(Encoding.UTF8.GetString(ms.GetBuffer(), end + 4, len)));
-                var (status, json) = Handle(q < 0 ? target : target.Substring(0, q), form);
-                byte[] body = Encoding.UTF8.GetBytes(json);
-                string head = $"HTTP/1.1 {status} {(status == 200 ? "OK" : "Not Found")}\r\nContent-Type: application/json; charset=utf-8\r\n" +
+                string path = q < 0 ? target : target.Substring(0, q), type = "application/json; charset=utf-8";
+                int status = 200;
+                byte[] body;
+                if (path == PackagePath && Version != ClientVersion) { body = Package(); type = "application/vnd.android.package-archive"; }
+                else { string json; (status, json) = Handle(path, form); body = Encoding.UTF8.GetBytes(json); }
+                string head = $"HTTP/1.1 {status} {(status == 200 ? "OK" : "Not Found")}\r\nContent-Type: {type}\r\n" +
                               $"Content-Length: {body.Length}\r\nConnection: close\r\n\r\n";
                 await s.WriteAsync(Encoding.ASCII.GetBytes(head));
                 await s.WriteAsync(body);
             } catch (Exception e) when (e is IOException || e is FormatException || e is ObjectDisposedException) { }
+        }
+
+        /// <summary>The newer version's package: a stand-in holding its name and version, 64 KB long.</summary>
+        byte[] Package() {
+            var b = new byte[64 * 1024];
+            Encoding.UTF8.GetBytes($"runner-game {Version}\n").CopyTo(b, 0);
+            return b;
         }
 
         static async Task<bool> More(Stream s, MemoryStream ms, byte[] b) {

@@ -59,15 +59,19 @@ namespace com.unity3d.player
 
 namespace updata.com.updataproject
 {
-    // The APK installer: nothing is installed here.
+    // The APK installer: it is handed the downloaded package, and nothing is installed here.
     public class AutoInstall
     {
+        private static string url;
+
         public static void setUrl(string url)
         {
+            AutoInstall.url = url;
         }
 
         public static void install(object activity)
         {
+            Debug.Log("Android installer: " + url + " (not installed)");
         }
     }
 }
