@@ -122,18 +122,18 @@ public class LoginJobsTests
 
     // 6
     [Fact]
-    public void TheAnySdkChannelGoesOnWithoutAnAccount()
+    public void TheAnySdkChannelSignsInTheDevicesAccountAndReachesTheMainMenu()
     {
         PlatformChannel platform = Globle.Platform_Channel;
         string channel = Globle.Channel;
         try
         {
             Globle.Platform_Channel = PlatformChannel.AnySDK;
-            Play.Boot();
-            Play.Do("wait 3");
-            Assert.Equal("Menu_Splash", Application.loadedLevelName);
-            Assert.Equal(anysdk.AnySDK.getChannelId(), Globle.Channel);
-            Assert.Equal("", Globle.User_Info.userid);
+            Play.ToMainMenu();
+            Assert.True(Application.loadedLevelName == "Menu_Main", Play.Screen.ToString());
+            Assert.Equal(SystemInfo.deviceUniqueIdentifier, Globle.User_Info.userid);
+            Assert.False(Globle.is_tourist);
+            Assert.Equal(anysdk.AnySDK.getChannelId(), Play.User.Channel);
         }
         finally
         {

@@ -1,4 +1,4 @@
-// Stands in for the AnySDK for Unity plug-in (namespace anysdk): no account signs in, and nothing is paid unless a test turns AnySDKIAP.answerPaid on.
+// Stands in for the AnySDK for Unity plug-in (namespace anysdk): the device's account signs in, and nothing is paid unless a test turns AnySDKIAP.answerPaid on.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -29,10 +29,10 @@ namespace anysdk
 
     public class AnySDKUser
     {
-        // Sign-in reports that no account signed in: the login answer carries no account.
+        // Sign-in reports the device's account signed in: its id and name come from the device.
         public static void login()
         {
-            AnySDK.Answer("LoginCall", "{}");
+            AnySDK.Answer("LoginCall", "{\"id\":\"" + SystemInfo.deviceUniqueIdentifier + "\",\"name\":\"" + SystemInfo.deviceName + "\",\"avatar\":\"\"}");
         }
 
         public static bool isFunctionSupported(string functionName)

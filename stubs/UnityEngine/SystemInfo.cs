@@ -9,18 +9,20 @@ namespace UnityEngine
     {
         static string id;
 
-        // A stable hex id for this machine and user (Unity gives a per-device hash).
+        // A stable hex id for this machine, user and save folder (Unity gives a per-device hash; each save folder is a device).
         public static string deviceUniqueIdentifier
         {
             get
             {
                 if (id == null)
                 {
-                    byte[] h = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName));
+                    byte[] h = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName + "/" + Application.persistentDataPath));
                     id = Convert.ToHexString(h).ToLowerInvariant();
                 }
                 return id;
             }
         }
+
+        public static string deviceName { get { return Environment.MachineName; } }
     }
 }
