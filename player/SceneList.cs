@@ -43,6 +43,7 @@ Sound_Control: Sound_Control AudioSource
 65_achievement_popup: menu_achievement
 UIMessage: UIMessage
 UIMessageOther: UIMessageOther
+AnySDKMain: anysdk.AnySDKInterface
 10_menu_top!: menu_top
 11_menu_bottom!: menu_bottom
 12_menu_main!: menu_main
@@ -95,6 +96,7 @@ GameEffect_Manager: effect_font
 66_worldmap_success_popup: menu_gameclear
 UIMessage: UIMessage
 UIMessageOther: UIMessageOther
+AnySDKMain: anysdk.AnySDKInterface
 00_game_ready: menu_ready
 00_game_ui_panel: game_ui | 03_mission_text_title+UILabel, 04_mission_text_sub+UILabel, 05_mission_mark+UISprite,
     13_mission_text_title+UILabel, 14_mission_text_sub+UILabel, 15_mission_mark+UISprite
