@@ -219,7 +219,7 @@ menu_message | m_message_item~item_message
 menu_wmission | achievementGrid=Content 1/UIGrid, missionGrid=Content 2/UIGrid, activityGrid=Content 3/UIGrid,
     Content 1/UIGrid+UIGrid, Content 2/UIGrid+UIGrid, Content 3/UIGrid+UIGrid, Content 3/UIGrid/monthcard+Mission_Item,
     multiPrefab~Mission_Item, singlePrefab~Mission_Item, btn_new*3, btn_new_*+UILabel+TweenAlpha
-Mission_Item | BtnGet+UIButton
+Mission_Item | BtnGet+UIButton, btnAward=BtnGet
 menu_lastrank | m_item_obj~item_lastrank, m_itemsprite*4, m_itemlabel*4
 menu_invate | m_item_obj~item_invate, m_complite_img*4, m_gauge_label*4, m_item_label*4
 item_invate | m_sendbtn/Label+UILabel, m_sendbtn>Send_ItemBtn

@@ -203,9 +203,12 @@ public class MenuJobsTests
     [Fact]
     public void AchievementRewardIsCollectedFromTheServer()
     {
-        ToMainMenu(u => u.Tasks[4] = new[] { 20000, 1 });
+        ToMainMenu(u => { u.Tasks[3] = new[] { 0, 0 }; u.Tasks[4] = new[] { 20000, 1 }; });
         int coins = Tourist().Gd;
-        Play.Do("send 11_menu_bottom Set_Mission", "wait 1", "click 17_menu_wmission/Content 1/UIGrid/4/BtnGet", "wait 1");
+        Play.Do("send 11_menu_bottom Set_Mission", "wait 1");
+        // An unfinished one can't be collected.
+        Assert.Contains("is disabled", Play.Do("click 17_menu_wmission/Content 1/UIGrid/3/BtnGet"));
+        Play.Do("click 17_menu_wmission/Content 1/UIGrid/4/BtnGet", "wait 1");
         // 长跑达人: 3000 coins.
         Assert.Equal(2, Tourist().Tasks[4][1]);
         Assert.Equal(coins + 3000, Tourist().Gd);
