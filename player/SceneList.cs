@@ -214,7 +214,7 @@ menu_chr | chr_obj*5, chr_obj_*/btn+UIButton, item_obj*4, item_obj_*/20_main_ite
     00_menu_chr_info/06_chr_info_lv_bg01+UISprite, 00_menu_chr_info/06_chr_info_lv_bg02+UISprite,
     00_menu_chr_info/07_chr_info_hp_value+UILabel, 00_menu_chr_info/08_chr_icon_lock+UISprite,
     00_menu_chr_info/06_chr_info_lv_img+UISprite, 00_menu_chr_back, 70_main_buy_btn+UIButton
-menu_option | m_button*4, m_button_*/Label+UILabel, m_button_*/Background+UISprite, content*2
+menu_option | m_button*4, m_button_*/Label+UILabel, m_button_*/Background+UISprite, content*2, AC_label+UIInput
 menu_message | m_message_item~item_message
 menu_wmission | achievementGrid=Content 1/UIGrid, missionGrid=Content 2/UIGrid, activityGrid=Content 3/UIGrid,
     Content 1/UIGrid+UIGrid, Content 2/UIGrid+UIGrid, Content 3/UIGrid+UIGrid, Content 3/UIGrid/monthcard+Mission_Item,

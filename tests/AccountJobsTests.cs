@@ -87,15 +87,13 @@ public class AccountJobsTests
     public void AnActivationCodeIsRedeemedOnlyWhenTheServerKnowsIt()
     {
         Options();
-        Play.Do("send 15_menu_option ShowAC");
-        UILabel code = GameObject.Find("15_menu_option/AC_label").GetComponent<UILabel>();
-        code.text = "NO-SUCH-CODE";
+        Play.Do("send 15_menu_option ShowAC", "type 15_menu_option/AC_label NO-SUCH-CODE");
         Assert.Contains("AC_MSG \"激活码无效\"", Play.Do("send 15_menu_option SetAC", "wait 0.2", "show 15_menu_option"));
 
         string gift = "GIFT" + Guid.NewGuid().ToString("N").Substring(0, 8);
         Play.Server.AddCode(gift, 201, 1);
         int mails = Play.User.Mails.Count;
-        code.text = gift;
+        Play.Do("type 15_menu_option/AC_label " + gift);
         Assert.Contains("AC_MSG \"请到邮件收取奖励\"", Play.Do("send 15_menu_option SetAC", "wait 0.2", "show 15_menu_option"));
         lock (Play.Server.Lock) Assert.Equal(mails + 1, Play.User.Mails.Count);
     }
