@@ -313,6 +313,7 @@ public static partial class Scenes
     //   path, path!, path+T+T2      children by name (! = inactive), with components
     //   path#tag@x y z@x y z        ... with a tag, a local position and a local scale
     //   field=path                  the field refers to that object (or its component of the field's type)
+    //                               (path:Type.field=path on another object)
     //   field=@member               an array field: the roots named by the string[] member, in its order
     //   field*N                     an array field of N blank elements (children field_0 ...)
     //   field=path;path             an array field of those objects
@@ -339,7 +340,9 @@ public static partial class Scenes
             int eq = d.IndexOf('=');
             if (eq >= 0)
             {
-                FieldInfo f = Need(comps, d.Substring(0, eq).Trim(), out owner);
+                Component[] on = comps;
+                string field = On(go, ref on, d.Substring(0, eq).Trim());
+                FieldInfo f = Need(on, field, out owner);
                 string target = d.Substring(eq + 1).Trim();
                 List<GameObject> objs = new List<GameObject>();
                 if (target.StartsWith("@"))
@@ -420,17 +423,22 @@ public static partial class Scenes
         return t == typeof(GameObject) ? go : Made(go, t, 0);
     }
 
+    // "path:Type.rest": rest, on that component of that object (made when missing) instead of comps.
+    static string On(GameObject go, ref Component[] comps, string chain)
+    {
+        int colon = chain.LastIndexOf(':');
+        if (colon <= 0)
+            return chain;
+        string[] tm = chain.Substring(colon + 1).Split(new char[] { '.' }, 2);
+        comps = new Component[] { Made(Path(go, chain.Substring(0, colon)), FindType(tm[0]), 0) };
+        return tm[1];
+    }
+
     // chain: field.member... on comps (or path:Type.member on that object); the last member a field or property.
     static void SetValue(GameObject go, Component[] comps, string chain, string value)
     {
         Component owner;
-        int colon = chain.LastIndexOf(':');
-        if (colon > 0)
-        {
-            string[] tm = chain.Substring(colon + 1).Split(new char[] { '.' }, 2);
-            comps = new Component[] { Made(Path(go, chain.Substring(0, colon)), FindType(tm[0]), 0) };
-            chain = tm[1];
-        }
+        chain = On(go, ref comps, chain);
         string[] names = chain.Split('.');
         Need(comps, names[0], out owner);
         object on = owner;

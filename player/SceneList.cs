@@ -252,7 +252,12 @@ menu_gacha | m_gacha_box*3, m_gacha_box_*/00_box_open_fx+UISprite+TweenAlpha, m_
     m_item_obj_*/04_gacha_icon+UISprite
 menu_overrank_popup | myrank+TweenPosition+item_rank, friendrank+TweenPosition+item_rank
 menu_welfare | BuyMounthCard_btn+UIButton, BuyMounthCard_btn/popup_buy_sprite+UISprite, ReceiveRank_btn+UIButton,
-    ReceiveRank_btn/popup_buy_sprite+UISprite, WelfareContent*2, ReceiveRank_btn>ReceiveReward
+    ReceiveRank_btn/popup_buy_sprite+UISprite, WelfareContent*2, ReceiveRank_btn>ReceiveReward,
+    Tabs/MonthCard+UICheckbox+UICheckboxControlledObject, Tabs/MonthCard:UICheckbox.radioButtonRoot=Tabs,
+    Tabs/MonthCard:UICheckboxControlledObject.target=WelfareContent_0, Tabs/MonthCard>ShowMonthCard,
+    Tabs/RankAward+UICheckbox+UICheckboxControlledObject, Tabs/RankAward:UICheckbox.radioButtonRoot=Tabs,
+    Tabs/RankAward:UICheckboxControlledObject.target=WelfareContent_1, Tabs/RankAward>ShowRankAward,
+    Tabs/RankAward:UICheckbox.startsChecked:=false
 Tutorial_Menu_Control | tutorialexplane=explane/tutorialexplane, tutorial_btn+tutorial_menutouch
 menu_bindaccount | btnBind>Set_Bind, btnReturn>Set_Cancel
 menu_pause | m_mainbtn>Set_Mainmneu

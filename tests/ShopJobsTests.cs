@@ -141,12 +141,10 @@ public class ShopJobsTests
     public void WeeklyRankRewardIsCollected()
     {
         MenuJobsTests.ToMainMenu(u => { u.LastWeekRank = 2; u.RankRwGot = false; u.Bl = 5; });
-        Play.Do("send 11_menu_bottom Set_Welfare");
-        // The rank tab.
-        menu_welfare welfare = GameObject.Find("70_menu_Welfare").GetComponent<menu_welfare>();
-        welfare.WelfareContent[0].SetActive(false);
-        welfare.WelfareContent[1].SetActive(true);
-        Play.Do("send 70_menu_Welfare ShowRankAward", "click 70_menu_Welfare/ReceiveRank_btn", "wait 1");
+        // The rank tab shows last week's rank.
+        Play.Do("send 11_menu_bottom Set_Welfare", "wait 0.2", "click 70_menu_Welfare/Tabs/RankAward");
+        Assert.Equal("2", MenuJobsTests.Label("70_menu_Welfare/rank"));
+        Play.Do("click 70_menu_Welfare/ReceiveRank_btn", "wait 1");
         // Second to fourth of last week: 5 dragonballs.
         Assert.True(Me.RankRwGot);
         Assert.Equal(10, Me.Bl);

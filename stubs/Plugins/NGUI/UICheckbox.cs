@@ -1,0 +1,67 @@
+// Stands in for NGUI's UICheckbox (with a radio button root, one of a group of tabs) and
+// UICheckboxControlledObject (the object shown while its checkbox is checked).
+using UnityEngine;
+
+public class UICheckbox : MonoBehaviour
+{
+    public GameObject eventReceiver;
+    public string functionName = "OnActivate";
+    public bool startsChecked = true;
+    public Transform radioButtonRoot;
+
+    bool mChecked = true;
+    bool mStarted;
+
+    public bool isChecked
+    {
+        get { return mChecked; }
+        set { if (radioButtonRoot == null || value || !mStarted) Set(value); }
+    }
+
+    void Start()
+    {
+        if (eventReceiver == null) eventReceiver = gameObject;
+        mChecked = !startsChecked;
+        mStarted = true;
+        Set(startsChecked);
+    }
+
+    void OnClick()
+    {
+        if (enabled) isChecked = !isChecked;
+    }
+
+    // Checking one of a radio group unchecks the others; the receiver hears of each change.
+    void Set(bool state)
+    {
+        if (!mStarted)
+        {
+            mChecked = startsChecked = state;
+        }
+        else if (mChecked != state)
+        {
+            if (radioButtonRoot != null && state)
+                foreach (UICheckbox cb in radioButtonRoot.gameObject.GetComponentsInChildren<UICheckbox>(true))
+                    if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.Set(false);
+            mChecked = state;
+            if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, mChecked);
+        }
+    }
+}
+
+public class UICheckboxControlledObject : MonoBehaviour
+{
+    public GameObject target;
+    public bool inverse;
+
+    void OnEnable()
+    {
+        UICheckbox chk = GetComponent<UICheckbox>();
+        if (chk != null) OnActivate(chk.isChecked);
+    }
+
+    void OnActivate(bool isActive)
+    {
+        if (enabled && target != null) target.SetActive(inverse ? !isActive : isActive);
+    }
+}
