@@ -41,6 +41,7 @@ Ui_Control: Ui_Control | m_uiObj=@_name
 Sound_Control: Sound_Control AudioSource
 60_menu_popup: menu_popup
 65_achievement_popup: menu_achievement
+QQMainPanel: QQMainPanel
 UIMessage: UIMessage
 UIMessageOther: UIMessageOther
 10_menu_top!: menu_top

@@ -121,6 +121,18 @@ public class ShopJobsTests
         Balances(Me);
     }
 
+    // 21
+    [Fact]
+    public void APaidAnswerFromTheAndroidPayIsCreditedInTheMenu()
+    {
+        MenuJobsTests.ToMainMenu(u => u.Bl = 3);
+        Play.Server.SetPaid(Me.Id, 60);
+        Play.Do("send QQMainPanel AndroidCallUnity_Pay {\"PayType\":\"Mobile\",\"AppID\":\"1\",\"OrderID\":\"7\",\"TradeID\":\"7\",\"OrderType\":\"1\"}",
+            "wait 1");
+        Assert.Equal(63, Me.Bl);
+        Balances(Me);
+    }
+
     // 22
     [Fact]
     public void MonthCardNoticeFromTheGameIsNotCreditedByTheServer()
