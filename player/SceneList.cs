@@ -71,7 +71,7 @@ UIMessageOther: UIMessageOther
 59_game_gateway_dungeon!: menu_gateway_dungeon
 67_gacha_page!: menu_gacha
 68_overrank_popup!: menu_overrank_popup
-69_menu_BindAccount!: menu_bindaccount
+69_menu_BindAccount: menu_bindaccount | @1110 0 -5
 70_menu_Welfare!: menu_welfare | wMission=/17_menu_wmission
 74_menu_toturial!: Tutorial_Menu_Control
 71_menu_infinity!: menu_infinity

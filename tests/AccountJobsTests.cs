@@ -98,6 +98,34 @@ public class AccountJobsTests
         lock (Play.Server.Lock) Assert.Equal(mails + 1, Play.User.Mails.Count);
     }
 
+    // 43
+    [Fact]
+    public void AGuestBindsANameAndLogsInWithIt()
+    {
+        string name = "bound" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        // The account scene's quick login makes a guest; past both tutorials, the guest reaches the main menu.
+        Play.Boot();
+        Application.LoadLevel(Scene_Type.LoginSystem.ToString());
+        Play.Do("wait 0.1", "click MainPanel/BtnQuick", "wait 0.2");
+        string guest = SaveLoad.instance.Get_UserInfo().userid;
+        MenuJobsTests.Other(guest, u => { u.Tuto = 207; u.TutoRw = true; u.Tags = "TUTORIALMENU_7"; u.AttDay = MenuJobsTests.Today; });
+        Play.Do("wait 5");
+
+        const string panel = "69_menu_BindAccount/";
+        Play.Do("send 69_menu_BindAccount BindPanelOn", "type " + panel + "userName " + name, "click " + panel + "userName", "wait 0.2",
+            "type " + panel + "password secret1", "type " + panel + "againPassword secret2", "click " + panel + "btnBind");
+        Assert.Contains("errorMessage \"*两次输入密码不一致！\"", Play.Do("show 69_menu_BindAccount"));
+        Play.Do("type " + panel + "againPassword secret1", "type " + panel + "nickName " + name, "click " + panel + "btnBind", "wait 0.5");
+        Assert.Equal(name, SaveLoad.instance.Get_UserInfo().username);
+
+        Play.Boot();
+        Application.LoadLevel(Scene_Type.LoginSystem.ToString());
+        Play.Do("wait 0.1", "click MainPanel/BtnLogin", "wait 0.1", "type LoginPanel/username " + name, "type LoginPanel/password secret1",
+            "click LoginPanel/BtnLogin", "wait 0.2");
+        Assert.Equal("Menu_Splash", Application.loadedLevelName);
+        Assert.Equal(guest, SaveLoad.instance.Get_UserInfo().userid);
+    }
+
     // 47
     [Fact]
     public void TheBackKeyOnTheMainMenuOffersToLeaveAndYesQuits()
