@@ -137,12 +137,12 @@ TouchArea: tutorial_touch BoxCollider
 60_menu_popup: menu_popup
 53_game_result_new!: menu_result_new
 54_game_result_shop!: menu_result_shop | 01_result_btn_skill+UIButton, 60_main_skill_1+UIButton, 20_result_shop_buy+UIButton
-// The course: the event zones the bird runs into, in the order of the tutorial's steps.
-map0: | TUTORIAL_2_0+game_event#event@4 0 2.5@1 10 20, TUTORIAL_5+game_event#event@8 0 2.5@1 10 20,
-    TUTORIAL_6+game_event#event@12 0 2.5@1 10 20, TUTORIAL_8+game_event#event@16 0 2.5@1 10 20,
-    TUTORIAL_9+game_event#event@20 0 2.5@1 10 20, TUTORIAL_12+game_event#event@24 0 2.5@1 10 20,
-    TUTORIAL_14+game_event#event@28 0 2.5@1 10 20, TUTORIAL_17+game_event#event@32 0 2.5@1 10 20,
-    TUTORIAL_18+game_event#event@36 0 2.5@1 10 20, TUTORIAL_20+game_event#event@40 0 2.5@1 10 20
+// The course: past the opening flight, the event zones the bird runs into, in the order of the tutorial's steps.
+map0: | TUTORIAL_2_0+game_event#event@8 0 2.5@1 10 20, TUTORIAL_5+game_event#event@12 0 2.5@1 10 20,
+    TUTORIAL_6+game_event#event@16 0 2.5@1 10 20, TUTORIAL_8+game_event#event@20 0 2.5@1 10 20,
+    TUTORIAL_9+game_event#event@24 0 2.5@1 10 20, TUTORIAL_12+game_event#event@28 0 2.5@1 10 20,
+    TUTORIAL_14+game_event#event@32 0 2.5@1 10 20, TUTORIAL_17+game_event#event@36 0 2.5@1 10 20,
+    TUTORIAL_18+game_event#event@40 0 2.5@1 10 20, TUTORIAL_20+game_event#event@44 0 2.5@1 10 20
 
 [classes]
 UIMessage | Message!, ok=Message/ok, Yes=Message/Yes, No=Message/No, title=Message/title, text=Message/text,

@@ -39,11 +39,23 @@ public class RunJobsTests
 
     // 9
     [Fact]
-    public void TutorialReportsItsProgressAndRewardAndEndsInTheMainMenu()
+    public void TutorialIsPlayedByTapsFromTheWelcomeAndEndsInTheMainMenu()
     {
         lock (Play.Server.Lock)
             Play.Server.Users.Remove(Globle.Mac);
-        Play.ToMainMenu();
+        Play.Boot();
+        const string tap = "press TouchArea", up = "release TouchArea", popup = "show 50_tutorial_popup";
+        // After the opening flight: the welcome, then the punch and the jump lessons as the bird runs into them.
+        Assert.Contains("欢迎！", Play.Do("wait 3", "click UIMessage/Message/ok", "wait 5", popup));
+        Assert.Contains("攻击按钮", Play.Do(tap, up, "wait 3", popup));
+        Assert.Contains("跳跃按钮", Play.Do(tap, up, "wait 5", popup));
+        // Holding the jump, the jump gauge, the warp; after the warp's second explanation the bird waits for a jump.
+        Play.Do(tap, up, "wait 5", tap, up, "wait 5", tap, up, "wait 5", tap, up, "wait 1", tap, up, "wait 1",
+            "press 00_game_ui_panel/201_jump_btn", "release 00_game_ui_panel/201_jump_btn", "wait 5");
+        // The coins, the gauges and the reward, then the result screen's main-menu button.
+        for (int i = 0; i < 11; i++)
+            Play.Do(tap, up, "wait 1");
+        Play.Do("wait 6", "click 53_game_result_new/01_result_btn_main", "wait 3");
 
         Assert.True(Application.loadedLevelName == "Menu_Main", Play.Screen.ToString());
         lock (Play.Server.Lock)
