@@ -264,8 +264,8 @@ menu_bindaccount | btnBind>Set_Bind, btnReturn>Set_Cancel
 menu_pause | m_mainbtn>Set_Mainmneu
 menu_revival | m_free_btn>Set_FreeItem
 menu_infinity | RankGrid+UIGrid, rank_item~item_infinity
-item_infinity | rank_reward_btn+UIButton, rank_reward_btn/02_rank_btn_arrow+UISprite, rank_inviate_btn+UIButton,
-    m_sendbtn/Label+UILabel
+item_infinity | m_awardbtn=rank_reward_btn, rank_reward_btn/02_rank_btn_arrow+UISprite, m_sendbtn=rank_inviate_btn,
+    rank_inviate_btn/Label+UILabel
 menu_fight | fightGrid+UIGrid, fightPrefab~item_fight
 menu_match | Match_Panel*3, match_serch+Animation
 menu_notice | grid=List/grid, Content+NoticeContent, Content!, Flag+NoticeRank, Flag!, Notice~Notice_Item

@@ -197,6 +197,20 @@ public class RunJobsTests
         Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", best) + "\"", result);
     }
 
+    // 34
+    [Fact]
+    public void EndlessRankingRewardIsCollectedOnce()
+    {
+        var u = Returning(1000, x => x.EndlessBest = int.MaxValue);
+        string button = "click 71_menu_infinity/RankGrid/1/rank_reward_btn";
+        Play.Do("send 11_menu_bottom Set_Infinity", "wait 0.5", button, "wait 0.5");
+        // First: 10 dragonballs and 5000 coins.
+        Assert.Equal("获得如意珠10\n获得金币5000", MenuJobsTests.Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
+        Assert.True(Lock(() => u.EndlessRwWeek) >= 0);
+        // The list opened again: the reward's button stays off.
+        Assert.Contains("is disabled", Play.Do("send 71_menu_infinity Hide_Infinity", "send 11_menu_bottom Set_Infinity", "wait 0.5", button));
+    }
+
     // 35
     [Fact]
     public void DungeonTriesAreCountedByTheServerUpToTheDailyLimit()
