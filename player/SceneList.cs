@@ -78,6 +78,7 @@ UIMessageOther: UIMessageOther
 72_menu_fight!: menu_fight
 73_Match_popup!: menu_match
 75_menu_notice!: menu_notice
+CaptureScreenshot: CaptureScreenshot | ShareBtn>ScreenShot
 
 [Game_Main]
 Game_Control: Game_Control

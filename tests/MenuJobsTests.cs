@@ -299,4 +299,15 @@ public class MenuJobsTests
         Assert.Equal("com_icon_fist_off", GameObject.Find("10_menu_top/m_Joomuck_4").GetComponent<UISprite>().spriteName);
         Assert.Contains(Label("10_menu_top/m_joomuck_plus"), new[] { "05:00", "04:59" });
     }
+
+    // 44
+    [Fact]
+    public void AScreenshotIsTakenAndHandedToTheShareSdk()
+    {
+        Play.ToMainMenu();
+        string shown = Play.Do("click CaptureScreenshot/ShareBtn");
+        string file = Globle.WriteablePath + "/CutImageCache_" + "screenshot".GetHashCode() + ".png";
+        Assert.Contains("ShareSDK WeChatTimeline: 功夫小鸟 " + file, shown);
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, System.IO.File.ReadAllBytes(file)[..4]);
+    }
 }

@@ -35,8 +35,10 @@ namespace cn.sharesdk.unity3d
         {
         }
 
+        // What would be shared is logged: the title and the image file.
         public static void shareContent(PlatformType type, Hashtable content, ShareResultEvent resultHandler)
         {
+            Debug.Log("ShareSDK " + type + ": " + content["title"] + " " + content["image"]);
             Hashtable error = new Hashtable();
             error["error_code"] = -1;
             error["error_msg"] = "no sharing service";
