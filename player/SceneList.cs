@@ -41,6 +41,7 @@ Ui_Control: Ui_Control | m_uiObj=@_name
 Sound_Control: Sound_Control AudioSource
 60_menu_popup: menu_popup
 65_achievement_popup: menu_achievement
+QQMainPanel: QQMainPanel
 UIMessage: UIMessage
 UIMessageOther: UIMessageOther
 AnySDKMain: anysdk.AnySDKInterface
@@ -71,13 +72,14 @@ AnySDKMain: anysdk.AnySDKInterface
 59_game_gateway_dungeon!: menu_gateway_dungeon
 67_gacha_page!: menu_gacha
 68_overrank_popup!: menu_overrank_popup
-69_menu_BindAccount!: menu_bindaccount
+69_menu_BindAccount: menu_bindaccount | @1110 0 -5
 70_menu_Welfare!: menu_welfare | wMission=/17_menu_wmission
 74_menu_toturial!: Tutorial_Menu_Control
 71_menu_infinity!: menu_infinity
 72_menu_fight!: menu_fight
 73_Match_popup!: menu_match
 75_menu_notice!: menu_notice
+CaptureScreenshot: CaptureScreenshot | ShareBtn>ScreenShot
 
 [Game_Main]
 Game_Control: Game_Control
@@ -138,12 +140,12 @@ TouchArea: tutorial_touch BoxCollider
 60_menu_popup: menu_popup
 53_game_result_new!: menu_result_new
 54_game_result_shop!: menu_result_shop | 01_result_btn_skill+UIButton, 60_main_skill_1+UIButton, 20_result_shop_buy+UIButton
-// The course: the event zones the bird runs into, in the order of the tutorial's steps.
-map0: | TUTORIAL_2_0+game_event#event@4 0 2.5@1 10 20, TUTORIAL_5+game_event#event@8 0 2.5@1 10 20,
-    TUTORIAL_6+game_event#event@12 0 2.5@1 10 20, TUTORIAL_8+game_event#event@16 0 2.5@1 10 20,
-    TUTORIAL_9+game_event#event@20 0 2.5@1 10 20, TUTORIAL_12+game_event#event@24 0 2.5@1 10 20,
-    TUTORIAL_14+game_event#event@28 0 2.5@1 10 20, TUTORIAL_17+game_event#event@32 0 2.5@1 10 20,
-    TUTORIAL_18+game_event#event@36 0 2.5@1 10 20, TUTORIAL_20+game_event#event@40 0 2.5@1 10 20
+// The course: past the opening flight, the event zones the bird runs into, in the order of the tutorial's steps.
+map0: | TUTORIAL_2_0+game_event#event@8 0 2.5@1 10 20, TUTORIAL_5+game_event#event@12 0 2.5@1 10 20,
+    TUTORIAL_6+game_event#event@16 0 2.5@1 10 20, TUTORIAL_8+game_event#event@20 0 2.5@1 10 20,
+    TUTORIAL_9+game_event#event@24 0 2.5@1 10 20, TUTORIAL_12+game_event#event@28 0 2.5@1 10 20,
+    TUTORIAL_14+game_event#event@32 0 2.5@1 10 20, TUTORIAL_17+game_event#event@36 0 2.5@1 10 20,
+    TUTORIAL_18+game_event#event@40 0 2.5@1 10 20, TUTORIAL_20+game_event#event@44 0 2.5@1 10 20
 
 [classes]
 UIMessage | Message!, ok=Message/ok, Yes=Message/Yes, No=Message/No, title=Message/title, text=Message/text,
@@ -216,12 +218,12 @@ menu_chr | chr_obj*5, chr_obj_*/btn+UIButton, item_obj*4, item_obj_*/20_main_ite
     00_menu_chr_info/06_chr_info_lv_bg01+UISprite, 00_menu_chr_info/06_chr_info_lv_bg02+UISprite,
     00_menu_chr_info/07_chr_info_hp_value+UILabel, 00_menu_chr_info/08_chr_icon_lock+UISprite,
     00_menu_chr_info/06_chr_info_lv_img+UISprite, 00_menu_chr_back, 70_main_buy_btn+UIButton
-menu_option | m_button*4, m_button_*/Label+UILabel, m_button_*/Background+UISprite, content*2
+menu_option | m_button*4, m_button_*/Label+UILabel, m_button_*/Background+UISprite, content*2, AC_label+UIInput
 menu_message | m_message_item~item_message
 menu_wmission | achievementGrid=Content 1/UIGrid, missionGrid=Content 2/UIGrid, activityGrid=Content 3/UIGrid,
     Content 1/UIGrid+UIGrid, Content 2/UIGrid+UIGrid, Content 3/UIGrid+UIGrid, Content 3/UIGrid/monthcard+Mission_Item,
     multiPrefab~Mission_Item, singlePrefab~Mission_Item, btn_new*3, btn_new_*+UILabel+TweenAlpha
-Mission_Item | BtnGet+UIButton
+Mission_Item | BtnGet+UIButton, btnAward=BtnGet
 menu_lastrank | m_item_obj~item_lastrank, m_itemsprite*4, m_itemlabel*4
 menu_invate | m_item_obj~item_invate, m_complite_img*4, m_gauge_label*4, m_item_label*4
 item_invate | m_sendbtn/Label+UILabel, m_sendbtn>Send_ItemBtn
@@ -254,14 +256,19 @@ menu_gacha | m_gacha_box*3, m_gacha_box_*/00_box_open_fx+UISprite+TweenAlpha, m_
     m_item_obj_*/04_gacha_icon+UISprite
 menu_overrank_popup | myrank+TweenPosition+item_rank, friendrank+TweenPosition+item_rank
 menu_welfare | BuyMounthCard_btn+UIButton, BuyMounthCard_btn/popup_buy_sprite+UISprite, ReceiveRank_btn+UIButton,
-    ReceiveRank_btn/popup_buy_sprite+UISprite, WelfareContent*2, ReceiveRank_btn>ReceiveReward
+    ReceiveRank_btn/popup_buy_sprite+UISprite, WelfareContent*2, ReceiveRank_btn>ReceiveReward,
+    Tabs/MonthCard+UICheckbox+UICheckboxControlledObject, Tabs/MonthCard:UICheckbox.radioButtonRoot=Tabs,
+    Tabs/MonthCard:UICheckboxControlledObject.target=WelfareContent_0, Tabs/MonthCard>ShowMonthCard,
+    Tabs/RankAward+UICheckbox+UICheckboxControlledObject, Tabs/RankAward:UICheckbox.radioButtonRoot=Tabs,
+    Tabs/RankAward:UICheckboxControlledObject.target=WelfareContent_1, Tabs/RankAward>ShowRankAward,
+    Tabs/RankAward:UICheckbox.startsChecked:=false
 Tutorial_Menu_Control | tutorialexplane=explane/tutorialexplane, tutorial_btn+tutorial_menutouch
 menu_bindaccount | btnBind>Set_Bind, btnReturn>Set_Cancel
 menu_pause | m_mainbtn>Set_Mainmneu
 menu_revival | m_free_btn>Set_FreeItem
 menu_infinity | RankGrid+UIGrid, rank_item~item_infinity
-item_infinity | rank_reward_btn+UIButton, rank_reward_btn/02_rank_btn_arrow+UISprite, rank_inviate_btn+UIButton,
-    m_sendbtn/Label+UILabel
+item_infinity | m_awardbtn=rank_reward_btn, rank_reward_btn/02_rank_btn_arrow+UISprite, m_sendbtn=rank_inviate_btn,
+    rank_inviate_btn/Label+UILabel
 menu_fight | fightGrid+UIGrid, fightPrefab~item_fight
 menu_match | Match_Panel*3, match_serch+Animation
 menu_notice | grid=List/grid, Content+NoticeContent, Content!, Flag+NoticeRank, Flag!, Notice~Notice_Item

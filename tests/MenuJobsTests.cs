@@ -221,9 +221,12 @@ public class MenuJobsTests
     [Fact]
     public void AchievementRewardIsCollectedFromTheServer()
     {
-        ToMainMenu(u => u.Tasks[4] = new[] { 20000, 1 });
+        ToMainMenu(u => { u.Tasks[3] = new[] { 0, 0 }; u.Tasks[4] = new[] { 20000, 1 }; });
         int coins = Tourist().Gd;
-        Play.Do("send 11_menu_bottom Set_Mission", "wait 1", "click 17_menu_wmission/Content 1/UIGrid/4/BtnGet", "wait 1");
+        Play.Do("send 11_menu_bottom Set_Mission", "wait 1");
+        // An unfinished one can't be collected.
+        Assert.Contains("is disabled", Play.Do("click 17_menu_wmission/Content 1/UIGrid/3/BtnGet"));
+        Play.Do("click 17_menu_wmission/Content 1/UIGrid/4/BtnGet", "wait 1");
         // 长跑达人: 3000 coins.
         Assert.Equal(2, Tourist().Tasks[4][1]);
         Assert.Equal(coins + 3000, Tourist().Gd);
@@ -313,5 +316,16 @@ public class MenuJobsTests
         Assert.Equal("com_icon_fist", GameObject.Find("10_menu_top/m_Joomuck_3").GetComponent<UISprite>().spriteName);
         Assert.Equal("com_icon_fist_off", GameObject.Find("10_menu_top/m_Joomuck_4").GetComponent<UISprite>().spriteName);
         Assert.Contains(Label("10_menu_top/m_joomuck_plus"), new[] { "05:00", "04:59" });
+    }
+
+    // 44
+    [Fact]
+    public void AScreenshotIsTakenAndHandedToTheShareSdk()
+    {
+        Play.ToMainMenu();
+        string shown = Play.Do("click CaptureScreenshot/ShareBtn");
+        string file = Globle.WriteablePath + "/CutImageCache_" + "screenshot".GetHashCode() + ".png";
+        Assert.Contains("ShareSDK WeChatTimeline: 功夫小鸟 " + file, shown);
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, System.IO.File.ReadAllBytes(file)[..4]);
     }
 }

@@ -121,6 +121,18 @@ public class ShopJobsTests
         Balances(Me);
     }
 
+    // 21
+    [Fact]
+    public void APaidAnswerFromTheAndroidPayIsCreditedInTheMenu()
+    {
+        MenuJobsTests.ToMainMenu(u => u.Bl = 3);
+        Play.Server.SetPaid(Me.Id, 60);
+        Play.Do("send QQMainPanel AndroidCallUnity_Pay {\"PayType\":\"Mobile\",\"AppID\":\"1\",\"OrderID\":\"7\",\"TradeID\":\"7\",\"OrderType\":\"1\"}",
+            "wait 1");
+        Assert.Equal(63, Me.Bl);
+        Balances(Me);
+    }
+
     // 22
     [Fact]
     public void MonthCardNoticeFromTheGameIsNotCreditedByTheServer()
@@ -141,12 +153,10 @@ public class ShopJobsTests
     public void WeeklyRankRewardIsCollected()
     {
         MenuJobsTests.ToMainMenu(u => { u.LastWeekRank = 2; u.RankRwGot = false; u.Bl = 5; });
-        Play.Do("send 11_menu_bottom Set_Welfare");
-        // The rank tab.
-        menu_welfare welfare = GameObject.Find("70_menu_Welfare").GetComponent<menu_welfare>();
-        welfare.WelfareContent[0].SetActive(false);
-        welfare.WelfareContent[1].SetActive(true);
-        Play.Do("send 70_menu_Welfare ShowRankAward", "click 70_menu_Welfare/ReceiveRank_btn", "wait 1");
+        // The rank tab shows last week's rank.
+        Play.Do("send 11_menu_bottom Set_Welfare", "wait 0.2", "click 70_menu_Welfare/Tabs/RankAward");
+        Assert.Equal("2", MenuJobsTests.Label("70_menu_Welfare/rank"));
+        Play.Do("click 70_menu_Welfare/ReceiveRank_btn", "wait 1");
         // Second to fourth of last week: 5 dragonballs.
         Assert.True(Me.RankRwGot);
         Assert.Equal(10, Me.Bl);
