@@ -161,7 +161,10 @@ public class RunJobsTests
         Assert.False(BaseGame.isPause);
         Assert.Equal(GAME_STATE.GAME, BaseGame.game_state);
 
-        Play.Do("key Escape", "send 01_game_pause Set_Mainmneu", "wait 3");
+        // leaving the app pauses the run too
+        Play.Do("leave", "back");
+        Assert.NotNull(GameObject.Find("01_game_pause"));
+        Play.Do("send 01_game_pause Set_Mainmneu", "wait 3");
         Assert.Equal("Menu_Main", Application.loadedLevelName);
         Assert.Equal(0, Lock(() => u.Pk));
         Assert.True(Lock(() => u.Stages[0].Pt) > 0);

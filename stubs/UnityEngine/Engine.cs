@@ -17,7 +17,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-        internal static bool building, inFrame;
+        internal static bool building, inFrame, away;
         internal static int frame;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -38,11 +38,15 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode k) { Input.pending.Add(k); }
 
+        // The app leaves the screen (true) or comes back (false): OnApplicationPause, and no frames while away.
+        public static void Pause(bool pause) { away = pause; SendAll("OnApplicationPause", pause, true); }
+
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) Frame(); }
         public static void RunSeconds(float s) { RunFrames((int)Math.Ceiling(s / Step - 1e-4)); }
 
         public static void Frame()
         {
+            if (away) return;
             inFrame = true;
             frame++;
             Input.down = Input.pending;
@@ -113,7 +117,7 @@ namespace UnityEngine
             Input.down.Clear();
             Input.pending.Clear();
             Application.levelName = "";
-            QuitRequested = false;
+            QuitRequested = away = false;
         }
 
         static void Each(string message)
@@ -415,10 +419,10 @@ namespace UnityEngine
                 if (c is MonoBehaviour b && !b.destroyed) Call(b, name, value, hasArg);
         }
 
-        internal static void SendAll(string name)
+        internal static void SendAll(string name, object value = null, bool hasArg = false)
         {
             foreach (MonoBehaviour b in behaviours.ToArray())
-                if (!b.destroyed && b.go.live) Call(b, name, null, false);
+                if (!b.destroyed && b.go.live) Call(b, name, value, hasArg);
         }
 
         // ---- coroutines ----
