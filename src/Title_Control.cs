@@ -23,8 +23,8 @@ public class Title_Control : MonoBehaviour
         // ネットを解除
         Network_Mgmt.Instance.Event_Empty();
 
-        // Init calls Game_Init, which goes straight on to SERVER_LOGIN. The notice states are
-        // reached only through ACC_NOTICE results.
+        // Init asks for the notice first; its reply goes on to Notice_View or Game_Init, which goes
+        // straight on to SERVER_LOGIN.
         Change_State(Title_State.Init);
     }
 
@@ -36,7 +36,7 @@ public class Title_Control : MonoBehaviour
                 Text_Game.Init_text(TestType.Common);
                 BaseGame.Init();
                 BaseGame.sound.Play_Music(Re_Sound.BGM_TITLE, false);
-                Change_State(Title_State.Game_Init);
+                Change_State(Title_State.Notice_Init);
                 break;
             case Title_State.Notice_Init:
                 Network_Mgmt.Instance.Request_Process(NetState.ACC_NOTICE, Event_NetWork);

@@ -75,6 +75,23 @@ public class MenuJobsTests
         return null;
     }
 
+    // 8: the title asks for the notice; the main menu opens with it, and its event pays on coming back
+    [Fact]
+    public void NoticeOpensTheMenuAndItsEventIsRewardedOnComingBackToTheGame()
+    {
+        Tourist(u => { u.Tuto = 207; u.TutoRw = true; u.Tags = "TUTORIALMENU_7"; u.AttDay = Today; u.LastWeekBest = 0; u.Events.Clear(); });
+        int balls = Tourist().Bl;
+        Play.Boot();
+        Play.Do("wait 3", "click UIMessage/Message/ok", "wait 5");
+        Assert.Equal("新版本上线，领取如意珠奖励", Label("52_menu_urlview/m_label"));
+
+        Play.Do("send 52_menu_urlview Url_View", "leave", "back", "wait 0.5");
+        Assert.Equal("获得如意珠 5颗！", Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
+        Assert.Equal(balls + 5, Tourist().Bl);
+        Play.Do("send 52_menu_urlview Close_View", "wait 1");
+        Assert.NotNull(GameObject.Find("12_menu_main"));
+    }
+
     // 10
     [Fact]
     public void MenuTutorialStepsToTheNoticesAndIsRecordedOnTheServer()

@@ -45,6 +45,7 @@ static class Rig
         BaseGame.isfever = false;
         BaseGame.fever_cnt = 0;
         BaseGame.fever_active_cnt = 0;
+        BaseGame.isViewNotice = false;
     }
 
     // Drops the loaded saves: the next use reads them from file again.
