@@ -38,6 +38,11 @@ public class menu_worldmap : MonoBehaviour
 		Util.SendMessage_UiPanel("10_menu_top", "Show_Top");
         Util.SendMessage_UiPanel("31_world_bottom", "Show_WorldBottom");
 		
+        // Asks for a review while the player hasn't given one and the review page was never opened.
+        if( !Data_NetWork.Instance.logindata.REV && SaveLoad.instance.Get_Data().save[3] == 0 )
+        {
+            Change_State( WOLRDMAP_STATE.REVIEW_POPUP );
+        }
     }
 	
 	private void Hide_WorldMap()

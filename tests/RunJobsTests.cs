@@ -227,4 +227,18 @@ public class RunJobsTests
                 Play.Server.Users.Remove("rival");
         }
     }
+
+    // 50: the world map asks for a review; the reward comes on coming back from the review page
+    [Fact]
+    public void WorldMapAsksForAReviewAndRewardsItOnComingBack()
+    {
+        var u = Returning(1000);
+        Play.Do("send 11_menu_bottom Set_Start", "wait 0.5");
+        Assert.Equal("给我们一个好评就能获得奖励，现在去评价吗？", Rig.Text(menu_popup.instance));
+
+        Play.Do("click 60_menu_popup/popup_obj_0/11_popup_yes_btn", "leave", "back", "wait 0.5");
+        Assert.Equal("获得如意珠 5颗！", Rig.Text(menu_popup.instance));
+        Assert.Equal(5 + 5, Lock(() => u.Bl));
+        Assert.Equal(3, SaveLoad.instance.Get_Data().save[3]);
+    }
 }
