@@ -102,7 +102,7 @@ UIMessageOther: UIMessageOther
 02_game_revival!: menu_revival
 04_result_reward!: menu_resultreward
 05_game_mission!: menu_missionpopup
-09_menu_boast!: menu_boast
+09_menu_boast: menu_boast
 10_menu_top!: menu_top
 22_shop_dragonball!: menu_dragonball ShopPayPanel
 23_shop_joomuck!: menu_joomuck

@@ -93,6 +93,7 @@ public class menu_boast : MonoBehaviour {
 				break;
 			
 			case BOAST_STATE.POPUP_BOAST:
+				menu_popup.instance.successEvent += Popup_EndEvent;
 				Data_NetWork.Instance.sendmessagetext = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_018"), SaveLoad.instance.Get_UserInfo().username);
 				Data_NetWork.Instance.popupmessagetext = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_019"), you_data.m_data.NickName);
 				
@@ -116,6 +117,20 @@ public class menu_boast : MonoBehaviour {
 			
 			case BOAST_STATE.EXIT:
 				Hide_Boast();
+				break;
+		}
+	}
+
+	private void Popup_EndEvent(Message_State _state, bool _success)
+	{
+		menu_popup.instance.successEvent -= Popup_EndEvent;
+		switch (m_state)
+		{
+			case BOAST_STATE.POPUP_BOAST:
+				if (_success)
+					Change_State(BOAST_STATE.SERVER_BOAST);
+				else
+					Change_State(BOAST_STATE.EXIT);
 				break;
 		}
 	}

@@ -228,6 +228,32 @@ public class RunJobsTests
         }
     }
 
+    // 46: a run's boast to the friend ranked below, confirmed, is sent to the server
+    [Fact]
+    public void BoastToTheFriendBelowIsSentOnYes()
+    {
+        lock (Play.Server.Lock)
+            Play.Server.Users["boasted"] = new GameServer.User { Id = "boasted", Nick = "对手", Friends = { Globle.Mac } };
+        try
+        {
+            Returning(1000, x => { x.WeekBest = 100; x.Friends.Add("boasted"); });
+            StartStage();
+            WaitFor(GAME_STATE.GAME_REVIVAL);
+            Play.Do("send 02_game_revival Set_Exit", "wait 8", "send 09_menu_boast Init_Boast", "wait 1", "send 09_menu_boast Send_Boast");
+            Assert.Equal("要向\"对手\"炫耀一下吗？", Rig.Text(menu_popup.instance));
+
+            Play.Do("click 60_menu_popup/popup_obj_0/11_popup_yes_btn", "wait 0.5");
+            Assert.Equal(NetState.PLAY_BOAST, Network_Mgmt.Instance.net_state);
+            Assert.Equal(NetProcess.Success, Network_Mgmt.Instance.net_process);
+            Assert.Null(GameObject.Find("09_menu_boast"));
+        }
+        finally
+        {
+            lock (Play.Server.Lock)
+                Play.Server.Users.Remove("boasted");
+        }
+    }
+
     // 50: the world map asks for a review; the reward comes on coming back from the review page
     [Fact]
     public void WorldMapAsksForAReviewAndRewardsItOnComingBack()
