@@ -200,7 +200,10 @@ public class RunJobsTests
         Assert.False(BaseGame.isPause);
         Assert.Equal(GAME_STATE.GAME, BaseGame.game_state);
 
-        Play.Do("key Escape", "send 01_game_pause Set_Mainmneu", "wait 3");
+        // leaving the app pauses the run too
+        Play.Do("leave", "back");
+        Assert.NotNull(GameObject.Find("01_game_pause"));
+        Play.Do("send 01_game_pause Set_Mainmneu", "wait 3");
         Assert.Equal("Menu_Main", Application.loadedLevelName);
         Assert.Equal(0, Lock(() => u.Pk));
         Assert.True(Lock(() => u.Stages[0].Pt) > 0);
@@ -276,5 +279,45 @@ public class RunJobsTests
             lock (Play.Server.Lock)
                 Play.Server.Users.Remove("rival");
         }
+    }
+
+    // 46: a run's boast to the friend ranked below, confirmed, is sent to the server
+    [Fact]
+    public void BoastToTheFriendBelowIsSentOnYes()
+    {
+        lock (Play.Server.Lock)
+            Play.Server.Users["boasted"] = new GameServer.User { Id = "boasted", Nick = "对手", Friends = { Globle.Mac } };
+        try
+        {
+            Returning(1000, x => { x.WeekBest = 100; x.Friends.Add("boasted"); });
+            StartStage();
+            WaitFor(GAME_STATE.GAME_REVIVAL);
+            Play.Do("send 02_game_revival Set_Exit", "wait 8", "send 09_menu_boast Init_Boast", "wait 1", "send 09_menu_boast Send_Boast");
+            Assert.Equal("要向\"对手\"炫耀一下吗？", Rig.Text(menu_popup.instance));
+
+            Play.Do("click 60_menu_popup/popup_obj_0/11_popup_yes_btn", "wait 0.5");
+            Assert.Equal(NetState.PLAY_BOAST, Network_Mgmt.Instance.net_state);
+            Assert.Equal(NetProcess.Success, Network_Mgmt.Instance.net_process);
+            Assert.Null(GameObject.Find("09_menu_boast"));
+        }
+        finally
+        {
+            lock (Play.Server.Lock)
+                Play.Server.Users.Remove("boasted");
+        }
+    }
+
+    // 50: the world map asks for a review; the reward comes on coming back from the review page
+    [Fact]
+    public void WorldMapAsksForAReviewAndRewardsItOnComingBack()
+    {
+        var u = Returning(1000);
+        Play.Do("send 11_menu_bottom Set_Start", "wait 0.5");
+        Assert.Equal("给我们一个好评就能获得奖励，现在去评价吗？", Rig.Text(menu_popup.instance));
+
+        Play.Do("click 60_menu_popup/popup_obj_0/11_popup_yes_btn", "leave", "back", "wait 0.5");
+        Assert.Equal("获得如意珠 5颗！", Rig.Text(menu_popup.instance));
+        Assert.Equal(5 + 5, Lock(() => u.Bl));
+        Assert.Equal(3, SaveLoad.instance.Get_Data().save[3]);
     }
 }
