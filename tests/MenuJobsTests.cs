@@ -92,6 +92,27 @@ public class MenuJobsTests
         Assert.NotNull(GameObject.Find("12_menu_main"));
     }
 
+    // 8: in maintenance the title shows the server's notice before login, and closing it leaves the game
+    [Fact]
+    public void MaintenanceNoticeIsShownAtTheTitle()
+    {
+        Play.Server.Maintenance = "服务器维护中";
+        try
+        {
+            Play.Boot();
+            Play.Do("wait 3", "click UIMessage/Message/ok", "wait 3");
+            Assert.Equal("Menu_Title", Play.Do("scene").Split('\n')[1].Trim());
+            Assert.Equal("服务器维护中", Label("52_menu_urlview/m_label"));
+            Assert.False(Engine.QuitRequested);
+            Play.Do("send 52_menu_urlview Close_View");
+            Assert.True(Engine.QuitRequested);
+        }
+        finally
+        {
+            Play.Server.Maintenance = null;
+        }
+    }
+
     // 10
     [Fact]
     public void MenuTutorialStepsToTheNoticesAndIsRecordedOnTheServer()

@@ -129,7 +129,7 @@ namespace GameServer {
             return Bal(u, Dungeon(u, o));
         }
 
-        JsonObject Notice(Req r) => O("RC", 0, "MAIN", O("JOB", false, "TYP", 0, "TX", ""),
+        JsonObject Notice(Req r) => O("RC", 0, "MAIN", O("JOB", Maintenance != null, "TYP", 0, "TX", Maintenance ?? ""),
             "NT", Events.Select(e => O("TYP", 0, "TX", e.Text, "EIDX", e.Id, "LINK", "")));
 
         /// <summary>This week's stage table: MID, VL, RWID, RWVL, MID2, VL2, RWID2, RWVL2, PUNCH.</summary>

@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace GameServer {
     public static class Program {
-        // dotnet run --project stubs/GameServer [-- --port 8080 --socket-port 9000 --version 1.2.0 --code CODE=ITEM,COUNT ...]
+        // dotnet run --project stubs/GameServer [-- --port 8080 --socket-port 9000 --version 1.2.0 --code CODE=ITEM,COUNT ... --maintenance TEXT]
         public static void Main(string[] args) {
             int port = 80, socketPort = Server.SocketPort;
             var server = new Server();
@@ -12,6 +12,7 @@ namespace GameServer {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
                 if (args[i] == "--socket-port") socketPort = int.Parse(args[i + 1]);
                 if (args[i] == "--version") server.Version = args[i + 1];
+                if (args[i] == "--maintenance") server.Maintenance = args[i + 1];
                 if (args[i] == "--code") { var c = args[i + 1].Split('=', ','); server.AddCode(c[0], int.Parse(c[1]), int.Parse(c[2])); }
             }
             server.Start(port, socketPort);

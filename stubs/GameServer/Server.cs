@@ -67,6 +67,8 @@ namespace GameServer {
         /// <summary>The version the server publishes: the client's own unless it is started with a newer one,
         /// whose package it then serves at PackagePath.</summary>
         public string Version = ClientVersion;
+        /// <summary>When set, the notice's main entry is this maintenance text, which the title shows before login.</summary>
+        public string Maintenance;
         const int MaxPn = 5, PnSec = 300, DLimit = 3, DPunch = 1, GambleCost = 100;
 
         public readonly object Lock = new object();
