@@ -477,13 +477,11 @@ public class NWParser
 			return null;
 	}
 	
-	/// <summary>
-	/// Returns the raw RC without calling Check_ResultSuccess, so errorMsg is not updated here.
-	/// </summary>
 	public int parseRcFromJsonString(string jsonString)
 	{
 		JSONNode responseJSON = JSON.Parse(jsonString);
 		int rc=responseJSON["RC"].AsInt;
+		Check_ResultSuccess(rc);
 		return rc;
 
 	}
@@ -992,10 +990,9 @@ public class NWParser
 				MISSION.ID=gaterank["id"].AsInt;
 				MISSION.Mission_Classify=gaterank["taskType"].AsInt;
 				MISSION.Mission_Type=(MissionType)gaterank["taskCategory"].AsInt;
-				MISSION.Name=gaterank["taskName"].ToString();
-				// ToString() returns the escaped JSON text, so a newline sent as "\\n" arrives as
-				// a doubled backslash before n, and this turns it back into a real line break.
-				MISSION.Describe=gaterank["taskDescribe"].ToString().Replace("\\\\n","\n");
+				MISSION.Name=gaterank["taskName"].Value;
+				// A line break sent as a backslash and n ("\\n" in the JSON) becomes a real one.
+				MISSION.Describe=gaterank["taskDescribe"].Value.Replace("\\n","\n");
 				MISSION.AllProgessOne=gaterank["taskTarget"].AsInt;
 				MISSION.ProgessOne=gaterank["taskProgess"].AsInt;
 				MISSION.AllProgessTwo=gaterank["taskTarget1"].AsInt;
