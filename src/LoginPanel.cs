@@ -75,6 +75,7 @@ public class LoginPanel : MonoBehaviour
             {
                 print("用户ID" + userinfo.userid + "用户名" + userinfo.username);
                 Globle.User_Info.userid = userinfo.userid;
+                Globle.User_Info.nickname = userinfo.nickname;
                 SaveLoad.instance.setUser_Info(userinfo);
                 SaveLoad.instance.Save_Data();
                 Application.LoadLevelAsync(Scene_Type.Menu_Splash.ToString());

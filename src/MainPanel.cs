@@ -86,6 +86,7 @@ public class MainPanel : MonoBehaviour {
             {
                 print("用户ID" + userinfo.userid + "用户名" + userinfo.username);
                 Globle.User_Info.userid = userinfo.userid;
+                Globle.User_Info.nickname = userinfo.nickname;
                 SaveLoad.instance.setUser_Info(userinfo);
                 SaveLoad.instance.Save_Data();
                 Application.LoadLevelAsync(Scene_Type.Menu_Splash.ToString());
@@ -119,6 +120,7 @@ public class MainPanel : MonoBehaviour {
             if (userinfo != null)
             {
                 Globle.User_Info.userid = userinfo.userid;
+                Globle.User_Info.nickname = "游客" + userinfo.userid;
                 SaveLoad.instance.setUser_Info(userinfo);
                 SaveLoad.instance.Save_Data();
                 Application.LoadLevelAsync(Scene_Type.Menu_Splash.ToString());

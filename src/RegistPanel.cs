@@ -204,6 +204,7 @@ public class RegistPanel : MonoBehaviour
         if (userinfo != null)
         {
             isNicheng = true;
+            Globle.User_Info.nickname = nickName.text;
             NicknameerrorMessage.text = string.Empty;
             Application.LoadLevelAsync(Scene_Type.Menu_Splash.ToString());
         }

@@ -231,7 +231,7 @@ public class menu_lastrank : MonoBehaviour {
 		rank.CLV = Util_Game.Get_Chrlevel(sel);
 		rank.pid = SaveLoad.instance.Get_Data().selectpet + 700;
 		rank.ID = Util_Setting.Get_UserId();
-		rank.NickName = SaveLoad.instance.Get_UserInfo().username;
+		rank.NickName = Globle.User_Info.nickname;
 		rank.SmallImgurl = SaveLoad.instance.Get_UserInfo().picurl;
 		rank.Push = false;
 		
