@@ -140,7 +140,7 @@ public class menu_welfare : MonoBehaviour
     }
     private void CallBack(WWW www)
     {
-        if (www.error == null)
+        if (www.error == null && new NWParser().parseRcFromJsonString(www.text) == 0)
         {
             print("购买月卡返回" + www.text);
             menu_popup.instance.Set_PopupText(Message_State.ONLY_MESSAGE, "支付成功！");
@@ -166,6 +166,7 @@ public class menu_welfare : MonoBehaviour
             }
             break;
         case NetState.Mission:
+            wMission.SetActive(true);
             if (_process == NetProcess.Success)
             {
                 wMission.GetComponent<menu_wmission>().Show_Mission();

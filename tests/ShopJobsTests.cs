@@ -123,17 +123,24 @@ public class ShopJobsTests
 
     // 22
     [Fact]
-    public void MonthCardNoticeFromTheGameIsNotCreditedByTheServer()
+    public void MonthCardIsCreditedOnlyWhenPaid()
     {
         MenuJobsTests.ToMainMenu(u => { u.CardDays = 0; u.Bl = 5; });
         Play.Do("send 11_menu_bottom Set_Welfare", "send 70_menu_Welfare Buy_Mouthcard", "wait 2");
-        // The game sent its own "paid" notice and closed the panel; no payment was made, so the
-        // server gives no card days and no dragonballs, and the card shows none.
-        Assert.Null(GameObject.Find("70_menu_Welfare"));
+        // The game sent its own "paid" notice; no payment was made, so the server refuses it with
+        // no card days and no dragonballs, and the game tells of no success.
+        Assert.Equal(Message_State.INIT, Rig.Showing(menu_popup.instance));
         Assert.Equal(0, Me.CardDays);
         Assert.Equal(5, Me.Bl);
         Assert.Equal(0, Data_NetWork.Instance.Monthcard.COUNT);
         Balances(Me);
+
+        // Paid: the card's days are credited and shown on the missions panel.
+        Play.Server.SetPaid(Me.Id, 0);
+        Play.Do("send 70_menu_Welfare Buy_Mouthcard", "wait 2");
+        Assert.Equal("支付成功！", Rig.Text(menu_popup.instance));
+        Assert.Equal(30, Me.CardDays);
+        Assert.Equal("30", MenuJobsTests.Label("17_menu_wmission/Content 3/UIGrid/monthcard/m_label_progress"));
     }
 
     // 23
