@@ -192,7 +192,7 @@ public class Game_Control : MonoBehaviour
                 else if (Globle.isFightHouse == true)
                 {
                     // 대전
-                    Util.SendMessage_UiPanel("73_match_popup", "InitResult1");
+                    Util.SendMessage_UiPanel("73_match_popup", "Show_Result1");
                 }
                 else
                 {

@@ -50,9 +50,7 @@ public class menu_fight : MonoBehaviour
                 {
                     FIGHT_DATA fd = new FIGHT_DATA();
                     JSONNode data = info[i];
-                    // ToString on a SimpleJSON string node keeps the quotes, unlike Value used for
-                    // the image field below.
-                    fd.NICKNAME = data["nickName"].ToString();
+                    fd.NICKNAME = data["nickName"].Value;
                     fd.POINT = data["point"].AsInt;
                     fd.ISOVER = data["over"].AsBool;
                     fd.rewardType = data["itemType"].AsInt;

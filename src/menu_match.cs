@@ -415,9 +415,6 @@ public class menu_match : MonoBehaviour
 				Data_NetWork.Instance.fight_info.WinAgain [Data_NetWork.Instance.fight_info.WhichFight]++;
 				result2_reward_label.text = (Data_NetWork.Instance.fight_info.FightReward [Data_NetWork.Instance.fight_info.WhichFight]).ToString ();
 			}
-			
-			// Parses the label back, so a fractional bonus like "1500.5" would throw here.
-			GameParms.SetCoin (GameParms.GetCoin () + int.Parse (result2_reward_label.text));
 		} else {
 			// A loss resets the streak to zero and pays nothing.
 			Data_NetWork.Instance.fight_info.WinAgain [Data_NetWork.Instance.fight_info.WhichFight] = 0;

@@ -83,8 +83,7 @@ public class menu_message : MonoBehaviour {
 			// Rows are 52 units apart; Reposition then lays out the grid.
 			item.transform.localPosition = new Vector3(0, j * 52, -0.1f);
 			item.transform.localScale = Vector3.one;
-			// i never advances, so all items share the name "message_item_0".
-			item.transform.name = string.Format("message_item_{0}", i);			
+			item.transform.name = string.Format("message_item_{0}", i++);			
 			
 			item_message m_item = item.GetComponent<item_message>();
 			

@@ -196,9 +196,9 @@ public class menu_revival : MonoBehaviour {
 	}
 		
 	void Set_RevivalBtn() {
-		// Coins are compared with the revive price but not deducted here; the item use is recorded
-		// instead.
-		if( GameParms.GetCoin() >= Util_Game.Get_ItemPrice(599) ) {
+		// Coins are not deducted here; the item use is recorded instead and charged at the run's
+		// end, so the check counts the revives this run has already recorded.
+		if( GameParms.GetCoin() >= Util_Game.Get_ItemPrice(599) * (Util_Game.Get_GameUseItem(599) + 1) ) {
 			Util_Game.Plus_GameUseItem(599, 1);
 			
 			//Mission
