@@ -43,6 +43,12 @@ public class AccountJobsTests
         Assert.Equal(new[] { "OFF", "OFF", push ? "OFF" : "ON", "OFF" }, new[] { Label(0), Label(1), Label(2), Label(3) });
         Assert.Equal(new[] { false, false, !push, false }, SavedOptions());
         Assert.Equal(!push, Play.User.Push);
+
+        // Signed in on another device since: the server's RC 3 brings up its own popup.
+        lock (Play.Server.Lock) Play.User.Sk++;
+        Play.Do("send 15_menu_option Set_Push", "wait 0.5");
+        Assert.Equal("您已经在另一设备登录...", Rig.Text(menu_popup.instance));
+        Assert.Equal(!push, Play.User.Push);
     }
 
     // 38

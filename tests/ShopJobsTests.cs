@@ -26,12 +26,14 @@ public class ShopJobsTests
     [Fact]
     public void CharacterIsBoughtWithDragonballsThenTrainedWithCoins()
     {
-        MenuJobsTests.ToMainMenu(u => { u.Chars.Remove(601); u.Bl = 200; u.Gd = 1000; });
-        Play.Do("send 11_menu_bottom Set_Chr", "send 14_menu_chr Set_Chr_01", "send 14_menu_chr Set_Buy_Item",
+        MenuJobsTests.ToMainMenu(u => { u.Chars.Remove(601); u.Chars.Remove(602); u.Bl = 115; u.Gd = 1000; });
+        // 602 costs 120 dragonballs: the top-up offered instead is turned down.
+        Play.Do("send 11_menu_bottom Set_Chr", "send 14_menu_chr Set_Chr_02", "send 14_menu_chr Set_Buy_Item",
+            "send 60_menu_popup Set_No", "send 14_menu_chr Set_Chr_01", "send 14_menu_chr Set_Buy_Item",
             "send 60_menu_popup Set_Yes", "wait 1");
-        // 601 costs 110 dragonballs; the success popup is followed by the training offer.
+        // 601 costs 110 dragonballs, bought once; the success popup is followed by the training offer.
         Assert.Equal(1, Me.Chars[601].Lv);
-        Assert.Equal(90, Me.Bl);
+        Assert.Equal(5, Me.Bl);
         Assert.Equal(1, Util_Game.Get_Chrlevel(1));
         Assert.Equal(Message_State.CHR_UP_ASK, menu_popup.instance.Get_State());
 
