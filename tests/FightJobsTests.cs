@@ -36,14 +36,25 @@ public class FightJobsTests
                 throw new EndOfStreamException();
     }
 
+    // Frames until the socket's answer has brought that up (at most 5 s).
+    static void WaitFor(System.Func<bool> shown)
+    {
+        for (int i = 0; i < 50 && !shown(); i++)
+        {
+            System.Threading.Thread.Sleep(100);
+            Play.Do("wait 0.1");
+        }
+    }
+
     // 36
     [Fact]
-    public void ArenaFightAgainstASecondPlayerShowsTheLossAndTheServersTotals()
+    public void ArenaFightAgainstASecondPlayerShowsTheWinAndTheServersTotals()
     {
         lock (Play.Server.Lock)
         {
             Play.Server.Users["rival2"] = new GameServer.User { Id = "rival2", Nick = "对手二" };
             Play.Server.Users[Globle.Mac] = new GameServer.User { Id = Globle.Mac, Nick = "游客", Tuto = 111, Gd = 5000, WeekBest = 1000000 };
+            Play.Server.Users[Globle.Mac].Fights.Add(new System.Text.Json.Nodes.JsonObject { ["nickName"] = "对手一", ["over"] = true });
         }
         Play.ToMainMenu();
         using (TcpClient rival = new TcpClient("127.0.0.1", GameServer.Server.SocketPort))
@@ -54,7 +65,10 @@ public class FightJobsTests
             Send(s, "[0]", 10003);
             Read(s, 10000);
 
-            Play.Do("send 11_menu_bottom Set_Fight", "wait 0.5", "send 72_menu_fight CoinFight0", "wait 0.5");
+            Play.Do("send 11_menu_bottom Set_Fight", "wait 0.5", "send 72_menu_fight Show_FightList");
+            WaitFor(() => GameObject.Find("72_menu_fight/fightGrid/fightlist0") != null);
+            Assert.Equal("对手一", GameObject.Find("72_menu_fight/fightGrid").GetComponentInChildren<item_fight>().m_nickname.text);
+            Play.Do("send 72_menu_fight CoinFight0", "wait 0.5");
             string match = Read(s, 10002).Str;
             Play.Do("wait 14");
             Assert.Equal("Game_Main", Application.loadedLevelName);
@@ -63,16 +77,20 @@ public class FightJobsTests
             for (int i = 0; i < 300 && BaseGame.game_state != GAME_STATE.GAME_REVIVAL; i++)
                 Play.Do("wait 1");
             Play.Do("send 02_game_revival Set_Exit", "wait 1");
-            Send(s, "[" + BaseGame.game_stage + ",999999,true,0]", 10004);
-            Play.Do("wait 1");
+            // The run is over: the popup waits for the opponent's result.
+            Assert.NotNull(GameObject.Find("73_match_popup/Match_Panel_1"));
+            Assert.Null(GameObject.Find("73_match_popup/Match_Panel_0"));
+            Send(s, "[" + BaseGame.game_stage + ",0,true,0]", 10004);
+            WaitFor(() => GameObject.Find("73_match_popup/Match_Panel_2") != null);
         }
         lock (Play.Server.Lock)
             Play.Server.Users.Remove("rival2");
 
         string result = Play.Do("show 73_match_popup");
-        Assert.True(result.Contains("result2_victory [fight_failed]"), result);
+        Assert.True(result.Contains("result2_victory [fight_victory]"), result);
         Assert.Contains("result2_score0_label \"" + Util_Game.Get_TotalScore() + "\"", result);
-        Assert.Equal(5000 - 388, GameParms.GetCoin());
+        // The entry fee 388 and the reward 1000, as the server's totals have them.
+        Assert.Equal(5000 - 388 + 1000, GameParms.GetCoin());
         lock (Play.Server.Lock)
         {
             Assert.Equal(GameParms.GetCoin(), Play.User.Gd);

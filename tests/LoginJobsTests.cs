@@ -58,6 +58,7 @@ public class LoginJobsTests
         Play.Do("type LoginPanel/password secret1", "click LoginPanel/BtnLogin", "wait 0.2");
         Assert.Equal("Menu_Splash", Application.loadedLevelName);
         Assert.Equal(name, SaveLoad.instance.Get_UserInfo().userid);
+        lock (Play.Server.Lock) Assert.Equal(Play.Server.Users[name].Nick, Globle.User_Info.nickname);
     }
 
     // 4
@@ -80,6 +81,7 @@ public class LoginJobsTests
             Assert.Equal("secret1", Play.Server.Accounts[name].Password);
             Assert.Equal(nick, Play.Server.Users[Play.Server.Accounts[name].UserId].Nick);
         }
+        Assert.Equal(nick, Globle.User_Info.nickname);
     }
 
     // 6

@@ -166,6 +166,7 @@ public class MenuJobsTests
         {
             // First of the player's friends last week: the first tier, 5 dragonballs.
             Assert.Equal("5000", Label("18_menu_ranklast/m_grid/001_item_lastrank_list/m_scorevalue"));
+            Assert.Equal(Globle.User_Info.nickname, Label("18_menu_ranklast/m_grid/001_item_lastrank_list/m_nickname"));
             Assert.Equal("获得如意珠 5颗！", Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
             Assert.Equal(10, Tourist().Bl);
             Assert.Equal(10, GameParms.Get_Dragonball());
@@ -207,6 +208,7 @@ public class MenuJobsTests
         int coins = Tourist().Gd;
         Play.Do("send 11_menu_bottom Set_Mission", "wait 1", "click 17_menu_wmission/Content 1/UIGrid/4/BtnGet", "wait 1");
         // 长跑达人: 3000 coins.
+        Assert.Equal("长跑达人", Label("17_menu_wmission/Content 1/UIGrid/4/m_label_name"));
         Assert.Equal(2, Tourist().Tasks[4][1]);
         Assert.Equal(coins + 3000, Tourist().Gd);
         Assert.Equal(coins + 3000, GameParms.GetCoin());
@@ -227,7 +229,9 @@ public class MenuJobsTests
         {
             int coins = Tourist().Gd;
             Play.Do("send 11_menu_bottom Set_Message", "wait 1");
-            foreach (item_message row in GameObject.Find("16_menu_message").GetComponentsInChildren<item_message>())
+            item_message[] rows = GameObject.Find("16_menu_message").GetComponentsInChildren<item_message>();
+            Assert.Equal(new[] { "message_item_0", "message_item_1" }, Array.ConvertAll(rows, r => r.name));
+            foreach (item_message row in rows)
             {
                 row.m_getbtn.gameObject.SendMessage("OnClick");
                 Play.Do("wait 1");

@@ -135,7 +135,10 @@ public class RunJobsTests
         Assert.Equal(CHR_STATE.REVIVAL, BaseGame.chrscript.Chr_State);
 
         WaitFor(GAME_STATE.GAME_REVIVAL);
-        Play.Do("send 02_game_revival Set_Exit", "wait 8");
+        // A second revive would be charged too: 7200 in all is more than the coins.
+        Play.Do("send 02_game_revival Set_RevivalBtn", "wait 0.5");
+        Assert.Equal(Message_State.GOTO_COIN, Rig.Showing(menu_popup.instance));
+        Play.Do("send 60_menu_popup Set_No", "send 02_game_revival Set_Exit", "wait 8");
         int coins = (int)BaseGame.game_count[(int)MCOUNT_TYPE.COIN];
         Assert.Equal(5000 - Util_Game.Get_ItemPrice(599) + coins + Lock(() => u.Stages[0].St) * 100, Lock(() => u.Gd));
     }
