@@ -26,12 +26,14 @@ public class ShopJobsTests
     [Fact]
     public void CharacterIsBoughtWithDragonballsThenTrainedWithCoins()
     {
-        MenuJobsTests.ToMainMenu(u => { u.Chars.Remove(601); u.Bl = 200; u.Gd = 1000; });
-        Play.Do("send 11_menu_bottom Set_Chr", "send 14_menu_chr Set_Chr_01", "send 14_menu_chr Set_Buy_Item",
+        MenuJobsTests.ToMainMenu(u => { u.Chars.Remove(601); u.Chars.Remove(602); u.Bl = 115; u.Gd = 1000; });
+        // 602 costs 120 dragonballs: the top-up offered instead is turned down.
+        Play.Do("send 11_menu_bottom Set_Chr", "send 14_menu_chr Set_Chr_02", "send 14_menu_chr Set_Buy_Item",
+            "send 60_menu_popup Set_No", "send 14_menu_chr Set_Chr_01", "send 14_menu_chr Set_Buy_Item",
             "send 60_menu_popup Set_Yes", "wait 1");
-        // 601 costs 110 dragonballs; the success popup is followed by the training offer.
+        // 601 costs 110 dragonballs, bought once; the success popup is followed by the training offer.
         Assert.Equal(1, Me.Chars[601].Lv);
-        Assert.Equal(90, Me.Bl);
+        Assert.Equal(5, Me.Bl);
         Assert.Equal(1, Util_Game.Get_Chrlevel(1));
         Assert.Equal(Message_State.CHR_UP_ASK, menu_popup.instance.Get_State());
 
@@ -135,17 +137,24 @@ public class ShopJobsTests
 
     // 22
     [Fact]
-    public void MonthCardNoticeFromTheGameIsNotCreditedByTheServer()
+    public void MonthCardIsCreditedOnlyWhenPaid()
     {
         MenuJobsTests.ToMainMenu(u => { u.CardDays = 0; u.Bl = 5; });
         Play.Do("send 11_menu_bottom Set_Welfare", "send 70_menu_Welfare Buy_Mouthcard", "wait 2");
-        // The game sent its own "paid" notice and closed the panel; no payment was made, so the
-        // server gives no card days and no dragonballs, and the card shows none.
-        Assert.Null(GameObject.Find("70_menu_Welfare"));
+        // The game sent its own "paid" notice; no payment was made, so the server refuses it with
+        // no card days and no dragonballs, and the game tells of no success.
+        Assert.Equal(Message_State.INIT, Rig.Showing(menu_popup.instance));
         Assert.Equal(0, Me.CardDays);
         Assert.Equal(5, Me.Bl);
         Assert.Equal(0, Data_NetWork.Instance.Monthcard.COUNT);
         Balances(Me);
+
+        // Paid: the card's days are credited and shown on the missions panel.
+        Play.Server.SetPaid(Me.Id, 0);
+        Play.Do("send 70_menu_Welfare Buy_Mouthcard", "wait 2");
+        Assert.Equal("支付成功！", Rig.Text(menu_popup.instance));
+        Assert.Equal(30, Me.CardDays);
+        Assert.Equal("30", MenuJobsTests.Label("17_menu_wmission/Content 3/UIGrid/monthcard/m_label_progress"));
     }
 
     // 23
