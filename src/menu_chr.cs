@@ -404,7 +404,7 @@ public class menu_chr : MonoBehaviour {
     		
     	BaseGame.sound.Play_MultySound(Re_Sound.EFF_BUTTON);
     	BaseGame.buy_select = 0;
-    	menu_popup.instance.successEvent -= this.Success_BuyItem; 
+    	menu_popup.instance.successEvent -= this.Success_BuyItem;
     	switch(BaseGame.buyinfo[BaseGame.buy_select].buy_item_type) {
     		case SHOP_TYPE.CHR_BODY:
     			int level = Util_Game.Get_Chrlevel(m_select_index);

@@ -4,8 +4,6 @@ using UnityEngine;
 
 public class UICheckbox : MonoBehaviour
 {
-    public GameObject eventReceiver;
-    public string functionName = "OnActivate";
     public bool startsChecked = true;
     public Transform radioButtonRoot;
 
@@ -20,7 +18,6 @@ public class UICheckbox : MonoBehaviour
 
     void Start()
     {
-        if (eventReceiver == null) eventReceiver = gameObject;
         mChecked = !startsChecked;
         mStarted = true;
         Set(startsChecked);
@@ -31,7 +28,7 @@ public class UICheckbox : MonoBehaviour
         if (enabled) isChecked = !isChecked;
     }
 
-    // Checking one of a radio group unchecks the others; the receiver hears of each change.
+    // Checking one of a radio group unchecks the others; the object hears of each change (OnActivate).
     void Set(bool state)
     {
         if (!mStarted)
@@ -44,7 +41,7 @@ public class UICheckbox : MonoBehaviour
                 foreach (UICheckbox cb in radioButtonRoot.gameObject.GetComponentsInChildren<UICheckbox>(true))
                     if (cb != this && cb.radioButtonRoot == radioButtonRoot) cb.Set(false);
             mChecked = state;
-            if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) eventReceiver.SendMessage(functionName, mChecked);
+            gameObject.SendMessage("OnActivate", mChecked);
         }
     }
 }
@@ -52,7 +49,6 @@ public class UICheckbox : MonoBehaviour
 public class UICheckboxControlledObject : MonoBehaviour
 {
     public GameObject target;
-    public bool inverse;
 
     void OnEnable()
     {
@@ -62,6 +58,6 @@ public class UICheckboxControlledObject : MonoBehaviour
 
     void OnActivate(bool isActive)
     {
-        if (enabled && target != null) target.SetActive(inverse ? !isActive : isActive);
+        if (enabled && target != null) target.SetActive(isActive);
     }
 }
