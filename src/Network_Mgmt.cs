@@ -918,6 +918,7 @@ public class Network_Mgmt : MonoBehaviour {
 			if( _robj != null  )
 			{
 				Data_NetWork.Instance.MainFriendsinfo			= _robj;
+				Util_Game.Create_FrData();
 				
 				if( _robj.Count > 0 )
 				{

@@ -26,6 +26,7 @@ public class UIMessage : MonoBehaviour {
         No.SetActive(false);
         ok.SetActive(true);
         this.title.text = title;
+        this.title.gameObject.SetActive(true);
         this.text.text = text;
         message.SetActive(true);
         UIEventListener.Get(ok).onClick += delegate(GameObject go)

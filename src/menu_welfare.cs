@@ -159,6 +159,8 @@ public class menu_welfare : MonoBehaviour
             if (_process == NetProcess.Success)
             {
                 menu_popup.instance.Set_PopupText(Message_State.ONLY_MESSAGE, "领取成功！");
+                Data_NetWork.Instance.rankward.isgetreward = true;
+                Change_State(WELFARE_STATE.RANK, WELFAREITEM_STATE.RECEIVED);
             }
             else
             {

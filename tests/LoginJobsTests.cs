@@ -63,7 +63,7 @@ public class LoginJobsTests
         }
     }
 
-    // 1: put off at the logo, the update is asked for again by the title's login
+    // 1: put off at the logo, the tourist login is asked with its title, and the update again by the title's login
     [Fact]
     public void APutOffUpdateIsAskedForAtTheTitle()
     {
@@ -71,7 +71,8 @@ public class LoginJobsTests
         try
         {
             Play.Boot();
-            Play.Do("wait 3", "click UIMessage/Message/No", "wait 1", "click UIMessage/Message/ok", "wait 5");
+            Assert.Contains("title \"游客登录\"", Play.Do("wait 3", "click UIMessage/Message/No", "wait 1", "show UIMessage"));
+            Play.Do("click UIMessage/Message/ok", "wait 5");
             Assert.Equal("Menu_Title", Application.loadedLevelName);
             Assert.Equal(Message_State.NET_VERSIONUP, Rig.Showing(menu_popup.instance));
         }

@@ -46,6 +46,7 @@ static class Rig
         BaseGame.fever_cnt = 0;
         BaseGame.fever_active_cnt = 0;
         BaseGame.isViewNotice = false;
+        BaseGame.myrank = BaseGame.mylastrank = BaseGame.Init_Rank;
     }
 
     // Drops the loaded saves: the next use reads them from file again.

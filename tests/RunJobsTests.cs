@@ -284,15 +284,15 @@ public class RunJobsTests
         }
     }
 
-    // 46: a run's boast to the friend ranked below, confirmed, is sent to the server
+    // 46: a run that overtakes the friend ranked above; the boast to that friend, confirmed, is sent to the server
     [Fact]
     public void BoastToTheFriendBelowIsSentOnYes()
     {
         lock (Play.Server.Lock)
-            Play.Server.Users["boasted"] = new GameServer.User { Id = "boasted", Nick = "对手", Friends = { Globle.Mac } };
+            Play.Server.Users["boasted"] = new GameServer.User { Id = "boasted", Nick = "对手", WeekBest = 50, Friends = { Globle.Mac } };
         try
         {
-            Returning(1000, x => { x.WeekBest = 100; x.Friends.Add("boasted"); });
+            Returning(1000, x => { x.WeekBest = 0; x.Friends.Add("boasted"); });
             StartStage();
             WaitFor(GAME_STATE.GAME_REVIVAL);
             Play.Do("send 02_game_revival Set_Exit", "wait 8", "send 09_menu_boast Init_Boast", "wait 1", "send 09_menu_boast Send_Boast");

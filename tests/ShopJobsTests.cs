@@ -171,5 +171,8 @@ public class ShopJobsTests
         Assert.Equal(10, Me.Bl);
         Assert.Equal("领取成功！", MenuJobsTests.Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
         Balances(Me);
+        // The tab opened again: the reward shows as received.
+        Assert.Contains("is disabled", Play.Do("send 70_menu_Welfare Hide_Welfare", "send 11_menu_bottom Set_Welfare", "wait 0.2",
+            "click 70_menu_Welfare/Tabs/RankAward", "click 70_menu_Welfare/ReceiveRank_btn"));
     }
 }
