@@ -222,7 +222,13 @@ menu_option | m_button*4, m_button_*/Label+UILabel, m_button_*/Background+UISpri
 menu_message | m_message_item~item_message
 menu_wmission | achievementGrid=Content 1/UIGrid, missionGrid=Content 2/UIGrid, activityGrid=Content 3/UIGrid,
     Content 1/UIGrid+UIGrid, Content 2/UIGrid+UIGrid, Content 3/UIGrid+UIGrid, Content 3/UIGrid/monthcard+Mission_Item,
-    multiPrefab~Mission_Item, singlePrefab~Mission_Item, btn_new*3, btn_new_*+UILabel+TweenAlpha
+    multiPrefab~Mission_Item, singlePrefab~Mission_Item, btn_new*3, btn_new_*+UILabel+TweenAlpha,
+    Tabs/Achievement+UICheckbox+UICheckboxControlledObject, Tabs/Achievement:UICheckbox.radioButtonRoot=Tabs,
+    Tabs/Achievement:UICheckboxControlledObject.target=Content 1,
+    Tabs/Mission+UICheckbox+UICheckboxControlledObject, Tabs/Mission:UICheckbox.radioButtonRoot=Tabs,
+    Tabs/Mission:UICheckboxControlledObject.target=Content 2, Tabs/Mission:UICheckbox.startsChecked:=false,
+    Tabs/Activity+UICheckbox+UICheckboxControlledObject, Tabs/Activity:UICheckbox.radioButtonRoot=Tabs,
+    Tabs/Activity:UICheckboxControlledObject.target=Content 3, Tabs/Activity:UICheckbox.startsChecked:=false
 Mission_Item | BtnGet+UIButton, btnAward=BtnGet
 menu_lastrank | m_item_obj~item_lastrank, m_itemsprite*4, m_itemlabel*4
 menu_invate | m_item_obj~item_invate, m_complite_img*4, m_gauge_label*4, m_item_label*4

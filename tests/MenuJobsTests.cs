@@ -272,6 +272,9 @@ public class MenuJobsTests
         Assert.Equal(coins + 3000, Tourist().Gd);
         Assert.Equal(coins + 3000, GameParms.GetCoin());
         Assert.Equal((coins + 3000).ToString(), Label("10_menu_top/01_top_coin_num"));
+        // Opened again, a tab shows its rows.
+        Play.Do("send 17_menu_wmission Hide_Mission", "send 11_menu_bottom Set_Mission", "wait 1", "click 17_menu_wmission/Tabs/Mission");
+        Assert.Equal("破坏墙壁", Label("17_menu_wmission/Content 2/UIGrid/1/m_label_name"));
     }
 
     // 25

@@ -217,7 +217,9 @@ public class RunJobsTests
     public void EndlessRunEndsInTheEndlessResultAndTheServersBest()
     {
         var u = Returning(1000);
-        Play.Do("send 11_menu_bottom Set_Infinity", "wait 0.5", "send 71_menu_infinity Set_Start", "wait 0.5",
+        // With no score yet, the own row's reward box is off.
+        Assert.Contains("rank_reward_btn (disabled)", Play.Do("send 11_menu_bottom Set_Infinity", "wait 0.5", "show 71_menu_infinity"));
+        Play.Do("send 71_menu_infinity Set_Start", "wait 0.5",
             "send 55_game_gateway Set_GameStart", "wait 3");
         Assert.Equal(GAME_TYPE.ENDLESS, BaseGame.game_type);
         WaitFor(GAME_STATE.GAME_REVIVAL);

@@ -149,9 +149,9 @@ public class ShopJobsTests
         Assert.Equal(0, Data_NetWork.Instance.Monthcard.COUNT);
         Balances(Me);
 
-        // Paid: the card's days are credited and shown on the missions panel.
+        // Paid: the card's days are credited and shown on the missions panel's activity tab.
         Play.Server.SetPaid(Me.Id, 0);
-        Play.Do("send 70_menu_Welfare Buy_Mouthcard", "wait 2");
+        Play.Do("send 70_menu_Welfare Buy_Mouthcard", "wait 2", "click 17_menu_wmission/Tabs/Activity");
         Assert.Equal("支付成功！", Rig.Text(menu_popup.instance));
         Assert.Equal(30, Me.CardDays);
         Assert.Equal("30", MenuJobsTests.Label("17_menu_wmission/Content 3/UIGrid/monthcard/m_label_progress"));

@@ -209,7 +209,7 @@ namespace GameServer {
                     o["ISFRI"] = me.Friends.Contains(x.Id); o["ISREQ"] = me.Invited.Contains(x.Id);
                     return o;
                 }),
-                "isgetreward", me.EndlessRwWeek == week, "basereward", rw == null ? null : O("reward", $"100,{rw[0]},200,{rw[1]}"));
+                "isgetreward", rw == null || me.EndlessRwWeek == week, "basereward", rw == null ? null : O("reward", $"100,{rw[0]},200,{rw[1]}"));
         }
 
         JsonObject ReceiveUnlimit(Req r) {
