@@ -18,11 +18,28 @@ public class RunJobsTests
         return u;
     }
 
-    // World map, stage 1, start: the run's mission popup in Game_Main, tapped away.
-    static void StartStage()
+    // World map, stage 1 (or the one given), start: the run's mission popup in Game_Main, tapped away.
+    static void StartStage(int stage = 0)
     {
-        Play.Do("send 11_menu_bottom Set_Start", "wait 0.5", "click 30_world_map/stage_info_0/m_stage_btn", "wait 0.5",
+        Play.Do("send 11_menu_bottom Set_Start", "wait 0.5", "click 30_world_map/stage_info_" + stage + "/m_stage_btn", "wait 0.5",
             "send 55_game_gateway Set_GameStart", "wait 3", "send 05_game_mission Set_GameReady", "wait 3.5");
+    }
+
+    // Plays as one who sees the road: a punch as each wall, trap or NPC comes within reach, while the run goes on.
+    static void PlayBySight()
+    {
+        for (int i = 0; i < 30000 && BaseGame.game_state == GAME_STATE.GAME; i++)
+        {
+            float near = 9;
+            foreach (System.Type t in new[] { typeof(game_wall), typeof(game_trap) })
+                foreach (Component c in Object.FindObjectsOfType(t))
+                    if (c.collider.enabled && c.transform.position.x > -0.3f) near = System.Math.Min(near, c.transform.position.x);
+            foreach (Component c in Object.FindObjectsOfType(typeof(game_cannon)))
+                if (c.collider.enabled && c.transform.position.x > -0.3f) near = System.Math.Min(near, c.transform.position.x - 0.1f);
+            if (near < 0.6f && BaseGame.chrscript.Chr_State != CHR_STATE.PUNCH1)
+                Play.Do("press 00_game_ui_panel/200_punch_btn", "release 00_game_ui_panel/200_punch_btn");
+            Play.Do(near < 1.5f ? "wait 0.03" : "wait 0.1");
+        }
     }
 
     // Runs a second at a time until the game reaches that state (at most max seconds).
@@ -135,23 +152,13 @@ public class RunJobsTests
         Assert.Equal(GAME_STATE.GAME_MISSION, BaseGame.game_state);
     }
 
-    // 31: played as one who sees the road: a punch as each wall or NPC comes within reach
+    // 31
     [Fact]
     public void StagePlayedWellIsClearedWithThreeStarsAndOpensTheNextStage()
     {
         var u = Returning(1000);
         StartStage();
-        for (int i = 0; i < 9000 && BaseGame.game_state == GAME_STATE.GAME; i++)
-        {
-            float near = 9;
-            foreach (Component c in Object.FindObjectsOfType(typeof(game_wall)))
-                if (c.collider.enabled && c.transform.position.x > -0.3f) near = System.Math.Min(near, c.transform.position.x);
-            foreach (Component c in Object.FindObjectsOfType(typeof(game_cannon)))
-                if (c.collider.enabled && c.transform.position.x > -0.3f) near = System.Math.Min(near, c.transform.position.x - 0.1f);
-            if (near < 0.6f && BaseGame.chrscript.Chr_State != CHR_STATE.PUNCH1)
-                Play.Do("press 00_game_ui_panel/200_punch_btn", "release 00_game_ui_panel/200_punch_btn");
-            Play.Do(near < 1.5f ? "wait 0.03" : "wait 0.1");
-        }
+        PlayBySight();
         Assert.Equal(GAME_STATE.GAME_CLEAR, BaseGame.game_state);
         Assert.Equal(3, BaseGame.gameui.m_current_star);
         Assert.True(Game_Mgmt.instance.Check_MissionResult());
@@ -160,6 +167,36 @@ public class RunJobsTests
         Assert.Equal(3, Lock(() => u.Stages[0].St));
         Play.Do("click 30_world_map/stage_info_1/m_stage_btn", "wait 0.5");
         Assert.Contains("m_label_stage \"2\"", Play.Do("show 55_game_gateway"));
+    }
+
+    // 31: from stage 4 the board is the level chunks', here in a week whose stage 4 asks for NPC; with a revive when the HP
+    // first runs out, as a run that meets no food falls short of stage 4's first star on its HP alone
+    [Fact]
+    public void LevelChunkStagePlayedWellOpensTheNextStage()
+    {
+        var clock = Play.Server.Clock;
+        long weeks = (4 - (MenuJobsTests.Today - 4) / 7 % 3) % 3;
+        Play.Server.Clock = () => clock().AddDays(7 * weeks);
+        try
+        {
+            var u = Returning(5000, x => { for (int g = 0; g < 3; g++) x.Stages[g] = new GameServer.Stage { Pt = 6000, Rw = true, St = 3 }; });
+            StartStage(3);
+            Assert.True(Game_Mgmt.instance.Check_Set_Mission(MISSION_TYPE.S_NPC));
+            PlayBySight();
+            Play.Do("send 02_game_revival Set_RevivalBtn", "wait 0.5");
+            PlayBySight();
+            Play.Do("send 02_game_revival Set_Exit", "wait 8");
+            Assert.True(Game_Mgmt.instance.Check_MissionResult());
+
+            Play.Do("click 53_game_result_new/01_result_btn_main", "wait 3", "send 11_menu_bottom Set_Start", "wait 0.5");
+            Assert.True(Lock(() => u.Stages[3].St) > 0);
+            Play.Do("click 30_world_map/stage_info_4/m_stage_btn", "wait 0.5");
+            Assert.Contains("m_label_stage \"5\"", Play.Do("show 55_game_gateway"));
+        }
+        finally
+        {
+            Play.Server.Clock = clock;
+        }
     }
 
     // 32
