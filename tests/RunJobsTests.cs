@@ -174,6 +174,7 @@ public class RunJobsTests
     [Fact]
     public void LevelChunkStagePlayedWellOpensTheNextStage()
     {
+        // the stand-in's weeks run from a Monday (day 4); stage 4 pairs NPC with points in those whose number % 3 is 1
         var clock = Play.Server.Clock;
         long weeks = (4 - (MenuJobsTests.Today - 4) / 7 % 3) % 3;
         Play.Server.Clock = () => clock().AddDays(7 * weeks);
