@@ -169,8 +169,8 @@ public class RunJobsTests
         Assert.Contains("m_label_stage \"2\"", Play.Do("show 55_game_gateway"));
     }
 
-    // 31: from stage 4 the board is the level chunks', here in a week whose stage 4 asks for NPC; with a revive when the HP
-    // first runs out, as a run that meets no food falls short of stage 4's first star on its HP alone
+    // 31: from stage 4 the board is the level chunks', here in a week whose stage 4 asks for NPC; a good run on its HP alone
+    // meets both missions and the first star
     [Fact]
     public void LevelChunkStagePlayedWellOpensTheNextStage()
     {
@@ -183,8 +183,6 @@ public class RunJobsTests
             var u = Returning(5000, x => { for (int g = 0; g < 3; g++) x.Stages[g] = new GameServer.Stage { Pt = 6000, Rw = true, St = 3 }; });
             StartStage(3);
             Assert.True(Game_Mgmt.instance.Check_Set_Mission(MISSION_TYPE.S_NPC));
-            PlayBySight();
-            Play.Do("send 02_game_revival Set_RevivalBtn", "wait 0.5");
             PlayBySight();
             Play.Do("send 02_game_revival Set_Exit", "wait 8");
             Assert.True(Game_Mgmt.instance.Check_MissionResult());
