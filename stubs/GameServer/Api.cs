@@ -137,10 +137,10 @@ namespace GameServer {
             int a = MTypes[(gn + week) % 6], b = MTypes[(gn + week + 3) % 6];
             // Stages 1-3 run on the easy chunks (a wall and an NPC cannon or food in each). From stage 4 on the board is the
             // level chunks' (a cannon in 3 of 15), where a good run ends with its HP: 200 m, NPC 3, walls and combo 25; below
-            // stage 6, which reads level 0 alone (a wall in each chunk, some runs breaking the combo once), walls and combo 20, NPC 2.
+            // stage 6, which reads level 0 alone (a wall in each chunk, a hit breaking the combo), walls 20, combo 10, NPC 2.
             Func<int, int> goal = t => t == 105 ? 1000 + 200 * gn : t == 107 ? 30 + 5 * gn
                 : gn < 3 ? (t == 102 ? 400 + 20 * gn : t == 103 ? 15 : 30 + 5 * gn)
-                : t == 102 ? 200 : t == 101 ? (gn < 5 ? 2 : 3) : gn < 5 ? 20 : 25;
+                : t == 102 ? 200 : t == 101 ? (gn < 5 ? 2 : 3) : gn < 5 ? (t == 103 ? 10 : 20) : 25;
             return new[] { a, goal(a), 200, 300 + 50 * gn, b, goal(b), 100, 1 + gn / 10, 1 };
         }
 
