@@ -94,7 +94,7 @@ public class ApplePanel : MonoBehaviour {
 
         WWWForm form = new WWWForm();
         form.AddField("MD5", "SKIP_LOGIN_MD5_1871");
-        form.AddField("MAC", "123456");
+        form.AddField("MAC", Globle.Mac);
 
         WWW www = new WWW(url, form);
         yield return www;

@@ -691,9 +691,9 @@ public class NMRequest
 		
 		string id = Util_Setting.Get_UserId();
 
-		// This is a fallback SK used only when login data is absent, so this request can be sent
-		// without a login. When logindata exists, its SK replaces this value.
-		int sk = 93677340;
+		// The client holds no session key of its own: without login data the SK sent is 0, which
+		// the server refuses as a wrong session key.
+		int sk = 0;
 		if (Data_NetWork.Instance.logindata != null) {
 			sk = Data_NetWork.Instance.logindata.SK;
 		}
@@ -976,9 +976,9 @@ public class NMRequest
 		
 		string id = Util_Setting.Get_UserId();
 
-		// This is the same fallback SK as in the revRw request. A dungeon result can still be
-		// posted when login data is missing.
-		int sk = 93677340;
+		// As in the revRw request, without login data the SK sent is 0 and the server refuses
+		// the result.
+		int sk = 0;
 		if (Data_NetWork.Instance.logindata != null) {
 			sk = Data_NetWork.Instance.logindata.SK;
 		}

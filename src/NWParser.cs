@@ -1002,11 +1002,11 @@ public class NWParser
 				
 				// taskReward holds type,count pairs in sequence, e.g. "1,50,2,10" becomes two
 				// awards: type 1 x50 and type 2 x10. ToString() keeps the JSON quotes, which
-				// Trim('"') strips before splitting. An empty or odd-length list makes int.Parse
-				// or award[j+1] throw.
+				// Trim('"') strips before splitting. An empty list gives no award, and a last part
+				// without its count is skipped.
 				string[] award=gaterank["taskReward"].ToString().Trim('"').Split(',');
 				MISSION.Mission_Award=new List<MissionAward>();
-				for(int j=0;j<award.Length;j=j+2){
+				for(int j=0;j+1<award.Length;j=j+2){
 					MissionAward mis_award;
 					mis_award = new MissionAward();
 					mis_award.AwardType=(SHOP_ITEM)(int.Parse(award[j]));

@@ -305,15 +305,16 @@ public class Network_Mgmt : MonoBehaviour {
 				Globle.ClearMission();
 
 				//내순위를 가져온다
-				Data_NetWork.Instance.UserRank = Data_NetWork.Instance.ALLFriendsinfo.Find(
+				RankFriendInfo _myrank = Data_NetWork.Instance.ALLFriendsinfo.Find(
 					(rank)=>
 					{
 						// UserRank holds the player's rank before the game. CALLBACK_AllRank
 						// compares against it after PLAY_FINISH to decide whether the rank-up
-						// effect is shown. Find returns null if the player is not in
-						// ALLFriendsinfo, and reading .Rank then throws.
+						// effect is shown. A player not in ALLFriendsinfo (or before it is
+						// loaded) has no rank to compare: 0, so no rank-up is shown.
 						return rank.ID == Globle.User_Info.userid;
-					}).Rank;
+					});
+				Data_NetWork.Instance.UserRank = _myrank != null ? _myrank.Rank : 0;
 
 				int _chrlevel		= SaveLoad.instance.Get_Data().selectchr;
 				_chrindex			= _chrlevel + 600;
@@ -401,9 +402,9 @@ public class Network_Mgmt : MonoBehaviour {
 				Util_Game.Set_LoadingImg(true);		
 			}
 			
-			// retrycount counts attempts at the current request; it goes back to 0 only on Success
-			// or FRISuccess. A DataError, TimeOut or ConnectError leaves it above zero, so a retry
-			// does not show the loading image a second time.
+			// retrycount counts attempts at the current request; it goes back to 0 on Success,
+			// FRISuccess or a DataError (which is not retried). A TimeOut or ConnectError leaves it
+			// above zero, so a retry does not show the loading image a second time.
 			++retrycount;
 			
 			Set_TimeOutDelay( net_state );		
@@ -444,6 +445,7 @@ public class Network_Mgmt : MonoBehaviour {
 			
 		case NetProcess.DataError:
 			{
+				retrycount				= 0;
 				Check_ErrorState();
 			}
 			break;
@@ -878,8 +880,8 @@ public class Network_Mgmt : MonoBehaviour {
 					var mySelf = _robj.Find((rank)=> { return rank.ID == Globle.User_Info.userid; } );
 					
 					// A smaller rank number is better, so a decrease means the player moved up.
-					// mySelf is null if the player is missing from the list.
-					if( mySelf.Rank < Data_NetWork.Instance.UserRank)
+					// mySelf is null if the player is missing from the list: no rank-up then.
+					if( mySelf != null && mySelf.Rank < Data_NetWork.Instance.UserRank)
 					{
 						Util.SendMessage_UiPanel( "53_game_result_new" , "SetOverrankTrue"  );
 						Util.SendMessage_UiPanel("68_overrank_popup" , "animationStart");
@@ -888,12 +890,9 @@ public class Network_Mgmt : MonoBehaviour {
 						menu_overrank_popup.MenuRankEffect.SetData(mySelf, _robj.Find((rank) => { return rank.Rank == mySelf.Rank + 1; }));
 					}
 					
-					// Saves the new rank as the baseline for the next finished game.
-					Data_NetWork.Instance.UserRank = Data_NetWork.Instance.ALLFriendsinfo.Find(
-					(rank)=>
-					{
-						return rank.ID == Globle.User_Info.userid;
-					}).Rank;
+					// Saves the new rank as the baseline for the next finished game (0 when missing,
+					// as at PLAY_START).
+					Data_NetWork.Instance.UserRank = mySelf != null ? mySelf.Rank : 0;
 				}
 			}else{
 				Set_NetProcess( NetProcess.DataError );
@@ -1203,9 +1202,16 @@ public class Network_Mgmt : MonoBehaviour {
 			}
 			
 			var rcFriendList = parser.ParseRcFriendJsonString(www.text);
-			FriendsSystem.Instance.SetFriendsFromJSON(rcFriendList); 
+			if( rcFriendList != null )
+			{
+				FriendsSystem.Instance.SetFriendsFromJSON(rcFriendList); 
 
-			Set_NetProcess(NetProcess.Success); 
+				Set_NetProcess(NetProcess.Success); 
+			}else{
+				Set_NetProcess( NetProcess.DataError );
+			}
+		}else{
+			Set_NetworkConnectError();
 		}
 	}
 

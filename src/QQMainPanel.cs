@@ -109,7 +109,6 @@ public class QQMainPanel : MonoBehaviour
         //防止重复提交
         if (StartLogin)
         {
-            SetPart("92");
             StartLogin = false;
             JSONNode root = JSON.Parse(str);
             if (root["ret"].AsInt == 0) {
@@ -125,8 +124,11 @@ public class QQMainPanel : MonoBehaviour
                 UIMessage.UI_Message.OpenMessage("游客登录", "QQ账号登录后，您的游戏关卡进度才可以同步到其它手机，建议您尽快登录QQ账号。", delegate(bool bo) {
                     Application.LoadLevelAsync(Scene_Type.Menu_Splash.ToString());
                 });
+            } else {
+                // A failed or cancelled QQ login: the next login callback is handled again.
+                StartLogin = true;
             }
-
+            SetPart("92");
         }
     }
 

@@ -44,7 +44,7 @@ public class Recieve_Socket : MonoBehaviour {
 
 					JSONNode nodedata=json[i];
 
-					newdata.NICKNAME=nodedata["nickName"].ToString();
+					newdata.NICKNAME=nodedata["nickName"].Value;
 					
 					newdata.POINT=nodedata["point"].AsInt;
 

@@ -120,6 +120,7 @@ public class RegistPanel : MonoBehaviour
         }
         else
         {
+            isName = false;
             SetErrorMesage(new Vector2(-190f, 42f), "*该用户名已经被注册！");
 
         }
@@ -148,7 +149,7 @@ public class RegistPanel : MonoBehaviour
         form.AddField("MD5", "SKIP_LOGIN_MD5_1871");
         form.AddField("USERNAME", userName.text);
         form.AddField("PASSWORD", password.text);
-        form.AddField("MAC", "123456");
+        form.AddField("MAC", Globle.Mac);
 
 
         WWW www = new WWW(url, form);

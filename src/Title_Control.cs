@@ -248,7 +248,8 @@ public class Title_Control : MonoBehaviour
 	
 	private void CallBack_AccTutorialPart(WWW www)
 	{
-		// On a request error no scene is loaded and the title screen stays where it is.
+		// On a request error the connection popup comes up; its OK retries the title's last
+		// Network_Mgmt request (the friends ranking), whose reply leads back here.
 		if(www.error == null){
 			NWParser parser = new NWParser ();
 			int TutorialRate = parser.ParserAccTutorialFromJsonString (www.text);
@@ -267,6 +268,8 @@ public class Title_Control : MonoBehaviour
 				//メインメニューに行く
 				Util.Next_Scenes(Scene_Type.Menu_Main);
 			}
+		}else{
+			menu_popup.instance.Set_Popup(Message_State.NET_NOTCONNECT);
 		}
 		
 	}

@@ -71,6 +71,7 @@ public class UpdataProject : MonoBehaviour
             {
                 fs.Close();
                 t = "已经";
+                CallAndroid(saveFile);
                 yield break;
             }
             fs.Seek(lStartPos, SeekOrigin.Current);

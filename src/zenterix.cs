@@ -91,11 +91,13 @@ public class zenterix : MonoBehaviour
 	{
 		if (www.error != null)
 		{
+			// No version to compare: the login goes on as with no newer one.
+			StartCoroutine(RemoveLogo());
 			return;
 		}
 		
 		JSONNode root = JSON.Parse(www.text);
-		if (root["RC"].AsInt == 0 && int.Parse(version.text.Replace(".", string.Empty)) < int.Parse(root["version"].Value.Replace(".", string.Empty)))
+		if (root["RC"].AsInt == 0 && new Version(version.text) < new Version(root["version"].Value))
 		{
 			UIMessage.UI_Message.OpenMessage_Yes_No("更新", "以后再说", "有新版本可以更新啦！", delegate(bool bo)
 			{
@@ -194,8 +196,11 @@ public class zenterix : MonoBehaviour
 				SaveLoad.instance.Save_Data();
 				
 				Application.LoadLevelAsync(Scene_Type.Menu_Splash.ToString());
+				return;
 			}
 		}
+		// A failed login offers the login again.
+		NetQuickLogin();
 	}
 	public IEnumerator Net_AccQuickLogin(long _time, NMRequestCallback callback)
 	{
@@ -205,7 +210,7 @@ public class zenterix : MonoBehaviour
 
 		WWWForm form = new WWWForm();
 		form.AddField("MD5", "SKIP_LOGIN_MD5_1871");
-		form.AddField("MAC", "123456");
+		form.AddField("MAC", Globle.Mac);
 
 		WWW www = new WWW(url, form);
 		yield return www;
@@ -226,10 +231,13 @@ public class zenterix : MonoBehaviour
 				SaveLoad.instance.Save_Data();
 				Application.LoadLevelAsync(Scene_Type.Menu_Splash.ToString());
 				gameObject.SetActive(false);
+				return;
 			}
 		}
 		else{
 			print("error 接收报文 loading");
 		}
+		// A failed quick login offers the login again.
+		NetQuickLogin();
 	}
 }

@@ -56,10 +56,61 @@ public class LoginJobsTests
             string apk = Globle.WriteablePath + "/Bird.apk";
             Assert.Contains("Android installer: " + apk, Play.Do("click UIMessage/Message/Yes", "wait 1"));
             Assert.StartsWith("runner-game 1.2.0", File.ReadAllText(apk));
+            // Found already downloaded whole, it is handed to the installer all the same.
+            Play.Do();
+            ((UpdataProject)UnityEngine.Object.FindObjectOfType(typeof(UpdataProject))).Downlocal("http://play.server.example:" + Play.Server.HttpPort + GameServer.Server.PackagePath, apk);
+            Engine.RunSeconds(1);
+            Assert.Contains("Android installer: " + apk, Play.Screen.ToString());
         }
         finally
         {
             Play.Server.Version = GameServer.Server.ClientVersion;
+        }
+    }
+
+    // 1: with the server out of reach the logo still offers the login, and offers it again when it fails
+    [Fact]
+    public void AnUnreachableServerStillLeadsToTheLoginAndOffersItAgain()
+    {
+        PlatformChannel platform = Globle.Platform_Channel;
+        try
+        {
+            Globle.Platform_Channel = PlatformChannel.PC;
+            Play.Boot();
+            Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "play.server.example=127.0.0.1:1");
+            Assert.Contains("title \"游客登录\"", Play.Do("wait 3", "show UIMessage"));
+            Assert.Contains("title \"游客登录\"", Play.Do("click UIMessage/Message/ok", "wait 1", "show UIMessage"));
+        }
+        finally
+        {
+            Globle.Platform_Channel = platform;
+        }
+    }
+
+    // 1: the guest login sends the device's id: another device gets a guest of its own, this one its own again
+    [Fact]
+    public void EachDeviceGetsAGuestOfItsOwn()
+    {
+        PlatformChannel platform = Globle.Platform_Channel;
+        string mac = Globle.Mac;
+        try
+        {
+            Globle.Platform_Channel = PlatformChannel.PC;
+            var ids = new System.Collections.Generic.List<string>();
+            foreach (string device in new[] { mac, "another-device", mac })
+            {
+                Globle.Mac = device;
+                Play.Boot();
+                Play.Do("wait 3", "click UIMessage/Message/ok", "wait 1");
+                ids.Add(SaveLoad.instance.Get_UserInfo().userid);
+            }
+            Assert.NotEqual(ids[0], ids[1]);
+            Assert.Equal(ids[0], ids[2]);
+        }
+        finally
+        {
+            Globle.Platform_Channel = platform;
+            Globle.Mac = mac;
         }
     }
 
@@ -162,5 +213,22 @@ public class LoginJobsTests
             Play.Do("wait 3", "click UIMessage/Message/ok", "wait 5");
             Assert.Equal(tuto == 0 ? "Game_Tutorial" : "Menu_Main", Application.loadedLevelName);
         }
+    }
+
+    // 7: the tutorial progress can't be had: the connection popup, whose OK goes on from the title
+    [Fact]
+    public void AFailedTutorialProgressRequestAsksToRetry()
+    {
+        Play.Boot();
+        string map = Environment.GetEnvironmentVariable("UNITY_HOST_MAP");
+        Play.Do("wait 3", "click UIMessage/Message/ok");
+        for (int i = 0; i < 300 && !Play.Screen.ToString().Contains("月卡"); i++)
+            Engine.Frame();
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "play.server.example=127.0.0.1:1");
+        Play.Do("wait 0.5");
+        Assert.Equal(Message_State.NET_NOTCONNECT, Rig.Showing(menu_popup.instance));
+        Environment.SetEnvironmentVariable("UNITY_HOST_MAP", map);
+        Play.Do("click 60_menu_popup/popup_obj_0/10_popup_ok_btn", "wait 3");
+        Assert.NotEqual("Menu_Title", Application.loadedLevelName);
     }
 }

@@ -20,6 +20,16 @@ public class NetworkErrorTests
         Assert.Equal(23, parser.parseLoginFromJsonString("{\"RC\":0,\"SK\":23}").SK);
     }
 
+    [Fact]
+    public void MissionListKeepsATaskWithAnEmptyOrOddReward()
+    {
+        Rig.Fresh();
+        var list = new NWParser().ParseMissionFromJsonString("{\"RC\":0,\"taskInfoList\":[{\"id\":1,\"taskReward\":\"\"},{\"id\":2,\"taskReward\":\"1,50,2\"}]}");
+        Assert.Equal(2, list.Count);
+        Assert.Empty(list[0].Mission_Award);
+        Assert.Single(list[1].Mission_Award);
+    }
+
     static Network_Mgmt Request(NetState state)
     {
         Network_Mgmt net = Network_Mgmt.Instance;

@@ -113,6 +113,17 @@ public class RunJobsTests
         Assert.Equal(0, Lock(() => u.PkGn));
     }
 
+    // 30: the run starts with the player in no ranking list yet
+    [Fact]
+    public void RunStartsBeforeTheAllRankingIsLoaded()
+    {
+        Returning(1000);
+        Data_NetWork.Instance.ALLFriendsinfo.Clear();
+        Play.Do("send 11_menu_bottom Set_Start", "wait 0.5", "click 30_world_map/stage_info_0/m_stage_btn", "wait 0.5",
+            "send 55_game_gateway Set_GameStart", "wait 3");
+        Assert.Equal("Game_Main", Application.loadedLevelName);
+    }
+
     // 30
     [Fact]
     public void StageRunEndsInTheResultWithTheScoreTheServerStored()

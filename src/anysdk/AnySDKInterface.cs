@@ -61,7 +61,7 @@ namespace anysdk
 		{
 			menu_popup.instance.Set_PopupText (Message_State.ONLY_MESSAGE, "支付成功！");
 			JSONNode obj = JSON.Parse (www.text);
-			if (obj ["RC"].AsInt == 0) {
+			if (obj != null && obj ["RC"].AsInt == 0) {
 				GameParms.Set_Dragonball(obj["BALL"].AsInt);
 				GameParms.Refresh_Coin_Dragonball();
 			}

@@ -73,10 +73,13 @@ namespace GameServer {
             return UserJson(r["USERNAME"]);
         }
 
+        // One guest per device (MAC): a device that asks again gets its own guest back.
         JsonObject TryPlay(Req r) {
             CheckLoginMd5(r);
+            string guest = Accounts.FirstOrDefault(a => a.Key.StartsWith("guest") && a.Value.Mac == r["MAC"]).Key;
+            if (guest != null) return UserJson(guest);
             string id = NewUser();
-            Accounts["guest" + id] = new Account { UserId = id, Password = rnd.Next(100000, 1000000).ToString() };
+            Accounts["guest" + id] = new Account { UserId = id, Password = rnd.Next(100000, 1000000).ToString(), Mac = r["MAC"] };
             return UserJson("guest" + id);
         }
 

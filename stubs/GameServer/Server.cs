@@ -14,7 +14,7 @@ using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
 namespace GameServer {
-    public class Account { public string UserId, Password; }
+    public class Account { public string UserId, Password, Mac; }
     public class Chr { public int Lv; public int[] Eq = new int[4], SklLv = new int[4], SklCnt = new int[4]; }
     public class Stage { public int Pt, St; public bool Rw; public long At; }
     public class Mail { public int Key, ItId, Cnt; public string Fid, Txt; public long At; public bool FriReq; }
