@@ -68,6 +68,15 @@ public class LoginJobsTests
         }
     }
 
+    // 2: a failed or cancelled QQ login leaves the next login answer handled
+    [Fact]
+    public void AFailedQQLoginLeavesTheNextOneHandled()
+    {
+        Play.Boot();
+        Play.Do("send QQMainPanel AndroidCallUnity_Login {\"ret\":2}");
+        Assert.Contains("title \"游客登录\"", Play.Do("wait 3", "show UIMessage"));
+    }
+
     // 1: with the server out of reach the logo still offers the login, and offers it again when it fails
     [Fact]
     public void AnUnreachableServerStillLeadsToTheLoginAndOffersItAgain()
