@@ -96,7 +96,7 @@ public class Board_Control : MonoBehaviour {
 			}
 			else
 			{
-				m_dungeon_loadinfo[_idx] = Util_Map.Load_fileData(string.Format("map_{0:000}", _idx), true);
+				m_dungeon_loadinfo[_idx] = Util_Map.Load_fileData(string.Format("map_d_{0:000}", _idx), true);
 				Load_Map(m_dungeon_loadinfo[_idx], false);
 			}
 		}
@@ -694,9 +694,9 @@ public class Board_Control : MonoBehaviour {
 		{
 			if(!BaseGame.isPause)
 			{
-				Move_Obejct();
-				yield return new WaitForSeconds(0.01f);
+				StartCoroutine(Move_Obejct());
 			}
+			yield return new WaitForSeconds(0.01f);
 		}
 	}
 	IEnumerator Move_Obejct()

@@ -72,7 +72,7 @@ public class Sound_Control : MonoBehaviour
 
     ~Sound_Control()
     {
-        Clear();
+        if (audio_clips != null) Clear();
     }
 
     void Awake()

@@ -50,7 +50,7 @@ public class SystemInformation
         catch (Exception ex)  
         {  
             string message = string.Format("Error occurs while converting {0} to byte[2] array.", value);  
-            throw new Exception(message, ex.InnerException);  
+            throw new Exception(message, ex);  
         }  
         finally  
         {  

@@ -51,12 +51,12 @@ public class Tutorial_Control : MonoBehaviour
 		{
 		case NetState.ACC_TUTORW :
 
-			// A successful write moves to the reward popup; any failure ends the tutorial and
-			// leaves the scene.
+			// A successful write goes on from the reward popup to the end of the tutorial; any
+			// failure ends the tutorial and leaves the scene too.
 			if (_process == NetProcess.Success)
 			{
 				// 설정한 값을 가져옴
-				Change_TutorialState(TUTORIAL_STATE.TUTORIAL_SEVER_COMPLETE);
+				Change_TutorialState(TUTORIAL_STATE.TUTORIAL_END);
 			}
 			else
 			{

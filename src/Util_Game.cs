@@ -943,10 +943,9 @@ public class Util_Game : MonoBehaviour {
             if (templevel > BaseGame.pet_maxlevel)
             {
                 templevel = BaseGame.pet_maxlevel;
-                // The stored slot is overwritten with pet_maxlevel without adding special_num
-                // back, unlike Set_PetLevel. The next read then subtracts special_num from that
-                // value.
-                Data_NetWork.Instance.pet_level[_index] = BaseGame.pet_maxlevel;
+                // The stored slot is rewritten as pet_maxlevel plus special_num, as Set_PetLevel
+                // stores it.
+                Data_NetWork.Instance.pet_level[_index] = BaseGame.pet_maxlevel + BaseGame.special_num;
             }
         }
         else
@@ -987,12 +986,13 @@ public class Util_Game : MonoBehaviour {
     public static int Get_Chrlevel(int _selchr)
     {
         // Character levels use the same special_num offset as pet levels. Decoded levels above
-        // item_lv_max are clamped on read, and the stored value is rewritten to item_lv_max.
+        // item_lv_max are clamped on read, and the stored value is rewritten to item_lv_max plus
+        // special_num.
         int level = Data_NetWork.Instance.chr_data[_selchr].level - BaseGame.special_num;
         if (level > BaseGame.item_lv_max)
         {
             level = BaseGame.item_lv_max;
-            Data_NetWork.Instance.chr_data[_selchr].level = BaseGame.item_lv_max;
+            Data_NetWork.Instance.chr_data[_selchr].level = BaseGame.item_lv_max + BaseGame.special_num;
         }
 
         return level;
@@ -1529,10 +1529,8 @@ public class Util_Game : MonoBehaviour {
             temp = result.Find(
                 delegate(RankFriendInfo _invateinfo)
                 {
-                    // Each pass removes the first entry that matches this invite ID or has Push
-                    // set. One invite can therefore remove a pushed friend in place of the invited
-                    // one.
-                    return _invateinfo.ID == _invate[i].id || _invateinfo.Push == true;
+                    // Each pass removes the first entry that matches this invite ID.
+                    return _invateinfo.ID == _invate[i].id;
                 }
                 );
             if (temp != null)
@@ -1551,9 +1549,8 @@ public class Util_Game : MonoBehaviour {
         Invate_Info temp;
         long tempnow = Util.Get_NowTime();
         // Each loop step removes at most one expired entry, found by searching from the start.
-        // Because Count shrinks as entries are removed, some expired entries can remain after one
-        // call.
-        for (int i = 0; i < _info.Count; i++)
+        // The loop runs once per entry it started with, so every expired entry is removed.
+        for (int i = _info.Count - 1; i >= 0; i--)
         {
             temp = _info.Find(
                 delegate(Invate_Info _invateinfo)

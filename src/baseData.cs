@@ -6,6 +6,7 @@ class BaseGame
     //-------------------------------------------- public or protected Function
     ~BaseGame()
     {
+        if (buyinfo == null) return;
         for (int i = 0; i < buyinfo.Length; i++ )
         {
             buyinfo[i] = null;
@@ -197,6 +198,7 @@ public class CaptureScreenshot : MonoBehaviour
 
 
         byte[] bytes = screenShot.EncodeToPNG();
+        Destroy(screenShot);
         string filename = Globle.WriteablePath + "/CutImageCache_" + "screenshot".GetHashCode() + ".png";
 
         System.IO.File.WriteAllBytes(filename, bytes);

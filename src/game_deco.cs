@@ -95,9 +95,6 @@ public class game_deco : MonoBehaviour {
 			if (Util_Game.Get_BackLayer (myTransform.position.z))
 				_posx *= BaseGame.ditancespeed;			
 
-			// Sets x, y and z all to the old x plus 3. The Translate below then shifts x only.
-			myTransform.localPosition = new Vector3(myTransform.localPosition.x+3, myTransform.localPosition.x+3, myTransform.localPosition.x+3);
-
 			//translate to position
 			myTransform.Translate (_posx, 0, 0);
 

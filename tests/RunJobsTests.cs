@@ -134,6 +134,27 @@ public class RunJobsTests
         Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", pt) + "\"", result);
     }
 
+    // 30: the course's decorations scroll left with the road, keeping their height and depth
+    [Fact]
+    public void DecorationsScrollLeftWithTheRoad()
+    {
+        Returning(1000, x => { for (int g = 0; g < 3; g++) x.Stages[g] = new GameServer.Stage { Pt = 6000, Rw = true, St = 3 }; });
+        StartStage(3);
+        var decos = System.Array.FindAll(Object.FindObjectsOfType(typeof(game_deco)), c => ((game_deco)c).State == OBJ_STATE.ACTIVE);
+        Assert.NotEmpty(decos);
+        var before = System.Array.ConvertAll(decos, c => ((Component)c).transform.localPosition);
+        Play.Do("wait 0.3");
+        for (int i = 0; i < decos.Length; i++)
+        {
+            if (((game_deco)decos[i]).State != OBJ_STATE.ACTIVE)
+                continue;
+            Vector3 now = ((Component)decos[i]).transform.localPosition;
+            Assert.True(now.x < before[i].x, now.x + " after " + before[i].x);
+            Assert.Equal(before[i].y, now.y);
+            Assert.Equal(before[i].z, now.z);
+        }
+    }
+
     // 30: the result's retry button, through the retry shop, starts the next run on the server
     [Fact]
     public void RetryFromTheResultStartsANewRunOnTheServer()
