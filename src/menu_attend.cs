@@ -42,7 +42,7 @@ public class menu_attend : MonoBehaviour {
 	{
 		for (int i = 0 ; i  < gameobj.Length; i++)
 		{
-			// Every reward slot opens the same reward message, chosen by today's reward count
+			// Every reward slot opens the same reward message, chosen by today's day number
 			// rather than by which slot was clicked.
 			UIEventListener.Get(gameobj[i]).onClick += gameobj_OnClick;
 		}
@@ -51,8 +51,8 @@ public class menu_attend : MonoBehaviour {
 
 	private void gameobj_OnClick(GameObject go)
 	{
-		// _itemcount holds today's reward CNT, set when the server reports a reward; any value
-		// other than 1 through 7 shows no message. Closing the message destroys this panel.
+		// _itemcount holds today's day number (1 to 7), set when the server reports a reward; any
+		// other value shows no message. Closing the message destroys this panel.
 		switch(_itemcount)
 		{
 		case 1:
@@ -184,7 +184,7 @@ public class menu_attend : MonoBehaviour {
 			{
 				int attendday = Data_NetWork.Instance.attrwdata.ATDC;
 				int itid = Data_NetWork.Instance.attrwdata.AT[attendday].ID;
-				_itemcount =Data_NetWork.Instance.attrwdata.AT[attendday].CNT;				
+				_itemcount =attendday + 1;				
 				
 				Util_Game.Check_PetUnlock(PCOUNT_TYPE.ATTEND, attendday);
 			}

@@ -218,6 +218,8 @@ public class menu_gateway : MonoBehaviour {
 			BaseGame.sound.Play_MultySound(Re_Sound.EFF_BUTTON);
             if (!isJoomuk)
             {
+                // A tapped start ends the arena countdown, so it sends no second start.
+                isFight = false;
                 StartCoroutine(PlayAndStart());
             }
 		}

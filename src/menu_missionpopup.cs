@@ -38,6 +38,7 @@ public class menu_missionpopup : MonoBehaviour {
 			m_mission_title.SetActive(false);
 			// Endless skips the popup and goes straight to game ready.
 			Set_GameReady();
+			return;
 		}  else {
 			for(int i=0; i<2; i++) {
 				if (BaseGame.mission[i].type == MISSION_TYPE.S_NULL) {

@@ -283,8 +283,9 @@ public class menu_result_new : MonoBehaviour
 		{
 			// The star count comes from the server's end-of-game data rather than from the local
 			// Get_ResultStarCount value. Set_ViewData runs only after the finish request, so
-			// gameenddata is filled by then.
-			SaveLoad.instance.Get_Data().stage_data[BaseGame.game_stage].star = Data_NetWork.Instance.gameenddata.ST;
+			// gameenddata is filled by then. The saved count is the stage's best, so a replay with
+			// fewer stars leaves it.
+			SaveLoad.instance.Get_Data().stage_data[BaseGame.game_stage].star = Math.Max(SaveLoad.instance.Get_Data().stage_data[BaseGame.game_stage].star, Data_NetWork.Instance.gameenddata.ST);
 			int[] array = new int[]
 			{
 				Data_NetWork.Instance.gameenddata.RWIT0ID,
@@ -807,7 +808,8 @@ public class menu_result_new : MonoBehaviour
 			}
 			else
 			{
-				this.Change_State(RESLUTNEW_STATE.SERVER_FINISH_ERROR);
+				// A failed ranking request goes on to the result without the ranking data.
+				this.Change_State(RESLUTNEW_STATE.RESULT_VIEW);
 			}
 			break;
 		}

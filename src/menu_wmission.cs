@@ -184,6 +184,8 @@ public class menu_wmission : MonoBehaviour
 		// mission ID and three levels up gives the tab name.
 		Globle.MissionID = go.transform.parent.name;
 		Globle.MissionContent = go.transform.parent.parent.parent.name;
+		// A row claims a task, not a weekly section.
+		m_select_section = -1;
 
         print("Award_OnClick:" + Globle.MissionID + "," + Globle.MissionContent);
 
@@ -238,13 +240,15 @@ public class menu_wmission : MonoBehaviour
 			{
                 string tempstr = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_004", 0), Util_Game.Get_ItemName(Data_NetWork.Instance.achrwdata.SHOPDATA.ITID)
 			                               , Data_NetWork.Instance.achrwdata.SHOPDATA.ITCNT, Text_Game.Get_Unit(Data_NetWork.Instance.achrwdata.SHOPDATA.ITID));
-				menu_popup.instance.Set_PopupText( Message_State.ONLY_MESSAGE, NWParser.info );
+				menu_popup.instance.Set_PopupText( Message_State.ONLY_MESSAGE, tempstr );
 				Init_Mission();
 				Util.SendMessage_UiPanel("10_menu_top", "Init_Top");
 				
 			}
-			// Runs on every success, including achievement claims, and saves at once.
-			SaveLoad.instance.Get_WeekInfo(m_select_section).check = -2;
+			// Marks the weekly section a Set_GetBtn claim asked for; a row's claim has none. Saves
+			// on every success.
+			if(m_select_section >= 0)
+				SaveLoad.instance.Get_WeekInfo(m_select_section).check = -2;
 			SaveLoad.instance.Save_Data();
 			break;
 		case WMISSION_STATE.SERVER_FAIL:

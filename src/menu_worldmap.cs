@@ -189,6 +189,9 @@ public class menu_worldmap : MonoBehaviour
                 break;
             case WOLRDMAP_STATE.REVIEW_SEVER_SUCCESS:
                 Data_NetWork.Instance.logindata.REV = true;
+                // save[3] becomes 3 on any success, so a resume asks no more.
+                SaveLoad.instance.Get_Data().save[3] = 3;
+                SaveLoad.instance.Save_Data();
 
                 if(Data_NetWork.Instance.reviewdata.ITID > 0)
                 {
@@ -197,9 +200,6 @@ public class menu_worldmap : MonoBehaviour
                     string tempstr = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_004", 0), Util_Game.Get_ItemName(itemId)
 					                               , itemCnt, Text_Game.Get_Unit(itemId));
                     menu_popup.instance.Set_PopupText(Message_State.ONLY_MESSAGE, tempstr);
-	                // save[3] becomes 3 only when an item came back. Otherwise it stays 1.
-	                SaveLoad.instance.Get_Data().save[3] = 3;
-                    SaveLoad.instance.Save_Data();
 
                     Util.SendMessage_UiPanel("10_menu_top", "Init_Top");
                 }

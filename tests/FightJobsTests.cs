@@ -70,8 +70,14 @@ public class FightJobsTests
             Assert.Equal("对手一", GameObject.Find("72_menu_fight/fightGrid").GetComponentInChildren<item_fight>().m_nickname.text);
             Play.Do("send 72_menu_fight CoinFight0", "wait 0.5");
             string match = Read(s, 10002).Str;
-            Play.Do("wait 14");
+            // Start tapped just before the countdown ends: one start, one punch.
+            int pn;
+            lock (Play.Server.Lock) pn = Play.User.Pn;
+            for (int i = 0; i < 600 && (GameObject.Find("55_game_gateway") == null || GameObject.Find("55_game_gateway").GetComponent<menu_gateway>().buy_time >= 1f); i++)
+                Play.Do("wait 0.03");
+            Play.Do("send 55_game_gateway Set_GameStart", "wait 4");
             Assert.Equal("Game_Main", Application.loadedLevelName);
+            lock (Play.Server.Lock) Assert.Equal(pn - 1, Play.User.Pn);
             Assert.StartsWith("[" + BaseGame.game_stage + ",", match);
 
             for (int i = 0; i < 300 && BaseGame.game_state != GAME_STATE.GAME_REVIVAL; i++)

@@ -197,6 +197,11 @@ public class MenuJobsTests
         Play.Do("send 20_menu_attend Init_Attend", "wait 1");
         Assert.Equal(jumps, Tourist().Items[510]);
         Assert.Equal(jumps, Data_NetWork.Instance.menuitem_buy[0]);
+
+        // The fourth day's coins: a tap on the table shows that day's reward.
+        Tourist(u => { u.AttDay = -1; u.AttCount = 3; });
+        Play.Do("send 20_menu_attend Init_Attend", "wait 1", "click 20_menu_attend/gameobj_3");
+        Assert.Equal("金币 X 3000", Label("UIMessageOther/Message/text"));
     }
 
     // 14
@@ -269,6 +274,8 @@ public class MenuJobsTests
         // 长跑达人: 3000 coins.
         Assert.Equal("长跑达人", Label("17_menu_wmission/Content 1/UIGrid/4/m_label_name"));
         Assert.Equal(2, Tourist().Tasks[4][1]);
+        // A row's claim marks no weekly section.
+        Assert.Equal(0, SaveLoad.instance.Get_WeekInfo(0).check);
         Assert.Equal(coins + 3000, Tourist().Gd);
         Assert.Equal(coins + 3000, GameParms.GetCoin());
         Assert.Equal((coins + 3000).ToString(), Label("10_menu_top/01_top_coin_num"));

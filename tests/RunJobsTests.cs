@@ -134,6 +134,42 @@ public class RunJobsTests
         Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", pt) + "\"", result);
     }
 
+    // 30: a cleared stage played again for fewer stars keeps its best stars in the save
+    [Fact]
+    public void ReplayForFewerStarsKeepsTheStagesBestStars()
+    {
+        Returning(1000, u => u.Stages[0] = new GameServer.Stage { Pt = 4000, Rw = true, St = 3 });
+        StartStage();
+        WaitFor(GAME_STATE.GAME_REVIVAL);
+        Play.Do("send 02_game_revival Set_Exit", "wait 8");
+        Assert.Equal(0, Data_NetWork.Instance.gameenddata.ST);
+        Assert.Equal(3, SaveLoad.instance.Get_Data().stage_data[0].star);
+    }
+
+    // 30: a new best whose ranking request fails (the network gone after the finish) still ends in the result
+    [Fact]
+    public void NewBestShowsTheResultWhenTheRankingRequestFails()
+    {
+        Returning(1000);
+        StartStage();
+        WaitFor(GAME_STATE.GAME_REVIVAL);
+        string map = System.Environment.GetEnvironmentVariable("UNITY_HOST_MAP");
+        Play.Do("send 02_game_revival Set_Exit");
+        for (int i = 0; i < 300 && Network_Mgmt.Instance.net_state != NetState.PLAY_FINISH; i++)
+            Play.Do("wait 0.03");
+        System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", "play.server.example=127.0.0.1:1");
+        try
+        {
+            string result = Play.Do("wait 8", "show 53_game_result_new");
+            Assert.Equal(Message_State.NET_NOTCONNECT, Rig.Showing(menu_popup.instance));
+            Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", BaseGame.score_total) + "\"", result);
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", map);
+        }
+    }
+
     // 30: the result's retry button, through the retry shop, starts the next run on the server
     [Fact]
     public void RetryFromTheResultStartsANewRunOnTheServer()

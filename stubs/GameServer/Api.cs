@@ -395,7 +395,7 @@ namespace GameServer {
                 }
                 if (stars > s.St) { srwgd = 100 * (stars - s.St); srwbl = stars == 3 ? 1 : 0; }
                 if (pt > s.Pt) { s.Pt = pt; s.At = Now; }
-                s.Rw |= rw; s.St = Math.Max(s.St, stars); st = s.St;
+                s.Rw |= rw; s.St = Math.Max(s.St, stars); st = stars;
             } else if (gn == 9999) u.EndlessBest = Math.Max(u.EndlessBest, pt);
             u.WeekBest = Math.Max(u.WeekBest, pt); u.WeekSum += pt;
             u.Gd = Math.Max(0, u.Gd + e[0] + srwgd);
