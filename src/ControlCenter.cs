@@ -28,6 +28,7 @@ public class ControlCenter : MonoBehaviour
         {
                 string filePath = "file:///" + Globle.WriteablePath + "/ImageCache_" + _img_url.GetHashCode();
                 WWW www = new WWW(filePath);
+                yield return www;
                 cb(www.texture);
                 www.Dispose();
                 www = null;
@@ -44,6 +45,7 @@ public class ControlCenter : MonoBehaviour
                 {
                     print(www.error);
                     cb(Resources.Load("img/kb_icon") as Texture2D); 
+                    www.Dispose();
                     yield break;
                 }
                 // The callback runs before the cache write, so the texture is delivered even if

@@ -22,7 +22,8 @@ public class Menu_Control : MonoBehaviour
 
 	void OnDestroy()
 	{
-		BaseGame.menucontrol = null;
+		if (BaseGame.menucontrol == this)
+			BaseGame.menucontrol = null;
     }
 
 

@@ -29,7 +29,7 @@ public class UIMessage : MonoBehaviour {
         this.title.gameObject.SetActive(true);
         this.text.text = text;
         message.SetActive(true);
-        UIEventListener.Get(ok).onClick += delegate(GameObject go)
+        UIEventListener.Get(ok).onClick = delegate(GameObject go)
         {
             message.SetActive(false);
             act(true);
@@ -46,12 +46,12 @@ public class UIMessage : MonoBehaviour {
         Yes.GetComponentInChildren<UILabel>().text = yes;
         No.GetComponentInChildren<UILabel>().text = no;
         this.text.text = text;
-        UIEventListener.Get(Yes).onClick += delegate(GameObject go)
+        UIEventListener.Get(Yes).onClick = delegate(GameObject go)
         {
             message.SetActive(false);
             act(true);
         };
-        UIEventListener.Get(No).onClick += delegate(GameObject go)
+        UIEventListener.Get(No).onClick = delegate(GameObject go)
         {
             message.SetActive(false);
             act(false);

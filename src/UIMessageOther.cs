@@ -34,7 +34,7 @@ public class UIMessageOther : MonoBehaviour
         if (enable)
         {
             ok.GetComponentInChildren<UIButton>().isEnabled = true;
-            UIEventListener.Get(ok).onClick += delegate(GameObject go)
+            UIEventListener.Get(ok).onClick = delegate(GameObject go)
             {
                 message.SetActive(false);
                 act(true);

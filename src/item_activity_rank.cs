@@ -46,6 +46,7 @@ public class item_activity_rank : MonoBehaviour
 		if (!www.isDone || !string.IsNullOrEmpty(www.error))
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
+			www.Dispose();
 			yield break;
 		}
 		else

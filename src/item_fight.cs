@@ -34,13 +34,16 @@ public class item_fight : MonoBehaviour
 		}
 		m_rewardnum.text = _data.rewardnum.ToString();
 				
-		if (!System.IO.File.Exists(Globle.WriteablePath + "/ImageCache_" + _data.IMG.GetHashCode()))
+		if (_data.IMG != null)
 		{
-			StartCoroutine(load_Image(m_uitexture, string.Format("{0}", _data.IMG)));
-		}
-		else
-		{
-			StartCoroutine(load_local_Image(m_uitexture, string.Format("{0}", _data.IMG)));
+			if (!System.IO.File.Exists(Globle.WriteablePath + "/ImageCache_" + _data.IMG.GetHashCode()))
+			{
+				StartCoroutine(load_Image(m_uitexture, string.Format("{0}", _data.IMG)));
+			}
+			else
+			{
+				StartCoroutine(load_local_Image(m_uitexture, string.Format("{0}", _data.IMG)));
+			}
 		}
 	}
 	
@@ -61,6 +64,7 @@ public class item_fight : MonoBehaviour
 		if (!www.isDone || !string.IsNullOrEmpty(www.error))
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
+			www.Dispose();
 			yield break;
 		}
 		else

@@ -93,7 +93,10 @@ public class item_message : MonoBehaviour
 			{
 				string[] _txt = _data.TXT.Trim(new char[]{'\"'}).Split('#');			
 				m_nickname.text = _txt[0];
-				m_subtext.text = _txt[1];
+				if (_txt.Length > 1)
+				{
+					m_subtext.text = _txt[1];
+				}
 			}
 			
 			Set_SendBtn(false);

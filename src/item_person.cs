@@ -55,7 +55,7 @@ public class item_person : MonoBehaviour
 		else
 		{
 			_obj.mainTexture = www.texture;
-			_obj2 = www.texture;
+			m_data.texture = www.texture;
 			
 			byte[] pngData = www.texture.EncodeToPNG();
 			System.IO.File.WriteAllBytes(path + _img_url.GetHashCode(), pngData);
@@ -72,8 +72,9 @@ public class item_person : MonoBehaviour
 		WWW www = new WWW(filePath);
 		yield return www;
 		_obj.mainTexture = www.texture;
-		_obj2 = www.texture;
+		m_data.texture = www.texture;
 		
+		www.Dispose();
 		www = null;
 		yield return null;
 	}

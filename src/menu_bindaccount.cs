@@ -35,11 +35,15 @@ public class menu_bindaccount : MonoBehaviour {
 	{
 		errorMessage.text = string.Empty;
 		// Clicking a field while the username box is not selected starts a username availability
-		// check.
+		// check; clicking into the username box to edit it drops the last check.
 		if(!userName.selected)
 		{
 			//检测
 			ExamineUserName();	
+		}
+		else
+		{
+			isName = false;
 		}
 	}
 	

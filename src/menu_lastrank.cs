@@ -190,6 +190,24 @@ public class menu_lastrank : MonoBehaviour {
 	int Create_FrData () {
 		Destroy_FriData();
 		Create_MyData();
+		// Each friend with a row last week is added too, with the name and looks of the friend
+		// ranking.
+		foreach(RankFriendInfo friend in Data_NetWork.Instance.MainFriendsinfo) {
+			WF_DATA wfData = Get_RankInfo(friend.ID);
+			if(wfData != null && friend.ID != Util_Setting.Get_UserId()) {
+				RankFriendInfo rank = new RankFriendInfo();
+				rank.Rank = wfData.RK;
+				rank.Score = wfData.CPT;
+				rank.cgn = wfData.CGN;
+				rank.Chid = friend.Chid;
+				rank.CLV = friend.CLV;
+				rank.pid = friend.pid;
+				rank.ID = friend.ID;
+				rank.NickName = friend.NickName.Trim(new char[] {'\"'});
+				rank.SmallImgurl = friend.SmallImgurl;
+				Data_NetWork.Instance.lastrankinfo.Add(rank);
+			}
+		}
 		
 		// Rows are sorted by Rank ascending, so rank 1 comes first.
 		Data_NetWork.Instance.lastrankinfo.Sort(SortList);

@@ -345,9 +345,15 @@ public class menu_main : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// This list's old rows are not removed here, so calling it again adds duplicates to m_grid2.
+	/// Old rows are unparented and destroyed first, as in Create_FriendsRank.
 	/// </summary>
 	public void Create_AllFriendsRank () {
+		while(m_grid2.transform.childCount > 0) {
+			GameObject obj = (GameObject)m_grid2.transform.GetChild(0).gameObject;
+			obj.transform.parent = null;
+			Destroy(obj);
+		}
+	
 		long now = Util.Get_NowTime();
 		for(int i=0; i<Data_NetWork.Instance.ALLFriendsinfo.Count; i++) 
 		{

@@ -85,9 +85,8 @@ public class menu_match : MonoBehaviour
 			JSONNode msg2 = content_Data [1];
 			
 			otherUser = new RankFriendInfo ();
-			// ToString on a JSON string node includes quotes, so this comparison can differ from
-			// comparing Value.
-			if (msg1 ["appId"].ToString () == Globle.User_Info.userid) {
+			// The entry whose id isn't the local player's is the opponent.
+			if (msg1 ["appId"].Value != Globle.User_Info.userid) {
 				otherUser.ID = msg1 ["appId"].Value;
 				otherUser.NickName = msg1 ["nickName"].Value;
 				
@@ -145,7 +144,7 @@ public class menu_match : MonoBehaviour
 			// Only the entry not matching the local user id fills fightUser; Update needs isOver
 			// from it to show a result.
 			for (int i=0; i<2; i++) {
-				if (user_Mc [i] ["appId"].ToString () == Globle.User_Info.userid) {
+				if (user_Mc [i] ["appId"].Value == Globle.User_Info.userid) {
 					print(fightUser.rewardNum+"xxxxxxxxxxxx");
 				} else {
 					fightUser.Score = user_Mc [i] ["point"].AsInt;
@@ -338,6 +337,7 @@ public class menu_match : MonoBehaviour
 		string filePath = "file:///" + Globle.WriteablePath + "/ImageCache_" + _img_url.GetHashCode();
 		
 		WWW www = new WWW(filePath);
+		yield return www;
 		
 		_obj.mainTexture = www.texture;
 		

@@ -264,10 +264,12 @@ public class menu_popup : MonoBehaviour
 		// hides the old panel, which is a different object, so the new panel stays active.
 		Set_UiPopupActive(init_type, true);
 		// If a CONFORM_MESSAGE is still open when GAME_EXIT arrives, it is answered as "no" first,
-		// so its listener gets a false result before the exit question replaces it.
+		// so its listener gets a false result before the exit question replaces it; Set_No hides
+		// the shared panel, so it is activated again.
 		if (popup_type != POPUP_TYPE.INIT && message_state == Message_State.CONFORM_MESSAGE && _state == Message_State.GAME_EXIT)
 		{
 			Set_No();
+			Set_UiPopupActive(init_type, true);
 		}
 		Init_TypePopup(init_type);
 		Set_PopupType(_state);

@@ -55,6 +55,8 @@ public class FightJobsTests
             Play.Server.Users["rival2"] = new GameServer.User { Id = "rival2", Nick = "对手二" };
             Play.Server.Users[Globle.Mac] = new GameServer.User { Id = Globle.Mac, Nick = "游客", Tuto = 111, Gd = 5000, WeekBest = 1000000 };
             Play.Server.Users[Globle.Mac].Fights.Add(new System.Text.Json.Nodes.JsonObject { ["nickName"] = "对手一", ["over"] = true });
+            // 14: a row whose image has three parts, newest first
+            Play.Server.Users[Globle.Mac].Fights.Add(new System.Text.Json.Nodes.JsonObject { ["nickName"] = "对手三", ["img"] = "a,b,c" });
         }
         Play.ToMainMenu();
         using (TcpClient rival = new TcpClient("127.0.0.1", GameServer.Server.SocketPort))
@@ -67,7 +69,8 @@ public class FightJobsTests
 
             Play.Do("send 11_menu_bottom Set_Fight", "wait 0.5", "send 72_menu_fight Show_FightList");
             WaitFor(() => GameObject.Find("72_menu_fight/fightGrid/fightlist0") != null);
-            Assert.Equal("对手一", GameObject.Find("72_menu_fight/fightGrid").GetComponentInChildren<item_fight>().m_nickname.text);
+            item_fight[] rows = GameObject.Find("72_menu_fight/fightGrid").GetComponentsInChildren<item_fight>();
+            Assert.Equal(new[] { "对手三", "对手一" }, System.Array.ConvertAll(rows, r => r.m_nickname.text));
             Play.Do("send 72_menu_fight CoinFight0", "wait 0.5");
             string match = Read(s, 10002).Str;
             Play.Do("wait 14");
@@ -96,5 +99,22 @@ public class FightJobsTests
             Assert.Equal(GameParms.GetCoin(), Play.User.Gd);
             Assert.Equal(GameParms.Get_Dragonball(), Play.User.Bl);
         }
+    }
+
+    // 21, 32: the opponent is the entry that isn't the player, whichever comes first
+    [Fact]
+    public void MatchAndResultTakeTheOpponentByItsId()
+    {
+        Play.ToMainMenu();
+        Util.SendMessage_UiPanel("73_Match_popup", "Show_Match");
+        Play.Do("wait 0.1");
+        menu_match match = GameObject.Find("73_Match_popup").GetComponent<menu_match>();
+        string me = "{\"appId\":\"" + Globle.User_Info.userid + "\",\"nickName\":\"我\",\"img\":\"\",\"point\":9,\"over\":false}";
+        string rival = "{\"appId\":\"rival3\",\"nickName\":\"对手\",\"img\":\"\",\"point\":5,\"over\":true}";
+        Rig.Call(match, "menu_fight_SocketMessageEvent", new PackageCmd(10002, "[10001,[" + rival + "," + me + "]]"));
+        Assert.Equal("rival3", Globle.otherUser.ID);
+        Rig.Call(match, "menu_fight_SocketMessageEvent", new PackageCmd(10005, "[true,[" + rival + "," + me + "],4000,5]"));
+        Play.Do("wait 0.1");
+        Assert.Equal("对手", match.result2_nickname1_label.text);
     }
 }

@@ -181,6 +181,23 @@ public class MenuJobsTests
         }
     }
 
+    // 12: the back key while the punch question is open brings up the exit question
+    [Fact]
+    public void BackKeyOverThePunchQuestionShowsTheExitQuestion()
+    {
+        User friend = Other("menu-friend", null);
+        ToMainMenu(me => { me.PunchAt.Remove(friend.Id); me.Friends.Add(friend.Id); friend.Friends.Add(me.Id); });
+        try
+        {
+            Row<item_rank>("12_menu_main/friendrank_list", r => r.m_data.ID == friend.Id).m_sendbtn.gameObject.SendMessage("OnClick");
+            Assert.Contains("\"确定要退出游戏吗？\"", Play.Do("wait 0.5", "key Escape", "wait 0.2", "show 60_menu_popup"));
+        }
+        finally
+        {
+            Tourist(me => { me.Friends.Remove(friend.Id); friend.Friends.Remove(me.Id); });
+        }
+    }
+
     // 13
     [Fact]
     public void AttendanceRewardIsGrantedOnlyWhenTheServerSaysSo()
@@ -203,12 +220,14 @@ public class MenuJobsTests
     [Fact]
     public void LastWeeksRankingShowsTheRowsAndTheServersReward()
     {
-        ToMainMenu(u => { u.LastWeekBest = 5000; u.WeekRwGot = false; u.Bl = 5; });
+        User pal = Other("menu-pal", u => { u.Nick = "旧友"; u.LastWeekBest = 3000; });
+        ToMainMenu(u => { u.LastWeekBest = 5000; u.WeekRwGot = false; u.Bl = 5; u.Friends.Add(pal.Id); pal.Friends.Add(u.Id); });
         try
         {
             // First of the player's friends last week: the first tier, 5 dragonballs.
             Assert.Equal("5000", Label("18_menu_ranklast/m_grid/001_item_lastrank_list/m_scorevalue"));
             Assert.Equal(Globle.User_Info.nickname, Label("18_menu_ranklast/m_grid/001_item_lastrank_list/m_nickname"));
+            Assert.Equal("旧友", Label("18_menu_ranklast/m_grid/002_item_lastrank_list/m_nickname"));
             Assert.Equal("获得如意珠 5颗！", Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
             Assert.Equal(10, Tourist().Bl);
             Assert.Equal(10, GameParms.Get_Dragonball());
@@ -216,7 +235,7 @@ public class MenuJobsTests
         }
         finally
         {
-            Tourist(u => u.LastWeekBest = 0);
+            Tourist(u => { u.LastWeekBest = pal.LastWeekBest = 0; u.Friends.Remove(pal.Id); pal.Friends.Remove(u.Id); });
         }
     }
 
@@ -286,13 +305,14 @@ public class MenuJobsTests
             me.Mails.Clear();
             me.Mails.Add(new Mail { Key = 9001, Fid = "0", Txt = "", ItId = 200, Cnt = 500 });
             me.Mails.Add(new Mail { Key = 9002, Fid = asker.Id, Txt = "请求#邀请你成为好友", FriReq = true });
+            me.Mails.Add(new Mail { Key = 9003, Fid = asker.Id, Txt = "送给你金币", ItId = 200, Cnt = 100 });
         });
         try
         {
             int coins = Tourist().Gd;
             Play.Do("send 11_menu_bottom Set_Message", "wait 1");
             item_message[] rows = GameObject.Find("16_menu_message").GetComponentsInChildren<item_message>();
-            Assert.Equal(new[] { "message_item_0", "message_item_1" }, Array.ConvertAll(rows, r => r.name));
+            Assert.Equal(new[] { "message_item_0", "message_item_1", "message_item_2" }, Array.ConvertAll(rows, r => r.name));
             foreach (item_message row in rows)
             {
                 row.m_getbtn.gameObject.SendMessage("OnClick");
@@ -302,9 +322,9 @@ public class MenuJobsTests
             {
                 Assert.Empty(Tourist().Mails);
                 Assert.Contains(asker.Id, Tourist().Friends);
-                Assert.Equal(coins + 500, Tourist().Gd);
+                Assert.Equal(coins + 600, Tourist().Gd);
             }
-            Assert.Equal(coins + 500, GameParms.GetCoin());
+            Assert.Equal(coins + 600, GameParms.GetCoin());
         }
         finally
         {
@@ -345,6 +365,15 @@ public class MenuJobsTests
         Assert.Equal(me.Pn, Util_Game.Get_Joomuck());
         for (int id = 510; id <= 515; id++)
             Assert.Equal(me.Items.GetValueOrDefault(id), Data_NetWork.Instance.menuitem_buy[id - 510]);
+    }
+
+    // 27: the no-draw question asked again answers once; "go play" opens the world map
+    [Fact]
+    public void NoDrawQuestionAskedAgainAnswersOnlyOnce()
+    {
+        ToMainMenu(u => u.Gp = 0);
+        Play.Do("send 11_menu_bottom Set_Gacha", "click UIMessage/Message/No", "send 11_menu_bottom Set_Gacha", "click UIMessage/Message/Yes", "wait 0.5");
+        Assert.Equal(GAME_STATE.WORLD_MAP, BaseGame.game_state);
     }
 
     // 49
