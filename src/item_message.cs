@@ -124,6 +124,7 @@ public class item_message : MonoBehaviour
 		if (!www.isDone || !string.IsNullOrEmpty(www.error))
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
+			www.Dispose();
 			yield break;
 		}
 		else

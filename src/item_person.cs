@@ -50,6 +50,7 @@ public class item_person : MonoBehaviour
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
 			_obj2 = null;
+			www.Dispose();
 			yield break;
 		}
 		else

@@ -317,6 +317,7 @@ public class menu_match : MonoBehaviour
 		{
 			print(www.error);
 			_obj.mainTexture = Resources.Load("img/kb_icon") as Texture2D;
+			www.Dispose();
 			yield break;
 		}
 		
