@@ -50,12 +50,13 @@ public class item_person : MonoBehaviour
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
 			_obj2 = null;
+			www.Dispose();
 			yield break;
 		}
 		else
 		{
 			_obj.mainTexture = www.texture;
-			_obj2 = www.texture;
+			m_data.texture = www.texture;
 			
 			byte[] pngData = www.texture.EncodeToPNG();
 			System.IO.File.WriteAllBytes(path + _img_url.GetHashCode(), pngData);
@@ -72,8 +73,9 @@ public class item_person : MonoBehaviour
 		WWW www = new WWW(filePath);
 		yield return www;
 		_obj.mainTexture = www.texture;
-		_obj2 = www.texture;
+		m_data.texture = www.texture;
 		
+		www.Dispose();
 		www = null;
 		yield return null;
 	}
