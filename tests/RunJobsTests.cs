@@ -197,9 +197,10 @@ public class RunJobsTests
             Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", BaseGame.score_total) + "\"", result);
             // the popup's retry, answered once the network is back, doesn't run the result again
             System.Environment.SetEnvironmentVariable("UNITY_HOST_MAP", map);
-            Assert.Equal(RESLUTNEW_STATE.INIT, ((menu_result_new)Object.FindObjectOfType(typeof(menu_result_new))).m_state);
+            menu_result_new screen = (menu_result_new)Object.FindObjectOfType(typeof(menu_result_new));
+            Assert.Equal(RESLUTNEW_STATE.INIT, screen.m_state);
             Play.Do("click 60_menu_popup/popup_obj_0/10_popup_ok_btn", "wait 1");
-            Assert.Equal(RESLUTNEW_STATE.INIT, ((menu_result_new)Object.FindObjectOfType(typeof(menu_result_new))).m_state);
+            Assert.Equal(RESLUTNEW_STATE.INIT, screen.m_state);
         }
         finally
         {
