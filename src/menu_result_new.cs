@@ -97,44 +97,44 @@ public class menu_result_new : MonoBehaviour
 		{
 			this.m_missionpanel[0].SetActive(true);
 			this.m_missionpanel[1].SetActive(false);
-			int[] array = SaveLoad_Other.instance.Get_Stagepunch();
-			this.m_punch_cnt.text = string.Format("-{0}", array[BaseGame.game_stage]);
+			int[] stagePunch = SaveLoad_Other.instance.Get_Stagepunch();
+			this.m_punch_cnt.text = string.Format("-{0}", stagePunch[BaseGame.game_stage]);
 		}
-		UILabel component = GameObject.Find("12_result_text_stage").GetComponent<UILabel>();
+		UILabel label = GameObject.Find("12_result_text_stage").GetComponent<UILabel>();
 		if (BaseGame.game_type != GAME_TYPE.STAGE)
 		{
-			string text = "DUNGEON_";
+			string textKey = "DUNGEON_";
 			if (BaseGame.game_type == GAME_TYPE.ENDLESS)
 			{
 				BaseGame.score_distance = Util_Game.Get_SCount(SGAME_DATA.DISTANCE) * BaseGame.score_distance_value;
 				BaseGame.score_total = Util_Game.Get_TotalScore();
-				text = "ENDLESS_";
+				textKey = "ENDLESS_";
 			}
 			this.m_CheckRank = false;
-			int num = Data_NetWork.Instance.dungeon_maxcnt - Data_NetWork.Instance.dungeon_cnt;
+			int triesLeft = Data_NetWork.Instance.dungeon_maxcnt - Data_NetWork.Instance.dungeon_cnt;
 			this.m_isNextStage = false;
-			component.text = string.Format("{0}", Text_Game.Get_text(TestType.Common, text + "000", 0));
+			label.text = string.Format("{0}", Text_Game.Get_text(TestType.Common, textKey + "000", 0));
 			if (BaseGame.game_type == GAME_TYPE.DUNGEON)
 			{
-				this.m_dungeon_cnt.text = string.Format(Text_Game.Get_text(TestType.Common, text + "011", 0), num);
+				this.m_dungeon_cnt.text = string.Format(Text_Game.Get_text(TestType.Common, textKey + "011", 0), triesLeft);
 			}
 			else
 			{
 				this.m_dungeon_cnt.text = string.Empty;
 			}
-			if (num > 0)
+			if (triesLeft > 0)
 			{
-				this.m_dungeon_sub.text = string.Format(Text_Game.Get_text(TestType.Common, text + "006", 0), new object[0]);
+				this.m_dungeon_sub.text = string.Format(Text_Game.Get_text(TestType.Common, textKey + "006", 0), new object[0]);
 			}
 			else
 			{
-				this.m_dungeon_sub.text = string.Format(Text_Game.Get_text(TestType.Common, text + "007", 0), new object[0]);
+				this.m_dungeon_sub.text = string.Format(Text_Game.Get_text(TestType.Common, textKey + "007", 0), new object[0]);
 			}
 		}
 		else
 		{
 			this.Init_Star();
-			component.text = string.Format("{0}", BaseGame.game_stage + 1);
+			label.text = string.Format("{0}", BaseGame.game_stage + 1);
 			BaseGame.score_distance = Util_Game.Get_SCount(SGAME_DATA.DISTANCE) * BaseGame.score_distance_value;
 			BaseGame.score_total = Util_Game.Get_TotalScore();
 			Game_Mgmt.instance.Check_Mission(true);
@@ -148,10 +148,10 @@ public class menu_result_new : MonoBehaviour
 				else
 				{
 					this.mission_obj[i].SetActive(true);
-					component = ObjectTools.FindChild(this.mission_obj[i], "01_result_mission_sub1").GetComponent<UILabel>();
-					component.text = Text_Game.Get_MissionTitle(BaseGame.mission[i].type);
-					component = ObjectTools.FindChild(this.mission_obj[i], "01_result_mission_sub2").GetComponent<UILabel>();
-					component.text = Util_Game.Get_MissionText(BaseGame.mission[i].type, BaseGame.mission[i].type_goal);
+					label = ObjectTools.FindChild(this.mission_obj[i], "01_result_mission_sub1").GetComponent<UILabel>();
+					label.text = Text_Game.Get_MissionTitle(BaseGame.mission[i].type);
+					label = ObjectTools.FindChild(this.mission_obj[i], "01_result_mission_sub2").GetComponent<UILabel>();
+					label.text = Util_Game.Get_MissionText(BaseGame.mission[i].type, BaseGame.mission[i].type_goal);
 					this.Set_ObjectMissionCheck(this.mission_obj[i], BaseGame.mission[i].state);
 				}
 			}
@@ -165,8 +165,8 @@ public class menu_result_new : MonoBehaviour
 				BaseGame.sound.Play_MultySound(Re_Sound.EFF_NEWRECORD);
 				this.m_CheckRank = true;
 			}
-			int num2 = Util_Game.Get_ResultStarCount(BaseGame.game_stage, BaseGame.score_total, isOk);
-			if (!isOk || num2 <= 0)
+			int stars = Util_Game.Get_ResultStarCount(BaseGame.game_stage, BaseGame.score_total, isOk);
+			if (!isOk || stars <= 0)
 			{
 				BaseGame.result_ismission = false;
 				this.m_isNextStage = false;
@@ -276,9 +276,9 @@ public class menu_result_new : MonoBehaviour
 
 	private void Set_ViewData()
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
+		int rewardCoin = 0;
+		int bonusCoin = 0;
+		int bonusOrb = 0;
 		if (BaseGame.game_type == GAME_TYPE.STAGE)
 		{
 			// The star count comes from the server's end-of-game data rather than from the local
@@ -286,73 +286,73 @@ public class menu_result_new : MonoBehaviour
 			// gameenddata is filled by then. The saved count is the stage's best, so a replay with
 			// fewer stars leaves it.
 			SaveLoad.instance.Get_Data().stage_data[BaseGame.game_stage].star = Math.Max(SaveLoad.instance.Get_Data().stage_data[BaseGame.game_stage].star, Data_NetWork.Instance.gameenddata.ST);
-			int[] array = new int[]
+			int[] rewardIds = new int[]
 			{
 				Data_NetWork.Instance.gameenddata.RWIT0ID,
 				Data_NetWork.Instance.gameenddata.RWIT1ID
 			};
-			int[] array2 = new int[]
+			int[] rewardCounts = new int[]
 			{
 				Data_NetWork.Instance.gameenddata.RWIT0CNT,
 				Data_NetWork.Instance.gameenddata.RWIT1CNT
 			};
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < rewardIds.Length; i++)
 			{
 				if (this.mission_obj[i].activeInHierarchy)
 				{
-					UILabel component = ObjectTools.FindChild(this.mission_obj[i], "02_result_clear_item_cnt").GetComponent<UILabel>();
-					UISprite component2 = ObjectTools.FindChild(this.mission_obj[i], "02_result_clear_item").GetComponent<UISprite>();
-					if (array[i] <= 0)
+					UILabel countLabel = ObjectTools.FindChild(this.mission_obj[i], "02_result_clear_item_cnt").GetComponent<UILabel>();
+					UISprite itemSprite = ObjectTools.FindChild(this.mission_obj[i], "02_result_clear_item").GetComponent<UISprite>();
+					if (rewardIds[i] <= 0)
 					{
-						component.alpha = 0f;
-						component2.alpha = 0f;
+						countLabel.alpha = 0f;
+						itemSprite.alpha = 0f;
 					}
 					else
 					{
-						component.alpha = 1f;
-						component2.alpha = 1f;
-						component2.spriteName = Util_Game.Get_ItemSpriteName(array[i]);
-						component.text = string.Format("{0}", array2[i]);
+						countLabel.alpha = 1f;
+						itemSprite.alpha = 1f;
+						itemSprite.spriteName = Util_Game.Get_ItemSpriteName(rewardIds[i]);
+						countLabel.text = string.Format("{0}", rewardCounts[i]);
 						// Only reward item ids 200 to 206 add to the coin total shown in the third
 						// row, counted as the per-item coin value times the reward count.
-						if (array[i] >= 200 && array[i] <= 206)
+						if (rewardIds[i] >= 200 && rewardIds[i] <= 206)
 						{
-							num += Util_Game.Get_ItemCount(array[i]) * array2[i];
+							rewardCoin += Util_Game.Get_ItemCount(rewardIds[i]) * rewardCounts[i];
 						}
 					}
 				}
 			}
-			num2 = Data_NetWork.Instance.gameenddata.SRWGD;
-			num3 = Data_NetWork.Instance.gameenddata.SRWBL;
+			bonusCoin = Data_NetWork.Instance.gameenddata.SRWGD;
+			bonusOrb = Data_NetWork.Instance.gameenddata.SRWBL;
 			this.m_gameMark.alpha = 0f;
 		}
 		this.Set_ResultScore(0);
-		int num4 = (int)Util_Game.Get_SCount(SGAME_DATA.COIN);
-		int num5 = (int)Util_Game.Get_SCount(SGAME_DATA.ORB);
-		int num6 = num + num4 + num2;
-		int num7 = num5 + num3;
+		int runCoin = (int)Util_Game.Get_SCount(SGAME_DATA.COIN);
+		int runOrb = (int)Util_Game.Get_SCount(SGAME_DATA.ORB);
+		int totalCoin = rewardCoin + runCoin + bonusCoin;
+		int totalOrb = runOrb + bonusOrb;
 		for (int j = 0; j < this.item_obj.Length; j++)
 		{
 			// In DUNGEON and ENDLESS, row 0 (the server bonus row) is skipped. Its labels keep
 			// whatever they showed before.
 			if (BaseGame.game_type != GAME_TYPE.DUNGEON && BaseGame.game_type != GAME_TYPE.ENDLESS || j != 0)
 			{
-				UILabel component3 = ObjectTools.FindChild(this.item_obj[j], "02_result_coin_item_cnt").GetComponent<UILabel>();
-				UILabel component4 = ObjectTools.FindChild(this.item_obj[j], "01_result_orb_item_cnt").GetComponent<UILabel>();
+				UILabel coinLabel = ObjectTools.FindChild(this.item_obj[j], "02_result_coin_item_cnt").GetComponent<UILabel>();
+				UILabel orbLabel = ObjectTools.FindChild(this.item_obj[j], "01_result_orb_item_cnt").GetComponent<UILabel>();
 				if (j == 0)
 				{
-					component3.text = string.Format("{0}", num2);
-					component4.text = string.Format("{0}", num3);
+					coinLabel.text = string.Format("{0}", bonusCoin);
+					orbLabel.text = string.Format("{0}", bonusOrb);
 				}
 				else if (j == 1)
 				{
-					component3.text = string.Format("{0}", num4);
-					component4.text = string.Format("{0}", num5);
+					coinLabel.text = string.Format("{0}", runCoin);
+					orbLabel.text = string.Format("{0}", runOrb);
 				}
 				else if (j == 2)
 				{
-					component3.text = string.Format("{0}", num6);
-					component4.text = string.Format("{0}", num7);
+					coinLabel.text = string.Format("{0}", totalCoin);
+					orbLabel.text = string.Format("{0}", totalOrb);
 				}
 			}
 		}
