@@ -250,27 +250,27 @@ public class menu_result_new : MonoBehaviour
 
 	private void Set_ObjectMissionCheck(GameObject missionobj, MISSION_STATE _state)
 	{
-		UISprite component = ObjectTools.FindChild(missionobj, "03_result_mission_check").GetComponent<UISprite>();
-		UISprite component2 = ObjectTools.FindChild(missionobj, "21_mission_success_frame").GetComponent<UISprite>();
+		UISprite check = ObjectTools.FindChild(missionobj, "03_result_mission_check").GetComponent<UISprite>();
+		UISprite frame = ObjectTools.FindChild(missionobj, "21_mission_success_frame").GetComponent<UISprite>();
 		if (_state == MISSION_STATE.PLAY)
 		{
-			component.alpha = 0f;
+			check.alpha = 0f;
 		}
 		else if (_state == MISSION_STATE.SUCCESS)
 		{
-			component.alpha = 1f;
-			component.spriteName = "com_icon_check";
-			component.MakePixelPerfect();
-			component.color = Util.Get_Color(72f, 255f, 0f);
-			component2.color = Util.Get_Color(26f, 215f, 232f);
+			check.alpha = 1f;
+			check.spriteName = "com_icon_check";
+			check.MakePixelPerfect();
+			check.color = Util.Get_Color(72f, 255f, 0f);
+			frame.color = Util.Get_Color(26f, 215f, 232f);
 		}
 		else
 		{
-			component.alpha = 1f;
-			component.spriteName = "com_icon_cross";
-			component.MakePixelPerfect();
-			component.color = Util.Get_Color(225f, 20f, 20f);
-			component2.color = Util.Get_Color(92f, 96f, 61f);
+			check.alpha = 1f;
+			check.spriteName = "com_icon_cross";
+			check.MakePixelPerfect();
+			check.color = Util.Get_Color(225f, 20f, 20f);
+			frame.color = Util.Get_Color(92f, 96f, 61f);
 		}
 	}
 
@@ -408,17 +408,17 @@ public class menu_result_new : MonoBehaviour
 		{
 			Util_Game.Check_PetUnlock(PCOUNT_TYPE.STAGE, BaseGame.stage_index);
 			Util_Game.Check_PetUnlock(PCOUNT_TYPE.SCORE, BaseGame.score_total);
-			int num = 0;
+			int starTotal = 0;
 			// The star total is summed over all stages after this stage's star has been written in
 			// Set_ViewData, so it includes this round.
 			for (int i = 0; i < BaseGame.stage_max; i++)
 			{
-				num += SaveLoad.instance.Get_Data().stage_data[i].star;
+				starTotal += SaveLoad.instance.Get_Data().stage_data[i].star;
 			}
-			Util_Game.Check_PetUnlock(PCOUNT_TYPE.STAR, num);
+			Util_Game.Check_PetUnlock(PCOUNT_TYPE.STAR, starTotal);
 			Util_Game.Plus_WCount(WCOUNT_TYPE.DISTANCE, (int)Util_Game.Get_SCount(SGAME_DATA.DISTANCE));
 			Util_Game.Plus_WCount(WCOUNT_TYPE.SCORE, BaseGame.score_total);
-			Util_Game.Plus_WCount(WCOUNT_TYPE.STAR, num);
+			Util_Game.Plus_WCount(WCOUNT_TYPE.STAR, starTotal);
 			if (BaseGame.result_ismission)
 			{
 				Util_Game.Plus_WCount(WCOUNT_TYPE.MISSION, 1);
@@ -432,7 +432,7 @@ public class menu_result_new : MonoBehaviour
 
 	private void Check_UseItem()
 	{
-		int num = 0;
+		int usedSlots = 0;
 		this.m_useitem_savecount = 0;
 		for (int i = 0; i < 6; i++)
 		{
@@ -440,10 +440,10 @@ public class menu_result_new : MonoBehaviour
 			// at most once.
 			if (Data_NetWork.Instance.menuitem_buy[i] > 0 || SaveLoad.instance.Get_Data().menuitem_select[i] > 0)
 			{
-				num++;
+				usedSlots++;
 			}
 		}
-		this.m_useitem_savecount = num;
+		this.m_useitem_savecount = usedSlots;
 	}
 
 	/// <summary>
@@ -454,15 +454,15 @@ public class menu_result_new : MonoBehaviour
 	/// </summary>
 	private bool Check_Sdata(SGAME_DATA _index)
 	{
-		float num = BaseGame.game_sdata[(int)_index];
-		float num2 = BaseGame.game_sdata[(int)(_index + 1)];
+		float larger = BaseGame.game_sdata[(int)_index];
+		float smaller = BaseGame.game_sdata[(int)(_index + 1)];
 		if (BaseGame.game_sdata[(int)_index] < BaseGame.game_sdata[(int)(_index + 1)])
 		{
-			num = BaseGame.game_sdata[(int)(_index + 1)];
-			num2 = BaseGame.game_sdata[(int)_index];
+			larger = BaseGame.game_sdata[(int)(_index + 1)];
+			smaller = BaseGame.game_sdata[(int)_index];
 		}
-		float num3 = num - num2;
-		return num3 <= 100f;
+		float difference = larger - smaller;
+		return difference <= 100f;
 	}
 
 	public void Change_State(RESLUTNEW_STATE _state)
@@ -478,7 +478,7 @@ public class menu_result_new : MonoBehaviour
 			break;
 		case RESLUTNEW_STATE.CHECK_RESULTDATA:
 		{
-			bool flag = true;
+			bool isValid = true;
 			// The round counts as valid only if the coin and orb totals match the counts in
 			// game_count slots 7 and 14, and each also passes Check_Sdata. On any mismatch the
 			// illegal-data popup is shown and the state machine stops here, so nothing is reported
@@ -487,18 +487,18 @@ public class menu_result_new : MonoBehaviour
 			{
 				if (this.Check_Sdata(SGAME_DATA.COIN) && this.Check_Sdata(SGAME_DATA.ORB))
 				{
-					flag = true;
+					isValid = true;
 				}
 				else
 				{
-					flag = false;
+					isValid = false;
 				}
 			}
 			else
 			{
-				flag = false;
+				isValid = false;
 			}
-			if (flag)
+			if (isValid)
 			{
 				this.Change_State(RESLUTNEW_STATE.SET_RESULTDATA);
 			}
@@ -586,21 +586,21 @@ public class menu_result_new : MonoBehaviour
 			break;
 		case RESLUTNEW_STATE.RESULT_SCORE:
 		{
-			int num = 25;
+			int ticks = 25;
 			this.m_updateScore = 0;
 			if (BaseGame.score_total < 50)
 			{
-				num = 1;
+				ticks = 1;
 			}
 			else if (BaseGame.score_total < 1000)
 			{
-				num = 5;
+				ticks = 5;
 			}
-			// Steps the displayed score toward the total in about num ticks, so small scores count
+			// Steps the displayed score toward the total in about that many ticks, so small scores count
 			// up in 1 or 5 steps instead of 25. For example, a score of 800 gives a gap of 160,
 			// which takes 5 ticks of 0.1 s. A total below 1 gives a gap of 0, and Update then
 			// stops on the first tick because 0 >= total.
-			this.m_updateGap = BaseGame.score_total / num;
+			this.m_updateGap = BaseGame.score_total / ticks;
 			this.Set_ResultScore(this.m_updateScore);
 			this.Set_DelayTime(0.1f);
 			// The counting loop sound starts only above 50 points. Both RESULT_STAR and
@@ -632,12 +632,12 @@ public class menu_result_new : MonoBehaviour
 			break;
 		case RESLUTNEW_STATE.RESULT_MARK:
 		{
-			TweenAlpha component = this.m_gameMark.gameObject.GetComponent<TweenAlpha>();
-			TweenScale component2 = this.m_gameMark.gameObject.GetComponent<TweenScale>();
-			TweenRotation component3 = this.m_gameMark.gameObject.GetComponent<TweenRotation>();
-			component.Reset();
-			component2.Reset();
-			component3.Reset();
+			TweenAlpha tweenAlpha = this.m_gameMark.gameObject.GetComponent<TweenAlpha>();
+			TweenScale tweenScale = this.m_gameMark.gameObject.GetComponent<TweenScale>();
+			TweenRotation tweenRotation = this.m_gameMark.gameObject.GetComponent<TweenRotation>();
+			tweenAlpha.Reset();
+			tweenScale.Reset();
+			tweenRotation.Reset();
 			if (BaseGame.result_ismission)
 			{
 				this.m_gameMark.spriteName = "result_missuccess";
@@ -646,9 +646,9 @@ public class menu_result_new : MonoBehaviour
 			{
 				this.m_gameMark.spriteName = "result_misfail";
 			}
-			component.enabled = true;
-			component2.enabled = true;
-			component3.enabled = true;
+			tweenAlpha.enabled = true;
+			tweenScale.enabled = true;
+			tweenRotation.enabled = true;
 			this.Set_DelayTime(1.6f);
 			break;
 		}
@@ -854,16 +854,16 @@ public class menu_result_new : MonoBehaviour
 		this.m_Tutorialstart = 0;
 		this.m_Tuto_totol_score = 3000;
 		this.m_Tuto_update_score = 0;
-		TweenAlpha component = this.m_gameMark.gameObject.GetComponent<TweenAlpha>();
-		TweenScale component2 = this.m_gameMark.gameObject.GetComponent<TweenScale>();
-		TweenRotation component3 = this.m_gameMark.gameObject.GetComponent<TweenRotation>();
-		component.Reset();
-		component2.Reset();
-		component3.Reset();
+		TweenAlpha tweenAlpha = this.m_gameMark.gameObject.GetComponent<TweenAlpha>();
+		TweenScale tweenScale = this.m_gameMark.gameObject.GetComponent<TweenScale>();
+		TweenRotation tweenRotation = this.m_gameMark.gameObject.GetComponent<TweenRotation>();
+		tweenAlpha.Reset();
+		tweenScale.Reset();
+		tweenRotation.Reset();
 		this.m_gameMark.spriteName = "result_missuccess";
-		component.enabled = true;
-		component2.enabled = true;
-		component3.enabled = true;
+		tweenAlpha.enabled = true;
+		tweenScale.enabled = true;
+		tweenRotation.enabled = true;
 		BaseGame.sound.Play_MultySound(Re_Sound.EFF_RESULT);
 	}
 
