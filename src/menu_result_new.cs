@@ -210,7 +210,7 @@ public class menu_result_new : MonoBehaviour
 		Globle.MissionCount[19] += BaseGame.game_count[11];
 		Globle.MissionCount[20] += BaseGame.game_count[3];
 		Globle.MissionCount[26] += BaseGame.game_count[2];
-		Globle.MissionCount[27] += (float)BaseGame.score_total;
+		Globle.MissionCount[27] += BaseGame.score_total;
 		Globle.MissionCount[28] += BaseGame.game_count[6];
 		// Slots 40, 42 and 44 are seeded with the round score only while they are still 0, so once
 		// they are non-zero later rounds leave them alone. Slots 43 and 46 are overwritten every
@@ -461,8 +461,7 @@ public class menu_result_new : MonoBehaviour
 			larger = BaseGame.game_sdata[(int)(_index + 1)];
 			smaller = BaseGame.game_sdata[(int)_index];
 		}
-		float difference = larger - smaller;
-		return difference <= 100f;
+		return larger - smaller <= 100f;
 	}
 
 	public void Change_State(RESLUTNEW_STATE _state)
@@ -713,8 +712,7 @@ public class menu_result_new : MonoBehaviour
 		if (this.m_updateDelay >= this.m_updateDelayMax)
 		{
 			this.m_updateDelay = 0f;
-			RESLUTNEW_STATE state = this.m_state;
-			switch (state)
+			switch (this.m_state)
 			{
 			case RESLUTNEW_STATE.RESULT_SCORE:
 				this.m_updateScore += this.m_updateGap;
@@ -774,8 +772,7 @@ public class menu_result_new : MonoBehaviour
 		menu_popup.instance.successEvent -= new menu_popup.EndEvent(this.Popup_EndEvent);
 		if (_success)
 		{
-			Message_State message_State = _state;
-			if (message_State == Message_State.EVENT_MESSAGE)
+			if (_state == Message_State.EVENT_MESSAGE)
 			{
 				this.Set_Result_MainMenu();
 			}
@@ -787,8 +784,7 @@ public class menu_result_new : MonoBehaviour
 		// Each network callback decreases the manager's pending count once, whether the request
 		// succeeded or failed.
 		Network_Mgmt.Instance.Event_Minus();
-		NetState netState = _state;
-		switch (netState)
+		switch (_state)
 		{
 		case NetState.PLAY_FINISH:
 		case NetState.PLAY_FINISHDUNGEON:
