@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs of the options panel and of leaving: settings, the tutorial again, log out, withdraw, activation
+// The options panel and leaving: settings, the tutorial again, log out, withdraw, activation
 // codes, quitting, and getting past a lost connection.
-public class AccountJobsTests
+public class AccountTests
 {
     const string Yes = "click 60_menu_popup/popup_obj_0/11_popup_yes_btn";
 
