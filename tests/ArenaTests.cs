@@ -4,7 +4,7 @@ using Xunit;
 using UnityEngine;
 
 // The arena: the game against a second player who speaks the fight socket's framing from here.
-public class FightJobsTests
+public class ArenaTests
 {
     // The next package of that command the server sends to the second player.
     static PackageCmd Read(Stream s, int cmd)
