@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs of the start and the login: from the logo to the main menu.
-public class LoginJobsTests
+// The start and the login: from the logo to the main menu.
+public class LoginTests
 {
     // 2, 5, 7
     [Fact]
