@@ -250,7 +250,7 @@ public class RunJobsTests
     {
         // the stand-in's weeks run from a Monday (day 4); stage 4 pairs NPC with points in those whose number % 3 is 1
         var clock = Play.Server.Clock;
-        long weeks = (4 - (MenuJobsTests.Today - 4) / 7 % 3) % 3;
+        long weeks = (4 - (MainMenuTests.Today - 4) / 7 % 3) % 3;
         Play.Server.Clock = () => clock().AddDays(7 * weeks);
         try
         {
@@ -350,7 +350,7 @@ public class RunJobsTests
         string button = "click 71_menu_infinity/RankGrid/1/rank_reward_btn";
         Play.Do("send 11_menu_bottom Set_Infinity", "wait 0.5", button, "wait 0.5");
         // First: 10 dragonballs and 5000 coins.
-        Assert.Equal("获得如意珠10\n获得金币5000", MenuJobsTests.Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
+        Assert.Equal("获得如意珠10\n获得金币5000", MainMenuTests.Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
         Assert.True(Lock(() => u.EndlessRwWeek) >= 0);
         // The list opened again: the reward's button stays off.
         Assert.Contains("is disabled", Play.Do("send 71_menu_infinity Hide_Infinity", "send 11_menu_bottom Set_Infinity", "wait 0.5", button));

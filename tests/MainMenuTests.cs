@@ -4,9 +4,9 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Jobs of the main menu (jobs.md §4): the menu tutorial, rankings, punches, attendance, last week's
+// The main menu: the menu tutorial, rankings, punches, attendance, last week's
 // ranking, notices, missions, mail, invites, gacha and the energy refill.
-public class MenuJobsTests
+public class MainMenuTests
 {
     // The tourist's record on the server (the tourist id is the device id); the server's own login
     // makes it when the server doesn't know it yet. Changes are made under the server's lock.
