@@ -1,9 +1,9 @@
 using Xunit;
 using UnityEngine;
 
-// Jobs of a run: the tutorial, the world map, the gateway, a stage run to its result, a stage cleared,
+// A run: the tutorial, the world map, the gateway, a stage run to its result, a stage cleared,
 // revive, pause, endless, dungeon and the rank-up popup.
-public class RunJobsTests
+public class RunTests
 {
     // A returning player (tutorial done, already first in the week's ranking, so that a run
     // doesn't bring up the rank-up popup) whose server record holds these coins, at the main menu.
