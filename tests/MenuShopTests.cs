@@ -2,9 +2,9 @@ using GameServer;
 using UnityEngine;
 using Xunit;
 
-// Jobs of the main menu's shops and welfare (jobs.md §4): what is bought is paid on the server,
+// The main menu's shops and welfare: what is bought is paid on the server,
 // and what is not paid is not credited.
-public class ShopJobsTests
+public class MenuShopTests
 {
     static User Me
     {
