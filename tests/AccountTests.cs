@@ -28,7 +28,6 @@ public class AccountTests
         return SaveLoad.instance.Get_Data().option;
     }
 
-    // 37
     [Fact]
     public void OptionsAreSwitchedOffAndPushOnlyOnceTheServerAgrees()
     {
@@ -51,7 +50,6 @@ public class AccountTests
         Assert.Equal(!push, Play.User.Push);
     }
 
-    // 38
     [Fact]
     public void TheTutorialCanBePlayedAgain()
     {
@@ -60,7 +58,6 @@ public class AccountTests
         Assert.Equal("Game_Tutorial", Application.loadedLevelName);
     }
 
-    // 39
     [Fact]
     public void LoggingOutResetsTheSavesAndGoesBackToTheTitle()
     {
@@ -74,7 +71,6 @@ public class AccountTests
         Assert.True(SavedOptions()[1]);
     }
 
-    // 40
     [Fact]
     public void WithdrawingTheAccountMakesTheServerForgetIt()
     {
@@ -88,7 +84,6 @@ public class AccountTests
         Assert.Equal("NULL", SaveLoad.instance.Get_UserInfo().userid);
     }
 
-    // 41
     [Fact]
     public void AnActivationCodeIsRedeemedOnlyWhenTheServerKnowsIt()
     {
@@ -105,7 +100,6 @@ public class AccountTests
         lock (Play.Server.Lock) Assert.Equal(mails + 1, Play.User.Mails.Count);
     }
 
-    // 47
     [Fact]
     public void TheBackKeyOnTheMainMenuOffersToLeaveAndYesQuits()
     {
@@ -116,7 +110,6 @@ public class AccountTests
         Assert.True(Engine.QuitRequested);
     }
 
-    // 48
     [Fact]
     public void ARequestThatFoundNoServerIsRetriedFromThePopup()
     {

@@ -46,7 +46,6 @@ public class ArenaTests
         }
     }
 
-    // 36
     [Fact]
     public void ArenaFightAgainstASecondPlayerShowsTheWinAndTheServersTotals()
     {
@@ -55,7 +54,7 @@ public class ArenaTests
             Play.Server.Users["rival2"] = new GameServer.User { Id = "rival2", Nick = "对手二" };
             Play.Server.Users[Globle.Mac] = new GameServer.User { Id = Globle.Mac, Nick = "游客", Tuto = 111, Gd = 5000, WeekBest = 1000000 };
             Play.Server.Users[Globle.Mac].Fights.Add(new System.Text.Json.Nodes.JsonObject { ["nickName"] = "对手一", ["over"] = true });
-            // 14: a row whose image has three parts, newest first
+            // A row whose image has three parts, newest first
             Play.Server.Users[Globle.Mac].Fights.Add(new System.Text.Json.Nodes.JsonObject { ["nickName"] = "对手三", ["img"] = "a,b,c" });
         }
         Play.ToMainMenu();
@@ -107,7 +106,7 @@ public class ArenaTests
         }
     }
 
-    // 21, 32: the opponent is the entry that isn't the player, whichever comes first
+    // The opponent is the entry that isn't the player, whichever comes first
     [Fact]
     public void MatchAndResultTakeTheOpponentByItsId()
     {

@@ -6,7 +6,6 @@ using Xunit;
 // The start and the login: from the logo to the main menu.
 public class LoginTests
 {
-    // 2, 5, 7
     [Fact]
     public void TouristStartReachesTheMainMenuWithTheServersBalances()
     {
@@ -34,7 +33,6 @@ public class LoginTests
         Play.Do("wait 0.1");
     }
 
-    // 1
     [Fact]
     public void TheVersionCheckFindsNoNewerVersionAndTheStartGoesOn()
     {
@@ -44,7 +42,6 @@ public class LoginTests
         Assert.Contains("\"游客登录\"", shown);
     }
 
-    // 1
     [Fact]
     public void ANewerVersionIsDownloadedAndHandedToTheInstaller()
     {
@@ -68,7 +65,7 @@ public class LoginTests
         }
     }
 
-    // 2: a failed or cancelled QQ login leaves the next login answer handled
+    // A failed or cancelled QQ login leaves the next login answer handled
     [Fact]
     public void AFailedQQLoginLeavesTheNextOneHandled()
     {
@@ -77,7 +74,7 @@ public class LoginTests
         Assert.Contains("title \"游客登录\"", Play.Do("wait 3", "show UIMessage"));
     }
 
-    // 1: with the server out of reach the logo still offers the login, and offers it again when it fails
+    // With the server out of reach the logo still offers the login, and offers it again when it fails
     [Fact]
     public void AnUnreachableServerStillLeadsToTheLoginAndOffersItAgain()
     {
@@ -96,7 +93,7 @@ public class LoginTests
         }
     }
 
-    // 1: the guest login sends the device's id: another device gets a guest of its own, this one its own again
+    // The guest login sends the device's id: another device gets a guest of its own, this one its own again
     [Fact]
     public void EachDeviceGetsAGuestOfItsOwn()
     {
@@ -123,7 +120,7 @@ public class LoginTests
         }
     }
 
-    // 1: put off at the logo, the tourist login is asked with its title, and the update again by the title's login
+    // Put off at the logo, the tourist login is asked with its title, and the update again by the title's login
     [Fact]
     public void APutOffUpdateIsAskedForAtTheTitle()
     {
@@ -142,7 +139,6 @@ public class LoginTests
         }
     }
 
-    // 3
     [Fact]
     public void APlayerLogsInWithNameAndPassword()
     {
@@ -160,7 +156,6 @@ public class LoginTests
         lock (Play.Server.Lock) Assert.Equal(Play.Server.Users[name].Nick, Globle.User_Info.nickname);
     }
 
-    // 4
     [Fact]
     public void ANewAccountIsRegisteredUnderAFreeNameWithItsNickname()
     {
@@ -183,7 +178,6 @@ public class LoginTests
         Assert.Equal(nick, Globle.User_Info.nickname);
     }
 
-    // 6
     [Fact]
     public void TheAnySdkChannelSignsInTheDevicesAccountAndReachesTheMainMenu()
     {
@@ -205,7 +199,6 @@ public class LoginTests
         }
     }
 
-    // 7
     [Fact]
     public void TheServerLoginSendsANewPlayerToTheTutorialAndAReturningOneToTheMenu()
     {
@@ -224,7 +217,7 @@ public class LoginTests
         }
     }
 
-    // 7: the tutorial progress can't be had: the connection popup, whose OK goes on from the title
+    // The tutorial progress can't be had: the connection popup, whose OK goes on from the title
     [Fact]
     public void AFailedTutorialProgressRequestAsksToRetry()
     {

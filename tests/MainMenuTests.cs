@@ -75,7 +75,7 @@ public class MainMenuTests
         return null;
     }
 
-    // 8: the title asks for the notice; the main menu opens with it, and its event pays on coming back
+    // The title asks for the notice; the main menu opens with it, and its event pays on coming back
     [Fact]
     public void NoticeOpensTheMenuAndItsEventIsRewardedOnComingBackToTheGame()
     {
@@ -92,7 +92,7 @@ public class MainMenuTests
         Assert.NotNull(GameObject.Find("12_menu_main"));
     }
 
-    // 8: in maintenance the title shows the server's notice before login, and closing it leaves the game
+    // In maintenance the title shows the server's notice before login, and closing it leaves the game
     [Fact]
     public void MaintenanceNoticeIsShownAtTheTitle()
     {
@@ -113,7 +113,6 @@ public class MainMenuTests
         }
     }
 
-    // 10
     [Fact]
     public void MenuTutorialStepsToTheNoticesAndIsRecordedOnTheServer()
     {
@@ -134,7 +133,6 @@ public class MainMenuTests
         Assert.Equal(0, Tourist().Gp);
     }
 
-    // 11
     [Fact]
     public void RankingRowsComeFromTheServersRankings()
     {
@@ -156,7 +154,6 @@ public class MainMenuTests
         }
     }
 
-    // 12
     [Fact]
     public void PunchToAFriendLeavesAMailWithTheFriend()
     {
@@ -181,7 +178,7 @@ public class MainMenuTests
         }
     }
 
-    // 12: the back key while the punch question is open brings up the exit question
+    // The back key while the punch question is open brings up the exit question
     [Fact]
     public void BackKeyOverThePunchQuestionShowsTheExitQuestion()
     {
@@ -198,7 +195,6 @@ public class MainMenuTests
         }
     }
 
-    // 13
     [Fact]
     public void AttendanceRewardIsGrantedOnlyWhenTheServerSaysSo()
     {
@@ -221,7 +217,6 @@ public class MainMenuTests
         Assert.Equal("金币 X 3000", Label("UIMessageOther/Message/text"));
     }
 
-    // 14
     [Fact]
     public void LastWeeksRankingShowsTheRowsAndTheServersReward()
     {
@@ -244,7 +239,6 @@ public class MainMenuTests
         }
     }
 
-    // 15
     [Fact]
     public void NoticeOpensTheActivityRankingFromTheServer()
     {
@@ -266,7 +260,7 @@ public class MainMenuTests
         }
     }
 
-    // 15: a content notice opens its text
+    // A content notice opens its text
     [Fact]
     public void ContentNoticeOpensItsText()
     {
@@ -280,7 +274,6 @@ public class MainMenuTests
         Assert.NotEqual("", content.content.text);
     }
 
-    // 24
     [Fact]
     public void AchievementRewardIsCollectedFromTheServer()
     {
@@ -303,7 +296,6 @@ public class MainMenuTests
         Assert.Equal("破坏墙壁", Label("17_menu_wmission/Content 2/UIGrid/1/m_label_name"));
     }
 
-    // 25
     [Fact]
     public void MailboxItemMailAndFriendRequestAreReceived()
     {
@@ -339,7 +331,6 @@ public class MainMenuTests
         }
     }
 
-    // 26
     [Fact]
     public void InvitingAFriendCountsOnTheServer()
     {
@@ -358,7 +349,6 @@ public class MainMenuTests
         Assert.False(row.m_sendbtn.isEnabled);
     }
 
-    // 27
     [Fact]
     public void GachaDrawSpendsGamePointsOnTheServer()
     {
@@ -374,7 +364,7 @@ public class MainMenuTests
             Assert.Equal(me.Items.GetValueOrDefault(id), Data_NetWork.Instance.menuitem_buy[id - 510]);
     }
 
-    // 27: the no-draw question asked again answers once; "go play" opens the world map
+    // The no-draw question asked again answers once; "go play" opens the world map
     [Fact]
     public void NoDrawQuestionAskedAgainAnswersOnlyOnce()
     {
@@ -383,7 +373,6 @@ public class MainMenuTests
         Assert.Equal(GAME_STATE.WORLD_MAP, BaseGame.game_state);
     }
 
-    // 49
     [Fact]
     public void EnergyRefillsOnePerFiveMinutesOnTheTopBar()
     {
@@ -399,7 +388,6 @@ public class MainMenuTests
         Assert.Contains(Label("10_menu_top/m_joomuck_plus"), new[] { "05:00", "04:59" });
     }
 
-    // 44
     [Fact]
     public void AScreenshotIsTakenAndHandedToTheShareSdk()
     {

@@ -22,7 +22,6 @@ public class MenuShopTests
         }
     }
 
-    // 16
     [Fact]
     public void CharacterIsBoughtWithDragonballsThenTrainedWithCoins()
     {
@@ -46,7 +45,6 @@ public class MenuShopTests
         Balances(Me);
     }
 
-    // 17
     [Fact]
     public void EquipmentUpgradeAndSkillArePaidInCoins()
     {
@@ -63,7 +61,6 @@ public class MenuShopTests
         Balances(Me);
     }
 
-    // 18
     [Fact]
     public void LockedPetIsBoughtWithDragonballsThenUpgradedWithCoins()
     {
@@ -81,7 +78,6 @@ public class MenuShopTests
         Balances(Me);
     }
 
-    // 19
     [Fact]
     public void CoinsAreBoughtWithDragonballs()
     {
@@ -93,7 +89,6 @@ public class MenuShopTests
         Balances(Me);
     }
 
-    // 20
     [Fact]
     public void EnergyIsBoughtWithDragonballs()
     {
@@ -107,7 +102,6 @@ public class MenuShopTests
         Balances(Me);
     }
 
-    // 21
     [Fact]
     public void DragonballTopUpIsNotPaidSoNothingIsCredited()
     {
@@ -123,7 +117,6 @@ public class MenuShopTests
         Balances(Me);
     }
 
-    // 21
     [Fact]
     public void APaidAnswerFromTheAndroidPayIsCreditedInTheMenu()
     {
@@ -135,7 +128,6 @@ public class MenuShopTests
         Balances(Me);
     }
 
-    // 22
     [Fact]
     public void MonthCardIsCreditedOnlyWhenPaid()
     {
@@ -157,7 +149,6 @@ public class MenuShopTests
         Assert.Equal("30", MainMenuTests.Label("17_menu_wmission/Content 3/UIGrid/monthcard/m_label_progress"));
     }
 
-    // 23
     [Fact]
     public void WeeklyRankRewardIsCollected()
     {

@@ -54,7 +54,6 @@ public class RunTests
         lock (Play.Server.Lock) return f();
     }
 
-    // 9
     [Fact]
     public void TutorialIsPlayedByTapsFromTheWelcomeAndEndsInTheMainMenu()
     {
@@ -83,7 +82,6 @@ public class RunTests
         }
     }
 
-    // 28
     [Fact]
     public void WorldMapOpensTheStagesUpToTheFirstWithoutStars()
     {
@@ -96,7 +94,6 @@ public class RunTests
         Assert.Contains("m_label_stage \"2\"", Play.Do("show 55_game_gateway"));
     }
 
-    // 29
     [Fact]
     public void GatewayBuysARunItemWithCoinsAndStartsTheRun()
     {
@@ -113,7 +110,7 @@ public class RunTests
         Assert.Equal(0, Lock(() => u.PkGn));
     }
 
-    // 30: the run starts with the player in no ranking list yet
+    // The run starts with the player in no ranking list yet
     [Fact]
     public void RunStartsBeforeTheAllRankingIsLoaded()
     {
@@ -124,7 +121,6 @@ public class RunTests
         Assert.Equal("Game_Main", Application.loadedLevelName);
     }
 
-    // 30
     [Fact]
     public void StageRunEndsInTheResultWithTheScoreTheServerStored()
     {
@@ -145,7 +141,7 @@ public class RunTests
         Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", pt) + "\"", result);
     }
 
-    // 30: the course's decorations scroll left with the road, keeping their height and depth
+    // The course's decorations scroll left with the road, keeping their height and depth
     [Fact]
     public void DecorationsScrollLeftWithTheRoad()
     {
@@ -166,7 +162,7 @@ public class RunTests
         }
     }
 
-    // 30: a cleared stage played again for fewer stars keeps its best stars in the save
+    // A cleared stage played again for fewer stars keeps its best stars in the save
     [Fact]
     public void ReplayForFewerStarsKeepsTheStagesBestStars()
     {
@@ -178,7 +174,7 @@ public class RunTests
         Assert.Equal(3, SaveLoad.instance.Get_Data().stage_data[0].star);
     }
 
-    // 30: a new best whose ranking request fails (the network gone after the finish) still ends in the result
+    // A new best whose ranking request fails (the network gone after the finish) still ends in the result
     [Fact]
     public void NewBestShowsTheResultWhenTheRankingRequestFails()
     {
@@ -208,7 +204,7 @@ public class RunTests
         }
     }
 
-    // 30: the result's retry button, through the retry shop, starts the next run on the server
+    // The result's retry button, through the retry shop, starts the next run on the server
     [Fact]
     public void RetryFromTheResultStartsANewRunOnTheServer()
     {
@@ -226,7 +222,6 @@ public class RunTests
         Assert.Equal(GAME_STATE.GAME_MISSION, BaseGame.game_state);
     }
 
-    // 31
     [Fact]
     public void StagePlayedWellIsClearedWithThreeStarsAndOpensTheNextStage()
     {
@@ -243,7 +238,7 @@ public class RunTests
         Assert.Contains("m_label_stage \"2\"", Play.Do("show 55_game_gateway"));
     }
 
-    // 31: from stage 4 the board is the level chunks', here in a week whose stage 4 asks for NPC; a good run on its HP alone
+    // From stage 4 the board is the level chunks', here in a week whose stage 4 asks for NPC; a good run on its HP alone
     // meets both missions and the first star
     [Fact]
     public void LevelChunkStagePlayedWellOpensTheNextStage()
@@ -272,7 +267,6 @@ public class RunTests
         }
     }
 
-    // 32
     [Fact]
     public void ReviveWithCoinsGoesBackIntoTheRunAndTheServerCharges()
     {
@@ -292,7 +286,6 @@ public class RunTests
         Assert.Equal(5000 - Util_Game.Get_ItemPrice(599) + coins + Lock(() => u.Stages[0].St) * 100, Lock(() => u.Gd));
     }
 
-    // 33
     [Fact]
     public void PauseStopsTimeContinueCountsDownAndMainMenuFinishesTheRun()
     {
@@ -322,7 +315,6 @@ public class RunTests
         Assert.True(Lock(() => u.Stages[0].Pt) > 0);
     }
 
-    // 34
     [Fact]
     public void EndlessRunEndsInTheEndlessResultAndTheServersBest()
     {
@@ -342,7 +334,6 @@ public class RunTests
         Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", best) + "\"", result);
     }
 
-    // 34
     [Fact]
     public void EndlessRankingRewardIsCollectedOnce()
     {
@@ -356,7 +347,6 @@ public class RunTests
         Assert.Contains("is disabled", Play.Do("send 71_menu_infinity Hide_Infinity", "send 11_menu_bottom Set_Infinity", "wait 0.5", button));
     }
 
-    // 35
     [Fact]
     public void DungeonTriesAreCountedByTheServerUpToTheDailyLimit()
     {
@@ -372,7 +362,6 @@ public class RunTests
         Assert.Equal(GAME_STATE.WORLD_MAP, BaseGame.game_state);
     }
 
-    // 45
     [Fact]
     public void RunThatOvertakesAPlayerShowsTheRankUpPopup()
     {
@@ -396,7 +385,7 @@ public class RunTests
         }
     }
 
-    // 46: a run that overtakes the friend ranked above; the boast to that friend, confirmed, is sent to the server
+    // A run that overtakes the friend ranked above; the boast to that friend, confirmed, is sent to the server
     [Fact]
     public void BoastToTheFriendBelowIsSentOnYes()
     {
@@ -422,7 +411,7 @@ public class RunTests
         }
     }
 
-    // 50: the world map asks for a review; the reward comes on coming back from the review page
+    // The world map asks for a review; the reward comes on coming back from the review page
     [Fact]
     public void WorldMapAsksForAReviewAndRewardsItOnComingBack()
     {
