@@ -82,7 +82,7 @@ public class NetworkErrorTests
         Rig.Fresh();
         Engine.RegisterScene(Scene_Type.Game_Tutorial.ToString(), () => { });
         Application.LoadLevel(Scene_Type.Game_Tutorial.ToString());
-        Scenes.RegisterAll();   // the start's scenes back for the job tests that come later
+        Scenes.RegisterAll();   // the start's scenes back for the tests that play the game later
         popup = Rig.Popup();
         net = Request(NetState.ACC_LOGIN);
         Rig.Call(net, "CALLBACK_LOGIN", Rig.Reply("{\"RC\":1}"));

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// Set-up shared by the job tests: the server stand-in in-process, the game's addresses mapped to it,
+// Set-up shared by the tests that play the game: the server stand-in in-process, the game's addresses mapped to it,
 // a fresh save folder, and the start's scene list loaded at Login, driven by the start's commands.
 static class Play
 {
