@@ -146,9 +146,9 @@ public class menu_pause : MonoBehaviour
 		case NetState.PLAY_FINISH:
 			if ( _process == NetProcess.Success )
 			{
-				// Compares with the first PAUSE_STATE value; the GOTO_MAIN path assumes that value
-				// is MENU_MAIN.
-				if( m_state == 0 )
+				// The main-menu exit goes on to the main menu; any other finish goes on to the
+				// result.
+				if( m_state == PAUSE_STATE.MENU_MAIN )
 				{
 					Change_State(PAUSE_STATE.GOTO_MAIN);
 				}
