@@ -22,7 +22,7 @@ public class menu_missionpopup : MonoBehaviour {
 	/// Dungeon and endless show fixed texts; other stages list their two missions.
 	/// </summary>
 	void Init_MissionPopup() {
-		int m_mission_early = 0;
+		int mission_count = 0;
 		if (BaseGame.game_type == GAME_TYPE.DUNGEON) {
 			m_mission_label[0].text = Text_Game.Get_text(TestType.Common, "DUNGEON_015", 0);
 			m_mission_label[1].text = Text_Game.Get_text(TestType.Common, "DUNGEON_016", 0);
@@ -44,14 +44,14 @@ public class menu_missionpopup : MonoBehaviour {
 				if (BaseGame.mission[i].type == MISSION_TYPE.S_NULL) {
 					m_mission_label[i].text = string.Empty;
 				} else {
-					m_mission_early++;
+					mission_count++;
 					m_mission_label[i].text = string.Format("{0}: {1}", i+1, Text_Game.Get_MissionTextSub((int)BaseGame.mission[i].type, BaseGame.mission[i].type_goal));
 				}
 			}
 			m_score_label.text = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_001", 0), Util_Game.Get_StarScore(BaseGame.game_stage, 1));
 			Vector3 pos = m_mission_label[0].transform.localPosition;
 			// With one mission the first line moves down to 23 to sit centred; two use 36.5.
-			if (m_mission_early == 1) {
+			if (mission_count == 1) {
 				pos.y = 23;
 			} else {
 				pos.y = 36.5f;
