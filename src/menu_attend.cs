@@ -101,15 +101,15 @@ public class menu_attend : MonoBehaviour {
 		Data_NetWork.Instance.logindata.ATRW = false;
 		
 		int Attend_Count = Data_NetWork.Instance.attrwdata.ATDC;
-		AT_INFO[] TEST = new AT_INFO[Data_NetWork.Instance.attrwdata.AT.Count];
-		int Count = 0;
+		AT_INFO[] day_rewards = new AT_INFO[Data_NetWork.Instance.attrwdata.AT.Count];
+		int day = 0;
 		// Entries are placed by their DAY field, which starts at 0, so each DAY must lie below the
 		// entry count and the server order does not matter.
 		foreach(  var v in Data_NetWork.Instance.attrwdata.AT )
 		{
 			// day는 0부터 시작한다.
-			Count = v.DAY;
-			TEST[Count] = v;
+			day = v.DAY;
+			day_rewards[day] = v;
 		}
 
 		// One slot per day; each must have a matching entry in the reward table.
@@ -121,8 +121,8 @@ public class menu_attend : MonoBehaviour {
 			UILabel itemcount = ObjectTools.FindChild(gameobj[i], "02_invate_item_count").GetComponent<UILabel>();
 			UILabel itemvalue = ObjectTools.FindChild(gameobj[i], "02_invate_item_value").GetComponent<UILabel>();
 			
-			itemimg.spriteName =  Util_Game.Get_ItemSpriteName(TEST[i].ID);
-			itemvalue.text = string.Format("{0}", TEST[i].CNT);
+			itemimg.spriteName =  Util_Game.Get_ItemSpriteName(day_rewards[i].ID);
+			itemvalue.text = string.Format("{0}", day_rewards[i].CNT);
 			
 			
 			
@@ -156,7 +156,7 @@ public class menu_attend : MonoBehaviour {
 		// The reward is granted only when the server says it was given on this load.
 		if(Data_NetWork.Instance.attrwdata.ATRW)
 		{
-			Util_Game.Plus_GetItem(TEST[Attend_Count].ID,TEST[Attend_Count].CNT);
+			Util_Game.Plus_GetItem(day_rewards[Attend_Count].ID,day_rewards[Attend_Count].CNT);
 		}
 		
 	}
