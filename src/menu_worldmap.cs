@@ -289,11 +289,11 @@ public class menu_worldmap : MonoBehaviour
 	public void Update_Dungeon()
 	{
 		// Entries left today. A max of 5 with 3 used shows 2.
-		int density = Data_NetWork.Instance.dungeon_maxcnt - Data_NetWork.Instance.dungeon_cnt;
-		if( density > 0 )
+		int entriesLeft = Data_NetWork.Instance.dungeon_maxcnt - Data_NetWork.Instance.dungeon_cnt;
+		if( entriesLeft > 0 )
 		{
 			m_ViewTimeCount = 1000;
-			dungeon_time.text = string.Format(Text_Game.Get_text(TestType.Common, "DUNGEON_011", 0), density);
+			dungeon_time.text = string.Format(Text_Game.Get_text(TestType.Common, "DUNGEON_011", 0), entriesLeft);
 		}
 		else
 		{
