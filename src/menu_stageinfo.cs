@@ -87,16 +87,16 @@ public class menu_stageinfo : MonoBehaviour {
 		
 		int stage = BaseGame.game_stage;
 		int[][] mission = Util_Game.Get_MissionData();
-		MISSION_TYPE title;
-		float cout;
+		MISSION_TYPE type;
+		float goal;
 		int item;
 		int cnt;
 		
 		for (int i = 0; i < 2; i++) {
 			// Each stage row holds two missions of four numbers: type, target, reward item and
 			// reward count.
-			title = (MISSION_TYPE)mission[stage][0 + (i*4)];
-			cout = mission[stage][1 + (i*4)];
+			type = (MISSION_TYPE)mission[stage][0 + (i*4)];
+			goal = mission[stage][1 + (i*4)];
 			item = mission[stage][2 + (i*4)];
 			cnt = mission[stage][3 + (i*4)];
 			
@@ -114,10 +114,10 @@ public class menu_stageinfo : MonoBehaviour {
 				image_item.spriteName = Util_Game.Get_ItemSpriteName(item);
 			}
 			
-			if (title == MISSION_TYPE.S_NULL) {
+			if (type == MISSION_TYPE.S_NULL) {
 				text_mission.text = string.Format(" ");
 			} else  {
-				text_mission.text = string.Format("{0} {1}",Text_Game.Get_MissionTitle(title), Util_Game.Get_MissionText(title, cout));
+				text_mission.text = string.Format("{0} {1}",Text_Game.Get_MissionTitle(type), Util_Game.Get_MissionText(type, goal));
 			}
 		}
 		
@@ -190,11 +190,11 @@ public class menu_stageinfo : MonoBehaviour {
 	}
 
 	void Set_BuyItem(int _index, bool _isSetIndex) {
-		UILabel label_name = ObjectTools.FindChild(m_stage_item[_index], "11_stage_item_count", true).GetComponent<UILabel>();
+		UILabel label_count = ObjectTools.FindChild(m_stage_item[_index], "11_stage_item_count", true).GetComponent<UILabel>();
 		UILabel label_price = ObjectTools.FindChild(m_stage_item[_index], "11_stage_item_value", true).GetComponent<UILabel>();
 		
 		//개수와 가격표시
-		label_name.text = string.Format("{0}",Data_NetWork.Instance.menuitem_buy[_index]);
+		label_count.text = string.Format("{0}",Data_NetWork.Instance.menuitem_buy[_index]);
 		// Run items are shop ids 510 upward, so index 2 maps to item 512.
 		label_price.text = string.Format("{0}",Util_Game.Get_ItemPrice(_index+510));
 		
