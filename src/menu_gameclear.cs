@@ -26,7 +26,7 @@ public class menu_gameclear : MonoBehaviour
 
                 if (_instance == null)
                 {
-                    _instance = GameObject.Find("66_worldmap_success_popup").GetComponent<menu_gameclear>() as menu_gameclear;
+                    _instance = GameObject.Find("66_worldmap_success_popup").GetComponent<menu_gameclear>();
                 }
                 _instance.Init();
             }
@@ -41,7 +41,7 @@ public class menu_gameclear : MonoBehaviour
     {
         if (popup_panel == null)
         {
-            popup_panel = popup_obj.GetComponent<UIPanel>() as UIPanel;
+            popup_panel = popup_obj.GetComponent<UIPanel>();
         }
 
     }
@@ -104,9 +104,9 @@ public class menu_gameclear : MonoBehaviour
     {
         if (root_tweenscale == null)
         {
-            root_tweenscale = popup_obj.GetComponentsInChildren<TweenScale>() as TweenScale[];
-            root_tweenposition = popup_obj.GetComponentsInChildren<TweenPosition>() as TweenPosition[];
-            root_tweenalpha = popupfx_obj.GetComponentsInChildren<TweenAlpha>() as TweenAlpha[];
+            root_tweenscale = popup_obj.GetComponentsInChildren<TweenScale>();
+            root_tweenposition = popup_obj.GetComponentsInChildren<TweenPosition>();
+            root_tweenalpha = popupfx_obj.GetComponentsInChildren<TweenAlpha>();
         }
     }
 
