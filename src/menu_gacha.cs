@@ -69,17 +69,17 @@ public class menu_gacha : MonoBehaviour
                 m_boxopen_fx[i].alpha = 0f;
                 m_rayopen_fx[i].alpha = 0f;
                 m_congrats_fx[i].alpha = 0f;
-                m_boxopen_tweenalpha[i] = m_boxopen_fx[i].gameObject.GetComponent<TweenAlpha>() as TweenAlpha;
-                m_congrats_tweenscale[i] = m_congrats_fx[i].gameObject.GetComponent<TweenScale>() as TweenScale;
-                m_rayopen_tweenrotation[i] = m_rayopen_fx[i].gameObject.GetComponent<TweenRotation>() as TweenRotation;
+                m_boxopen_tweenalpha[i] = m_boxopen_fx[i].gameObject.GetComponent<TweenAlpha>();
+                m_congrats_tweenscale[i] = m_congrats_fx[i].gameObject.GetComponent<TweenScale>();
+                m_rayopen_tweenrotation[i] = m_rayopen_fx[i].gameObject.GetComponent<TweenRotation>();
             }
 
             // Reward tweens index m_item_obj, so it must be no longer than m_gacha_box or the
             // arrays overflow.
             for (int i = 0; i < m_item_obj.Length; i++)
             {
-                m_reward_tweenposition[i] = m_item_obj[i].GetComponent<TweenPosition>() as TweenPosition;
-                m_reward_tweenscale[i] = m_item_obj[i].GetComponent<TweenScale>() as TweenScale;
+                m_reward_tweenposition[i] = m_item_obj[i].GetComponent<TweenPosition>();
+                m_reward_tweenscale[i] = m_item_obj[i].GetComponent<TweenScale>();
             }
         }
 
