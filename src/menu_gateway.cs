@@ -107,11 +107,11 @@ public class menu_gateway : MonoBehaviour {
 		else
 		{
 			BaseGame.game_type = GAME_TYPE.MISSION;
-			int[] temp = SaveLoad_Other.instance.Get_Stagepunch();
+			int[] stage_punch = SaveLoad_Other.instance.Get_Stagepunch();
 
 			// game_stage is used directly as the index into the per-stage cost table, so it has to
 			// be below that table's length.
-			m_label_punch.text = string.Format("-{0}", temp[BaseGame.game_stage]);
+			m_label_punch.text = string.Format("-{0}", stage_punch[BaseGame.game_stage]);
 			m_label_stage.text = string.Format("{0}", BaseGame.game_stage+1);
 		}
 	}
