@@ -79,7 +79,7 @@ public class menu_gateway_mission : MonoBehaviour {
 		m_star_score2.text = string.Format("{0:###,###,###}", Util_Game.Get_StarScore(BaseGame.game_stage, 3));
 
 		int _index = BaseGame.game_stage;
-		int[][] temp = Util_Game.Get_MissionData();
+		int[][] mission_data = Util_Game.Get_MissionData();
 		{
 			int _mtype = 0;
 			float _mvalue = 0;
@@ -89,10 +89,10 @@ public class menu_gateway_mission : MonoBehaviour {
 			// reward count. Slot i uses indices i*4 through i*4+3.
 			for(int i=0; i<2; i++)
 			{
-				_mtype = temp[_index][0+i*4];
-				_mvalue = temp[_index][1+i*4];
-				_itemtype = temp[_index][2+i*4];
-				_itemcount = temp[_index][3+i*4];
+				_mtype = mission_data[_index][0+i*4];
+				_mvalue = mission_data[_index][1+i*4];
+				_itemtype = mission_data[_index][2+i*4];
+				_itemcount = mission_data[_index][3+i*4];
 				
 				UILabel mission_text = GameObject.Find(string.Format("{0}2_stage_mission_text", i)).GetComponent<UILabel>();
 				UILabel item_text = GameObject.Find(string.Format("{0}3_stage_item_value", i)).GetComponent<UILabel>();
@@ -159,11 +159,11 @@ public class menu_gateway_mission : MonoBehaviour {
 	
 	void onDragFinished()
 	{
-		Vector3 temp = m_dragablepanel.panel.CalculateConstrainOffset(m_dragablepanel.bounds.min, m_dragablepanel.bounds.max);
+		Vector3 constraint = m_dragablepanel.panel.CalculateConstrainOffset(m_dragablepanel.bounds.min, m_dragablepanel.bounds.max);
 
 		// A negative y offset means the list was dragged past its bottom. A new page is added only
 		// after the previous page has finished filling.
-		if(temp.y < 0)
+		if(constraint.y < 0)
 		{
 			if(current_item_cnt == update_item_cnt)
 			{
