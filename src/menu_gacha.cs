@@ -228,9 +228,9 @@ public class menu_gacha : MonoBehaviour
                 menu_popup.instance.successEvent += Popup_EndEvent;
                 Util.SendMessage_UiPanel("10_menu_top", "Init_Top");
 
-                int _colIndex = Data_NetWork.Instance.accgambledata.SHOPDATA.ITID;
+                int _itemId = Data_NetWork.Instance.accgambledata.SHOPDATA.ITID;
                 int _count = Data_NetWork.Instance.accgambledata.SHOPDATA.ITCNT;
-                string rewardMsg = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_004", 0), Util_Game.Get_ItemName(_colIndex), _count, Text_Game.Get_Unit(_colIndex));
+                string rewardMsg = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_004", 0), Util_Game.Get_ItemName(_itemId), _count, Text_Game.Get_Unit(_itemId));
                 menu_popup.instance.Set_PopupText(Message_State.EVENT_MESSAGE, rewardMsg);
                 break;
             case GACHA_STATE.EXIT:
