@@ -277,7 +277,7 @@ public class menu_revival : MonoBehaviour {
 		}
 		
 		if(!www.isDone || !string.IsNullOrEmpty(www.error)) {
-			_obj.mainTexture = (Texture)Util_Game.Get_NormalImg();
+			_obj.mainTexture = Util_Game.Get_NormalImg();
 			yield break;
 		} else {
 			_obj.mainTexture = www.texture;
