@@ -275,8 +275,8 @@ public class menu_wmission : MonoBehaviour
 				}
 				else
 				{
-					Mission go = Data_NetWork.Instance.Missions.Find(miss => miss.ID.ToString() == Globle.MissionID);
-					go.Mission_State = MissionState.Finish;
+					Mission mission = Data_NetWork.Instance.Missions.Find(miss => miss.ID.ToString() == Globle.MissionID);
+					mission.Mission_State = MissionState.Finish;
 				}
 				Change_State( WMISSION_STATE.SERVER_SUCCESS );
 			}
