@@ -514,15 +514,15 @@ public class menu_result_new : MonoBehaviour
 		case RESLUTNEW_STATE.SERVER_FINISH:
 			if (BaseGame.game_type == GAME_TYPE.DUNGEON)
 			{
-				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISHDUNGEON, new Action<NetState, NetProcess>(this.Event_NetWork));
+				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISHDUNGEON, this.Event_NetWork);
 			}
 			else if (BaseGame.game_type == GAME_TYPE.ENDLESS)
 			{
-				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISH, new Action<NetState, NetProcess>(this.Event_NetWork));
+				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISH, this.Event_NetWork);
 			}
 			else
 			{
-				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISH, new Action<NetState, NetProcess>(this.Event_NetWork));
+				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISH, this.Event_NetWork);
 			}
 			break;
 		case RESLUTNEW_STATE.SERVER_FINISH_COMPLETE:
@@ -536,7 +536,7 @@ public class menu_result_new : MonoBehaviour
 			{
 				// The handler removes itself in Popup_EndEvent, so one registration here matches
 				// one popup.
-				menu_popup.instance.successEvent += new menu_popup.EndEvent(this.Popup_EndEvent);
+				menu_popup.instance.successEvent += this.Popup_EndEvent;
 				Data_NetWork.Instance.popupmessagetext = string.Format(Text_Game.Get_text(TestType.Common, "NET_WRONGGAME", 0), new object[0]);
 				menu_popup.instance.Set_PopupText(Message_State.EVENT_MESSAGE, Data_NetWork.Instance.popupmessagetext);
 			}
@@ -548,7 +548,7 @@ public class menu_result_new : MonoBehaviour
 		case RESLUTNEW_STATE.SERVER_RANK:
 			if (this.m_CheckRank)
 			{
-				Network_Mgmt.Instance.Request_Process(NetState.TotalRank, new Action<NetState, NetProcess>(this.Event_NetWork));
+				Network_Mgmt.Instance.Request_Process(NetState.TotalRank, this.Event_NetWork);
 			}
 			else
 			{
@@ -769,7 +769,7 @@ public class menu_result_new : MonoBehaviour
 	private void Popup_EndEvent(Message_State _state, bool _success)
 	{
 		// Unsubscribe first so a later popup does not call back into this result screen again.
-		menu_popup.instance.successEvent -= new menu_popup.EndEvent(this.Popup_EndEvent);
+		menu_popup.instance.successEvent -= this.Popup_EndEvent;
 		if (_success)
 		{
 			if (_state == Message_State.EVENT_MESSAGE)
