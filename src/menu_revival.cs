@@ -113,7 +113,7 @@ public class menu_revival : MonoBehaviour {
 			case REVIVAL_STATE.POPUP_CONFIRM: {
 				// The handler is added before the popup opens and removed again in Popup_EndEvent,
 				// so it runs once per popup.
-				menu_popup.instance.successEvent += new menu_popup.EndEvent(Popup_EndEvent);
+				menu_popup.instance.successEvent += Popup_EndEvent;
 				if(m_free_type == FREEITEM_TYPE.INVATE) {
 					Util_Game.Set_KaKaoPopupText(m_free_name.text, true);
 				} else {
@@ -143,7 +143,7 @@ public class menu_revival : MonoBehaviour {
 						msg = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_046"));
 					}
 				}
-				menu_popup.instance.successEvent += new menu_popup.EndEvent(Popup_EndEvent);
+				menu_popup.instance.successEvent += Popup_EndEvent;
 				menu_popup.instance.Set_PopupText(Message_State.EVENT_MESSAGE, msg);
 				} break;
 				
@@ -246,7 +246,7 @@ public class menu_revival : MonoBehaviour {
 	}
 	
 	void Popup_EndEvent(Message_State _state, bool _success) {
-		menu_popup.instance.successEvent -= new menu_popup.EndEvent(Popup_EndEvent);
+		menu_popup.instance.successEvent -= Popup_EndEvent;
 		if(_success) {
 			switch(m_state) {
 				case REVIVAL_STATE.POPUP_CONFIRM: {
