@@ -10,8 +10,6 @@ public class menu_resultreward : MonoBehaviour {
 	public UILabel m_item_value;
 	public UILabel m_item_name;
 	public UILabel m_item_eachname;
-	public menu_resultreward() {
-	}
 	public void Show_ResultReward() {
 		Util.Move_Panel(gameObject, true, true);
 	}
