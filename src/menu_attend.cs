@@ -148,10 +148,10 @@ public class menu_attend : MonoBehaviour {
 			}									
 		}					
 		// 아이템 보상받아가기
-		Vector3 ovlue = gameobj[Attend_Count].transform.localPosition;
+		Vector3 indicate_pos = gameobj[Attend_Count].transform.localPosition;
 		
-		ovlue.y += 100;
-		intdicateobj.transform.localPosition = ovlue;
+		indicate_pos.y += 100;
+		intdicateobj.transform.localPosition = indicate_pos;
 		
 		// The reward is granted only when the server says it was given on this load.
 		if(Data_NetWork.Instance.attrwdata.ATRW)
