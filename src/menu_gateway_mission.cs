@@ -174,11 +174,9 @@ public class menu_gateway_mission : MonoBehaviour {
 
 	List<RankFriendInfo> Get_StageFriendInfo(int _stage)
 	{
-		List<RankFriendInfo> _temp = Data_NetWork.Instance.MainFriendsinfo.FindAll(delegate(RankFriendInfo _info) {
+		return Data_NetWork.Instance.MainFriendsinfo.FindAll(delegate(RankFriendInfo _info) {
 			return _info.cgn == _stage;
 		});
-		
-		return _temp;
 	}
 	
 	/// <summary>
