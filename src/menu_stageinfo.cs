@@ -299,8 +299,7 @@ public class menu_stageinfo : MonoBehaviour {
 	//Friends Data
 	List<RankFriendInfo> Get_StageFriendInfo(int _stage) {
 		//stage_num 
-		List<RankFriendInfo> temp_friend = Data_NetWork.Instance.MainFriendsinfo.FindAll(_info => _info.cgn == _stage);
-		return temp_friend;
+		return Data_NetWork.Instance.MainFriendsinfo.FindAll(_info => _info.cgn == _stage);
 	}
 	
 	//Create_Itembox
