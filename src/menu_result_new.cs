@@ -367,8 +367,8 @@ public class menu_result_new : MonoBehaviour
 	{
 		if (UnityEngine.Application.loadedLevelName == Scene_Type.Game_Tutorial.ToString())
 		{
-			GameObject gameObject = GameObject.Find("Tutorial_Control");
-			gameObject.GetComponent<Tutorial_Control>().Change_TutorialState(TUTORIAL_STATE.TUTORIAL_60);
+			GameObject tutorial = GameObject.Find("Tutorial_Control");
+			tutorial.GetComponent<Tutorial_Control>().Change_TutorialState(TUTORIAL_STATE.TUTORIAL_60);
 		}
 		else
 		{
@@ -381,10 +381,10 @@ public class menu_result_new : MonoBehaviour
 	{
 		if (UnityEngine.Application.loadedLevelName == Scene_Type.Game_Tutorial.ToString())
 		{
-			GameObject gameObject = GameObject.Find("Tutorial_Control");
-			gameObject.GetComponent<Tutorial_Control>().mrs.gameObject.SetActive(true);
-			gameObject.GetComponent<Tutorial_Control>().mrs.Init_Tutorial_Result_Shop();
-			gameObject.GetComponent<Tutorial_Control>().Change_TutorialState(TUTORIAL_STATE.TUTORIAL_39);
+			GameObject tutorial = GameObject.Find("Tutorial_Control");
+			tutorial.GetComponent<Tutorial_Control>().mrs.gameObject.SetActive(true);
+			tutorial.GetComponent<Tutorial_Control>().mrs.Init_Tutorial_Result_Shop();
+			tutorial.GetComponent<Tutorial_Control>().Change_TutorialState(TUTORIAL_STATE.TUTORIAL_39);
 		}
 		else if (BaseGame.game_stage < 41)
 		{
