@@ -97,44 +97,44 @@ public class menu_result_new : MonoBehaviour
 		{
 			this.m_missionpanel[0].SetActive(true);
 			this.m_missionpanel[1].SetActive(false);
-			int[] array = SaveLoad_Other.instance.Get_Stagepunch();
-			this.m_punch_cnt.text = string.Format("-{0}", array[BaseGame.game_stage]);
+			int[] stagePunch = SaveLoad_Other.instance.Get_Stagepunch();
+			this.m_punch_cnt.text = string.Format("-{0}", stagePunch[BaseGame.game_stage]);
 		}
-		UILabel component = GameObject.Find("12_result_text_stage").GetComponent<UILabel>();
+		UILabel label = GameObject.Find("12_result_text_stage").GetComponent<UILabel>();
 		if (BaseGame.game_type != GAME_TYPE.STAGE)
 		{
-			string text = "DUNGEON_";
+			string textKey = "DUNGEON_";
 			if (BaseGame.game_type == GAME_TYPE.ENDLESS)
 			{
 				BaseGame.score_distance = Util_Game.Get_SCount(SGAME_DATA.DISTANCE) * BaseGame.score_distance_value;
 				BaseGame.score_total = Util_Game.Get_TotalScore();
-				text = "ENDLESS_";
+				textKey = "ENDLESS_";
 			}
 			this.m_CheckRank = false;
-			int num = Data_NetWork.Instance.dungeon_maxcnt - Data_NetWork.Instance.dungeon_cnt;
+			int triesLeft = Data_NetWork.Instance.dungeon_maxcnt - Data_NetWork.Instance.dungeon_cnt;
 			this.m_isNextStage = false;
-			component.text = string.Format("{0}", Text_Game.Get_text(TestType.Common, text + "000", 0));
+			label.text = string.Format("{0}", Text_Game.Get_text(TestType.Common, textKey + "000", 0));
 			if (BaseGame.game_type == GAME_TYPE.DUNGEON)
 			{
-				this.m_dungeon_cnt.text = string.Format(Text_Game.Get_text(TestType.Common, text + "011", 0), num);
+				this.m_dungeon_cnt.text = string.Format(Text_Game.Get_text(TestType.Common, textKey + "011", 0), triesLeft);
 			}
 			else
 			{
 				this.m_dungeon_cnt.text = string.Empty;
 			}
-			if (num > 0)
+			if (triesLeft > 0)
 			{
-				this.m_dungeon_sub.text = string.Format(Text_Game.Get_text(TestType.Common, text + "006", 0), new object[0]);
+				this.m_dungeon_sub.text = string.Format(Text_Game.Get_text(TestType.Common, textKey + "006", 0), new object[0]);
 			}
 			else
 			{
-				this.m_dungeon_sub.text = string.Format(Text_Game.Get_text(TestType.Common, text + "007", 0), new object[0]);
+				this.m_dungeon_sub.text = string.Format(Text_Game.Get_text(TestType.Common, textKey + "007", 0), new object[0]);
 			}
 		}
 		else
 		{
 			this.Init_Star();
-			component.text = string.Format("{0}", BaseGame.game_stage + 1);
+			label.text = string.Format("{0}", BaseGame.game_stage + 1);
 			BaseGame.score_distance = Util_Game.Get_SCount(SGAME_DATA.DISTANCE) * BaseGame.score_distance_value;
 			BaseGame.score_total = Util_Game.Get_TotalScore();
 			Game_Mgmt.instance.Check_Mission(true);
@@ -148,10 +148,10 @@ public class menu_result_new : MonoBehaviour
 				else
 				{
 					this.mission_obj[i].SetActive(true);
-					component = ObjectTools.FindChild(this.mission_obj[i], "01_result_mission_sub1").GetComponent<UILabel>();
-					component.text = Text_Game.Get_MissionTitle(BaseGame.mission[i].type);
-					component = ObjectTools.FindChild(this.mission_obj[i], "01_result_mission_sub2").GetComponent<UILabel>();
-					component.text = Util_Game.Get_MissionText(BaseGame.mission[i].type, BaseGame.mission[i].type_goal);
+					label = ObjectTools.FindChild(this.mission_obj[i], "01_result_mission_sub1").GetComponent<UILabel>();
+					label.text = Text_Game.Get_MissionTitle(BaseGame.mission[i].type);
+					label = ObjectTools.FindChild(this.mission_obj[i], "01_result_mission_sub2").GetComponent<UILabel>();
+					label.text = Util_Game.Get_MissionText(BaseGame.mission[i].type, BaseGame.mission[i].type_goal);
 					this.Set_ObjectMissionCheck(this.mission_obj[i], BaseGame.mission[i].state);
 				}
 			}
@@ -165,8 +165,8 @@ public class menu_result_new : MonoBehaviour
 				BaseGame.sound.Play_MultySound(Re_Sound.EFF_NEWRECORD);
 				this.m_CheckRank = true;
 			}
-			int num2 = Util_Game.Get_ResultStarCount(BaseGame.game_stage, BaseGame.score_total, isOk);
-			if (!isOk || num2 <= 0)
+			int stars = Util_Game.Get_ResultStarCount(BaseGame.game_stage, BaseGame.score_total, isOk);
+			if (!isOk || stars <= 0)
 			{
 				BaseGame.result_ismission = false;
 				this.m_isNextStage = false;
@@ -210,7 +210,7 @@ public class menu_result_new : MonoBehaviour
 		Globle.MissionCount[19] += BaseGame.game_count[11];
 		Globle.MissionCount[20] += BaseGame.game_count[3];
 		Globle.MissionCount[26] += BaseGame.game_count[2];
-		Globle.MissionCount[27] += (float)BaseGame.score_total;
+		Globle.MissionCount[27] += BaseGame.score_total;
 		Globle.MissionCount[28] += BaseGame.game_count[6];
 		// Slots 40, 42 and 44 are seeded with the round score only while they are still 0, so once
 		// they are non-zero later rounds leave them alone. Slots 43 and 46 are overwritten every
@@ -250,35 +250,35 @@ public class menu_result_new : MonoBehaviour
 
 	private void Set_ObjectMissionCheck(GameObject missionobj, MISSION_STATE _state)
 	{
-		UISprite component = ObjectTools.FindChild(missionobj, "03_result_mission_check").GetComponent<UISprite>();
-		UISprite component2 = ObjectTools.FindChild(missionobj, "21_mission_success_frame").GetComponent<UISprite>();
+		UISprite check = ObjectTools.FindChild(missionobj, "03_result_mission_check").GetComponent<UISprite>();
+		UISprite frame = ObjectTools.FindChild(missionobj, "21_mission_success_frame").GetComponent<UISprite>();
 		if (_state == MISSION_STATE.PLAY)
 		{
-			component.alpha = 0f;
+			check.alpha = 0f;
 		}
 		else if (_state == MISSION_STATE.SUCCESS)
 		{
-			component.alpha = 1f;
-			component.spriteName = "com_icon_check";
-			component.MakePixelPerfect();
-			component.color = Util.Get_Color(72f, 255f, 0f);
-			component2.color = Util.Get_Color(26f, 215f, 232f);
+			check.alpha = 1f;
+			check.spriteName = "com_icon_check";
+			check.MakePixelPerfect();
+			check.color = Util.Get_Color(72f, 255f, 0f);
+			frame.color = Util.Get_Color(26f, 215f, 232f);
 		}
 		else
 		{
-			component.alpha = 1f;
-			component.spriteName = "com_icon_cross";
-			component.MakePixelPerfect();
-			component.color = Util.Get_Color(225f, 20f, 20f);
-			component2.color = Util.Get_Color(92f, 96f, 61f);
+			check.alpha = 1f;
+			check.spriteName = "com_icon_cross";
+			check.MakePixelPerfect();
+			check.color = Util.Get_Color(225f, 20f, 20f);
+			frame.color = Util.Get_Color(92f, 96f, 61f);
 		}
 	}
 
 	private void Set_ViewData()
 	{
-		int num = 0;
-		int num2 = 0;
-		int num3 = 0;
+		int rewardCoin = 0;
+		int bonusCoin = 0;
+		int bonusOrb = 0;
 		if (BaseGame.game_type == GAME_TYPE.STAGE)
 		{
 			// The star count comes from the server's end-of-game data rather than from the local
@@ -286,73 +286,73 @@ public class menu_result_new : MonoBehaviour
 			// gameenddata is filled by then. The saved count is the stage's best, so a replay with
 			// fewer stars leaves it.
 			SaveLoad.instance.Get_Data().stage_data[BaseGame.game_stage].star = Math.Max(SaveLoad.instance.Get_Data().stage_data[BaseGame.game_stage].star, Data_NetWork.Instance.gameenddata.ST);
-			int[] array = new int[]
+			int[] rewardIds = new int[]
 			{
 				Data_NetWork.Instance.gameenddata.RWIT0ID,
 				Data_NetWork.Instance.gameenddata.RWIT1ID
 			};
-			int[] array2 = new int[]
+			int[] rewardCounts = new int[]
 			{
 				Data_NetWork.Instance.gameenddata.RWIT0CNT,
 				Data_NetWork.Instance.gameenddata.RWIT1CNT
 			};
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < rewardIds.Length; i++)
 			{
 				if (this.mission_obj[i].activeInHierarchy)
 				{
-					UILabel component = ObjectTools.FindChild(this.mission_obj[i], "02_result_clear_item_cnt").GetComponent<UILabel>();
-					UISprite component2 = ObjectTools.FindChild(this.mission_obj[i], "02_result_clear_item").GetComponent<UISprite>();
-					if (array[i] <= 0)
+					UILabel countLabel = ObjectTools.FindChild(this.mission_obj[i], "02_result_clear_item_cnt").GetComponent<UILabel>();
+					UISprite itemSprite = ObjectTools.FindChild(this.mission_obj[i], "02_result_clear_item").GetComponent<UISprite>();
+					if (rewardIds[i] <= 0)
 					{
-						component.alpha = 0f;
-						component2.alpha = 0f;
+						countLabel.alpha = 0f;
+						itemSprite.alpha = 0f;
 					}
 					else
 					{
-						component.alpha = 1f;
-						component2.alpha = 1f;
-						component2.spriteName = Util_Game.Get_ItemSpriteName(array[i]);
-						component.text = string.Format("{0}", array2[i]);
+						countLabel.alpha = 1f;
+						itemSprite.alpha = 1f;
+						itemSprite.spriteName = Util_Game.Get_ItemSpriteName(rewardIds[i]);
+						countLabel.text = string.Format("{0}", rewardCounts[i]);
 						// Only reward item ids 200 to 206 add to the coin total shown in the third
 						// row, counted as the per-item coin value times the reward count.
-						if (array[i] >= 200 && array[i] <= 206)
+						if (rewardIds[i] >= 200 && rewardIds[i] <= 206)
 						{
-							num += Util_Game.Get_ItemCount(array[i]) * array2[i];
+							rewardCoin += Util_Game.Get_ItemCount(rewardIds[i]) * rewardCounts[i];
 						}
 					}
 				}
 			}
-			num2 = Data_NetWork.Instance.gameenddata.SRWGD;
-			num3 = Data_NetWork.Instance.gameenddata.SRWBL;
+			bonusCoin = Data_NetWork.Instance.gameenddata.SRWGD;
+			bonusOrb = Data_NetWork.Instance.gameenddata.SRWBL;
 			this.m_gameMark.alpha = 0f;
 		}
 		this.Set_ResultScore(0);
-		int num4 = (int)Util_Game.Get_SCount(SGAME_DATA.COIN);
-		int num5 = (int)Util_Game.Get_SCount(SGAME_DATA.ORB);
-		int num6 = num + num4 + num2;
-		int num7 = num5 + num3;
+		int runCoin = (int)Util_Game.Get_SCount(SGAME_DATA.COIN);
+		int runOrb = (int)Util_Game.Get_SCount(SGAME_DATA.ORB);
+		int totalCoin = rewardCoin + runCoin + bonusCoin;
+		int totalOrb = runOrb + bonusOrb;
 		for (int j = 0; j < this.item_obj.Length; j++)
 		{
 			// In DUNGEON and ENDLESS, row 0 (the server bonus row) is skipped. Its labels keep
 			// whatever they showed before.
 			if (BaseGame.game_type != GAME_TYPE.DUNGEON && BaseGame.game_type != GAME_TYPE.ENDLESS || j != 0)
 			{
-				UILabel component3 = ObjectTools.FindChild(this.item_obj[j], "02_result_coin_item_cnt").GetComponent<UILabel>();
-				UILabel component4 = ObjectTools.FindChild(this.item_obj[j], "01_result_orb_item_cnt").GetComponent<UILabel>();
+				UILabel coinLabel = ObjectTools.FindChild(this.item_obj[j], "02_result_coin_item_cnt").GetComponent<UILabel>();
+				UILabel orbLabel = ObjectTools.FindChild(this.item_obj[j], "01_result_orb_item_cnt").GetComponent<UILabel>();
 				if (j == 0)
 				{
-					component3.text = string.Format("{0}", num2);
-					component4.text = string.Format("{0}", num3);
+					coinLabel.text = string.Format("{0}", bonusCoin);
+					orbLabel.text = string.Format("{0}", bonusOrb);
 				}
 				else if (j == 1)
 				{
-					component3.text = string.Format("{0}", num4);
-					component4.text = string.Format("{0}", num5);
+					coinLabel.text = string.Format("{0}", runCoin);
+					orbLabel.text = string.Format("{0}", runOrb);
 				}
 				else if (j == 2)
 				{
-					component3.text = string.Format("{0}", num6);
-					component4.text = string.Format("{0}", num7);
+					coinLabel.text = string.Format("{0}", totalCoin);
+					orbLabel.text = string.Format("{0}", totalOrb);
 				}
 			}
 		}
@@ -367,8 +367,8 @@ public class menu_result_new : MonoBehaviour
 	{
 		if (UnityEngine.Application.loadedLevelName == Scene_Type.Game_Tutorial.ToString())
 		{
-			GameObject gameObject = GameObject.Find("Tutorial_Control");
-			gameObject.GetComponent<Tutorial_Control>().Change_TutorialState(TUTORIAL_STATE.TUTORIAL_60);
+			GameObject tutorial = GameObject.Find("Tutorial_Control");
+			tutorial.GetComponent<Tutorial_Control>().Change_TutorialState(TUTORIAL_STATE.TUTORIAL_60);
 		}
 		else
 		{
@@ -381,10 +381,10 @@ public class menu_result_new : MonoBehaviour
 	{
 		if (UnityEngine.Application.loadedLevelName == Scene_Type.Game_Tutorial.ToString())
 		{
-			GameObject gameObject = GameObject.Find("Tutorial_Control");
-			gameObject.GetComponent<Tutorial_Control>().mrs.gameObject.SetActive(true);
-			gameObject.GetComponent<Tutorial_Control>().mrs.Init_Tutorial_Result_Shop();
-			gameObject.GetComponent<Tutorial_Control>().Change_TutorialState(TUTORIAL_STATE.TUTORIAL_39);
+			GameObject tutorial = GameObject.Find("Tutorial_Control");
+			tutorial.GetComponent<Tutorial_Control>().mrs.gameObject.SetActive(true);
+			tutorial.GetComponent<Tutorial_Control>().mrs.Init_Tutorial_Result_Shop();
+			tutorial.GetComponent<Tutorial_Control>().Change_TutorialState(TUTORIAL_STATE.TUTORIAL_39);
 		}
 		else if (BaseGame.game_stage < 41)
 		{
@@ -408,17 +408,17 @@ public class menu_result_new : MonoBehaviour
 		{
 			Util_Game.Check_PetUnlock(PCOUNT_TYPE.STAGE, BaseGame.stage_index);
 			Util_Game.Check_PetUnlock(PCOUNT_TYPE.SCORE, BaseGame.score_total);
-			int num = 0;
+			int starTotal = 0;
 			// The star total is summed over all stages after this stage's star has been written in
 			// Set_ViewData, so it includes this round.
 			for (int i = 0; i < BaseGame.stage_max; i++)
 			{
-				num += SaveLoad.instance.Get_Data().stage_data[i].star;
+				starTotal += SaveLoad.instance.Get_Data().stage_data[i].star;
 			}
-			Util_Game.Check_PetUnlock(PCOUNT_TYPE.STAR, num);
+			Util_Game.Check_PetUnlock(PCOUNT_TYPE.STAR, starTotal);
 			Util_Game.Plus_WCount(WCOUNT_TYPE.DISTANCE, (int)Util_Game.Get_SCount(SGAME_DATA.DISTANCE));
 			Util_Game.Plus_WCount(WCOUNT_TYPE.SCORE, BaseGame.score_total);
-			Util_Game.Plus_WCount(WCOUNT_TYPE.STAR, num);
+			Util_Game.Plus_WCount(WCOUNT_TYPE.STAR, starTotal);
 			if (BaseGame.result_ismission)
 			{
 				Util_Game.Plus_WCount(WCOUNT_TYPE.MISSION, 1);
@@ -432,7 +432,7 @@ public class menu_result_new : MonoBehaviour
 
 	private void Check_UseItem()
 	{
-		int num = 0;
+		int usedSlots = 0;
 		this.m_useitem_savecount = 0;
 		for (int i = 0; i < 6; i++)
 		{
@@ -440,10 +440,10 @@ public class menu_result_new : MonoBehaviour
 			// at most once.
 			if (Data_NetWork.Instance.menuitem_buy[i] > 0 || SaveLoad.instance.Get_Data().menuitem_select[i] > 0)
 			{
-				num++;
+				usedSlots++;
 			}
 		}
-		this.m_useitem_savecount = num;
+		this.m_useitem_savecount = usedSlots;
 	}
 
 	/// <summary>
@@ -454,15 +454,14 @@ public class menu_result_new : MonoBehaviour
 	/// </summary>
 	private bool Check_Sdata(SGAME_DATA _index)
 	{
-		float num = BaseGame.game_sdata[(int)_index];
-		float num2 = BaseGame.game_sdata[(int)(_index + 1)];
+		float larger = BaseGame.game_sdata[(int)_index];
+		float smaller = BaseGame.game_sdata[(int)(_index + 1)];
 		if (BaseGame.game_sdata[(int)_index] < BaseGame.game_sdata[(int)(_index + 1)])
 		{
-			num = BaseGame.game_sdata[(int)(_index + 1)];
-			num2 = BaseGame.game_sdata[(int)_index];
+			larger = BaseGame.game_sdata[(int)(_index + 1)];
+			smaller = BaseGame.game_sdata[(int)_index];
 		}
-		float num3 = num - num2;
-		return num3 <= 100f;
+		return larger - smaller <= 100f;
 	}
 
 	public void Change_State(RESLUTNEW_STATE _state)
@@ -478,7 +477,7 @@ public class menu_result_new : MonoBehaviour
 			break;
 		case RESLUTNEW_STATE.CHECK_RESULTDATA:
 		{
-			bool flag = true;
+			bool isValid = true;
 			// The round counts as valid only if the coin and orb totals match the counts in
 			// game_count slots 7 and 14, and each also passes Check_Sdata. On any mismatch the
 			// illegal-data popup is shown and the state machine stops here, so nothing is reported
@@ -487,18 +486,18 @@ public class menu_result_new : MonoBehaviour
 			{
 				if (this.Check_Sdata(SGAME_DATA.COIN) && this.Check_Sdata(SGAME_DATA.ORB))
 				{
-					flag = true;
+					isValid = true;
 				}
 				else
 				{
-					flag = false;
+					isValid = false;
 				}
 			}
 			else
 			{
-				flag = false;
+				isValid = false;
 			}
-			if (flag)
+			if (isValid)
 			{
 				this.Change_State(RESLUTNEW_STATE.SET_RESULTDATA);
 			}
@@ -515,15 +514,15 @@ public class menu_result_new : MonoBehaviour
 		case RESLUTNEW_STATE.SERVER_FINISH:
 			if (BaseGame.game_type == GAME_TYPE.DUNGEON)
 			{
-				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISHDUNGEON, new Action<NetState, NetProcess>(this.Event_NetWork));
+				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISHDUNGEON, this.Event_NetWork);
 			}
 			else if (BaseGame.game_type == GAME_TYPE.ENDLESS)
 			{
-				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISH, new Action<NetState, NetProcess>(this.Event_NetWork));
+				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISH, this.Event_NetWork);
 			}
 			else
 			{
-				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISH, new Action<NetState, NetProcess>(this.Event_NetWork));
+				Network_Mgmt.Instance.Request_Process(NetState.PLAY_FINISH, this.Event_NetWork);
 			}
 			break;
 		case RESLUTNEW_STATE.SERVER_FINISH_COMPLETE:
@@ -537,7 +536,7 @@ public class menu_result_new : MonoBehaviour
 			{
 				// The handler removes itself in Popup_EndEvent, so one registration here matches
 				// one popup.
-				menu_popup.instance.successEvent += new menu_popup.EndEvent(this.Popup_EndEvent);
+				menu_popup.instance.successEvent += this.Popup_EndEvent;
 				Data_NetWork.Instance.popupmessagetext = string.Format(Text_Game.Get_text(TestType.Common, "NET_WRONGGAME", 0), new object[0]);
 				menu_popup.instance.Set_PopupText(Message_State.EVENT_MESSAGE, Data_NetWork.Instance.popupmessagetext);
 			}
@@ -549,7 +548,7 @@ public class menu_result_new : MonoBehaviour
 		case RESLUTNEW_STATE.SERVER_RANK:
 			if (this.m_CheckRank)
 			{
-				Network_Mgmt.Instance.Request_Process(NetState.TotalRank, new Action<NetState, NetProcess>(this.Event_NetWork));
+				Network_Mgmt.Instance.Request_Process(NetState.TotalRank, this.Event_NetWork);
 			}
 			else
 			{
@@ -586,21 +585,21 @@ public class menu_result_new : MonoBehaviour
 			break;
 		case RESLUTNEW_STATE.RESULT_SCORE:
 		{
-			int num = 25;
+			int ticks = 25;
 			this.m_updateScore = 0;
 			if (BaseGame.score_total < 50)
 			{
-				num = 1;
+				ticks = 1;
 			}
 			else if (BaseGame.score_total < 1000)
 			{
-				num = 5;
+				ticks = 5;
 			}
-			// Steps the displayed score toward the total in about num ticks, so small scores count
+			// Steps the displayed score toward the total in about that many ticks, so small scores count
 			// up in 1 or 5 steps instead of 25. For example, a score of 800 gives a gap of 160,
 			// which takes 5 ticks of 0.1 s. A total below 1 gives a gap of 0, and Update then
 			// stops on the first tick because 0 >= total.
-			this.m_updateGap = BaseGame.score_total / num;
+			this.m_updateGap = BaseGame.score_total / ticks;
 			this.Set_ResultScore(this.m_updateScore);
 			this.Set_DelayTime(0.1f);
 			// The counting loop sound starts only above 50 points. Both RESULT_STAR and
@@ -632,12 +631,12 @@ public class menu_result_new : MonoBehaviour
 			break;
 		case RESLUTNEW_STATE.RESULT_MARK:
 		{
-			TweenAlpha component = this.m_gameMark.gameObject.GetComponent<TweenAlpha>();
-			TweenScale component2 = this.m_gameMark.gameObject.GetComponent<TweenScale>();
-			TweenRotation component3 = this.m_gameMark.gameObject.GetComponent<TweenRotation>();
-			component.Reset();
-			component2.Reset();
-			component3.Reset();
+			TweenAlpha tweenAlpha = this.m_gameMark.gameObject.GetComponent<TweenAlpha>();
+			TweenScale tweenScale = this.m_gameMark.gameObject.GetComponent<TweenScale>();
+			TweenRotation tweenRotation = this.m_gameMark.gameObject.GetComponent<TweenRotation>();
+			tweenAlpha.Reset();
+			tweenScale.Reset();
+			tweenRotation.Reset();
 			if (BaseGame.result_ismission)
 			{
 				this.m_gameMark.spriteName = "result_missuccess";
@@ -646,9 +645,9 @@ public class menu_result_new : MonoBehaviour
 			{
 				this.m_gameMark.spriteName = "result_misfail";
 			}
-			component.enabled = true;
-			component2.enabled = true;
-			component3.enabled = true;
+			tweenAlpha.enabled = true;
+			tweenScale.enabled = true;
+			tweenRotation.enabled = true;
 			this.Set_DelayTime(1.6f);
 			break;
 		}
@@ -713,8 +712,7 @@ public class menu_result_new : MonoBehaviour
 		if (this.m_updateDelay >= this.m_updateDelayMax)
 		{
 			this.m_updateDelay = 0f;
-			RESLUTNEW_STATE state = this.m_state;
-			switch (state)
+			switch (this.m_state)
 			{
 			case RESLUTNEW_STATE.RESULT_SCORE:
 				this.m_updateScore += this.m_updateGap;
@@ -771,11 +769,10 @@ public class menu_result_new : MonoBehaviour
 	private void Popup_EndEvent(Message_State _state, bool _success)
 	{
 		// Unsubscribe first so a later popup does not call back into this result screen again.
-		menu_popup.instance.successEvent -= new menu_popup.EndEvent(this.Popup_EndEvent);
+		menu_popup.instance.successEvent -= this.Popup_EndEvent;
 		if (_success)
 		{
-			Message_State message_State = _state;
-			if (message_State == Message_State.EVENT_MESSAGE)
+			if (_state == Message_State.EVENT_MESSAGE)
 			{
 				this.Set_Result_MainMenu();
 			}
@@ -787,8 +784,7 @@ public class menu_result_new : MonoBehaviour
 		// Each network callback decreases the manager's pending count once, whether the request
 		// succeeded or failed.
 		Network_Mgmt.Instance.Event_Minus();
-		NetState netState = _state;
-		switch (netState)
+		switch (_state)
 		{
 		case NetState.PLAY_FINISH:
 		case NetState.PLAY_FINISHDUNGEON:
@@ -854,16 +850,16 @@ public class menu_result_new : MonoBehaviour
 		this.m_Tutorialstart = 0;
 		this.m_Tuto_totol_score = 3000;
 		this.m_Tuto_update_score = 0;
-		TweenAlpha component = this.m_gameMark.gameObject.GetComponent<TweenAlpha>();
-		TweenScale component2 = this.m_gameMark.gameObject.GetComponent<TweenScale>();
-		TweenRotation component3 = this.m_gameMark.gameObject.GetComponent<TweenRotation>();
-		component.Reset();
-		component2.Reset();
-		component3.Reset();
+		TweenAlpha tweenAlpha = this.m_gameMark.gameObject.GetComponent<TweenAlpha>();
+		TweenScale tweenScale = this.m_gameMark.gameObject.GetComponent<TweenScale>();
+		TweenRotation tweenRotation = this.m_gameMark.gameObject.GetComponent<TweenRotation>();
+		tweenAlpha.Reset();
+		tweenScale.Reset();
+		tweenRotation.Reset();
 		this.m_gameMark.spriteName = "result_missuccess";
-		component.enabled = true;
-		component2.enabled = true;
-		component3.enabled = true;
+		tweenAlpha.enabled = true;
+		tweenScale.enabled = true;
+		tweenRotation.enabled = true;
 		BaseGame.sound.Play_MultySound(Re_Sound.EFF_RESULT);
 	}
 

@@ -1,9 +1,9 @@
 using Xunit;
 using UnityEngine;
 
-// Jobs of a run: the tutorial, the world map, the gateway, a stage run to its result, a stage cleared,
+// A run: the tutorial, the world map, the gateway, a stage run to its result, a stage cleared,
 // revive, pause, endless, dungeon and the rank-up popup.
-public class RunJobsTests
+public class RunTests
 {
     // A returning player (tutorial done, already first in the week's ranking, so that a run
     // doesn't bring up the rank-up popup) whose server record holds these coins, at the main menu.
@@ -54,7 +54,6 @@ public class RunJobsTests
         lock (Play.Server.Lock) return f();
     }
 
-    // 9
     [Fact]
     public void TutorialIsPlayedByTapsFromTheWelcomeAndEndsInTheMainMenu()
     {
@@ -83,7 +82,6 @@ public class RunJobsTests
         }
     }
 
-    // 28
     [Fact]
     public void WorldMapOpensTheStagesUpToTheFirstWithoutStars()
     {
@@ -96,7 +94,6 @@ public class RunJobsTests
         Assert.Contains("m_label_stage \"2\"", Play.Do("show 55_game_gateway"));
     }
 
-    // 29
     [Fact]
     public void GatewayBuysARunItemWithCoinsAndStartsTheRun()
     {
@@ -113,7 +110,7 @@ public class RunJobsTests
         Assert.Equal(0, Lock(() => u.PkGn));
     }
 
-    // 30: the run starts with the player in no ranking list yet
+    // The run starts with the player in no ranking list yet
     [Fact]
     public void RunStartsBeforeTheAllRankingIsLoaded()
     {
@@ -124,7 +121,6 @@ public class RunJobsTests
         Assert.Equal("Game_Main", Application.loadedLevelName);
     }
 
-    // 30
     [Fact]
     public void StageRunEndsInTheResultWithTheScoreTheServerStored()
     {
@@ -145,7 +141,7 @@ public class RunJobsTests
         Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", pt) + "\"", result);
     }
 
-    // 30: the course's decorations scroll left with the road, keeping their height and depth
+    // The course's decorations scroll left with the road, keeping their height and depth
     [Fact]
     public void DecorationsScrollLeftWithTheRoad()
     {
@@ -166,7 +162,7 @@ public class RunJobsTests
         }
     }
 
-    // 30: a cleared stage played again for fewer stars keeps its best stars in the save
+    // A cleared stage played again for fewer stars keeps its best stars in the save
     [Fact]
     public void ReplayForFewerStarsKeepsTheStagesBestStars()
     {
@@ -178,7 +174,7 @@ public class RunJobsTests
         Assert.Equal(3, SaveLoad.instance.Get_Data().stage_data[0].star);
     }
 
-    // 30: a new best whose ranking request fails (the network gone after the finish) still ends in the result
+    // A new best whose ranking request fails (the network gone after the finish) still ends in the result
     [Fact]
     public void NewBestShowsTheResultWhenTheRankingRequestFails()
     {
@@ -208,7 +204,7 @@ public class RunJobsTests
         }
     }
 
-    // 30: the result's retry button, through the retry shop, starts the next run on the server
+    // The result's retry button, through the retry shop, starts the next run on the server
     [Fact]
     public void RetryFromTheResultStartsANewRunOnTheServer()
     {
@@ -226,7 +222,6 @@ public class RunJobsTests
         Assert.Equal(GAME_STATE.GAME_MISSION, BaseGame.game_state);
     }
 
-    // 31
     [Fact]
     public void StagePlayedWellIsClearedWithThreeStarsAndOpensTheNextStage()
     {
@@ -243,14 +238,14 @@ public class RunJobsTests
         Assert.Contains("m_label_stage \"2\"", Play.Do("show 55_game_gateway"));
     }
 
-    // 31: from stage 4 the board is the level chunks', here in a week whose stage 4 asks for NPC; a good run on its HP alone
+    // From stage 4 the board is the level chunks', here in a week whose stage 4 asks for NPC; a good run on its HP alone
     // meets both missions and the first star
     [Fact]
     public void LevelChunkStagePlayedWellOpensTheNextStage()
     {
         // the stand-in's weeks run from a Monday (day 4); stage 4 pairs NPC with points in those whose number % 3 is 1
         var clock = Play.Server.Clock;
-        long weeks = (4 - (MenuJobsTests.Today - 4) / 7 % 3) % 3;
+        long weeks = (4 - (MainMenuTests.Today - 4) / 7 % 3) % 3;
         Play.Server.Clock = () => clock().AddDays(7 * weeks);
         try
         {
@@ -272,7 +267,6 @@ public class RunJobsTests
         }
     }
 
-    // 32
     [Fact]
     public void ReviveWithCoinsGoesBackIntoTheRunAndTheServerCharges()
     {
@@ -292,7 +286,6 @@ public class RunJobsTests
         Assert.Equal(5000 - Util_Game.Get_ItemPrice(599) + coins + Lock(() => u.Stages[0].St) * 100, Lock(() => u.Gd));
     }
 
-    // 33
     [Fact]
     public void PauseStopsTimeContinueCountsDownAndMainMenuFinishesTheRun()
     {
@@ -322,7 +315,6 @@ public class RunJobsTests
         Assert.True(Lock(() => u.Stages[0].Pt) > 0);
     }
 
-    // 34
     [Fact]
     public void EndlessRunEndsInTheEndlessResultAndTheServersBest()
     {
@@ -342,7 +334,6 @@ public class RunJobsTests
         Assert.Contains("m_gameScore \"" + string.Format("{0:###,###,###,##0}", best) + "\"", result);
     }
 
-    // 34
     [Fact]
     public void EndlessRankingRewardIsCollectedOnce()
     {
@@ -350,13 +341,12 @@ public class RunJobsTests
         string button = "click 71_menu_infinity/RankGrid/1/rank_reward_btn";
         Play.Do("send 11_menu_bottom Set_Infinity", "wait 0.5", button, "wait 0.5");
         // First: 10 dragonballs and 5000 coins.
-        Assert.Equal("获得如意珠10\n获得金币5000", MenuJobsTests.Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
+        Assert.Equal("获得如意珠10\n获得金币5000", MainMenuTests.Label("60_menu_popup/popup_obj_0/00_popup_text_sub"));
         Assert.True(Lock(() => u.EndlessRwWeek) >= 0);
         // The list opened again: the reward's button stays off.
         Assert.Contains("is disabled", Play.Do("send 71_menu_infinity Hide_Infinity", "send 11_menu_bottom Set_Infinity", "wait 0.5", button));
     }
 
-    // 35
     [Fact]
     public void DungeonTriesAreCountedByTheServerUpToTheDailyLimit()
     {
@@ -372,7 +362,6 @@ public class RunJobsTests
         Assert.Equal(GAME_STATE.WORLD_MAP, BaseGame.game_state);
     }
 
-    // 45
     [Fact]
     public void RunThatOvertakesAPlayerShowsTheRankUpPopup()
     {
@@ -396,7 +385,7 @@ public class RunJobsTests
         }
     }
 
-    // 46: a run that overtakes the friend ranked above; the boast to that friend, confirmed, is sent to the server
+    // A run that overtakes the friend ranked above; the boast to that friend, confirmed, is sent to the server
     [Fact]
     public void BoastToTheFriendBelowIsSentOnYes()
     {
@@ -422,7 +411,7 @@ public class RunJobsTests
         }
     }
 
-    // 50: the world map asks for a review; the reward comes on coming back from the review page
+    // The world map asks for a review; the reward comes on coming back from the review page
     [Fact]
     public void WorldMapAsksForAReviewAndRewardsItOnComingBack()
     {
