@@ -985,26 +985,26 @@ public class NWParser
 			List<Mission> list=new List<Mission>();
 			for(int i=0;i<responseJSON["taskInfoList"].Count;i++)
 			{
-				JSONNode gaterank = responseJSON["taskInfoList"][i];
+				JSONNode task = responseJSON["taskInfoList"][i];
 				Mission MISSION = new Mission();
-				MISSION.ID=gaterank["id"].AsInt;
-				MISSION.Mission_Classify=gaterank["taskType"].AsInt;
-				MISSION.Mission_Type=(MissionType)gaterank["taskCategory"].AsInt;
-				MISSION.Name=gaterank["taskName"].Value;
+				MISSION.ID=task["id"].AsInt;
+				MISSION.Mission_Classify=task["taskType"].AsInt;
+				MISSION.Mission_Type=(MissionType)task["taskCategory"].AsInt;
+				MISSION.Name=task["taskName"].Value;
 				// A line break sent as a backslash and n ("\\n" in the JSON) becomes a real one.
-				MISSION.Describe=gaterank["taskDescribe"].Value.Replace("\\n","\n");
-				MISSION.AllProgessOne=gaterank["taskTarget"].AsInt;
-				MISSION.ProgessOne=gaterank["taskProgess"].AsInt;
-				MISSION.AllProgessTwo=gaterank["taskTarget1"].AsInt;
-				MISSION.ProgessTwo=gaterank["taskProgess1"].AsInt;
-				MISSION.Mission_State=(MissionState)gaterank["taskState"].AsInt;
-				MISSION.Url=gaterank["img"].ToString();
+				MISSION.Describe=task["taskDescribe"].Value.Replace("\\n","\n");
+				MISSION.AllProgessOne=task["taskTarget"].AsInt;
+				MISSION.ProgessOne=task["taskProgess"].AsInt;
+				MISSION.AllProgessTwo=task["taskTarget1"].AsInt;
+				MISSION.ProgessTwo=task["taskProgess1"].AsInt;
+				MISSION.Mission_State=(MissionState)task["taskState"].AsInt;
+				MISSION.Url=task["img"].ToString();
 				
 				// taskReward holds type,count pairs in sequence, e.g. "1,50,2,10" becomes two
 				// awards: type 1 x50 and type 2 x10. ToString() keeps the JSON quotes, which
 				// Trim('"') strips before splitting. An empty list gives no award, and a last part
 				// without its count is skipped.
-				string[] award=gaterank["taskReward"].ToString().Trim('"').Split(',');
+				string[] award=task["taskReward"].ToString().Trim('"').Split(',');
 				MISSION.Mission_Award=new List<MissionAward>();
 				for(int j=0;j+1<award.Length;j=j+2){
 					MissionAward mis_award;
