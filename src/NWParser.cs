@@ -884,11 +884,11 @@ public class NWParser
 			for(int i=0;i<responseJSON["MISS"].Count;i++)
 			{
 				
-				JSONNode grList = responseJSON["MISS"][i];
+				JSONNode miss = responseJSON["MISS"][i];
 				RW_INFO rw_info = new RW_INFO();
 				
-				rw_info.ITID=grList["ITID"].AsInt;
-				rw_info.ITCNT=grList["ITCNT"].AsInt;
+				rw_info.ITID=miss["ITID"].AsInt;
+				rw_info.ITCNT=miss["ITCNT"].AsInt;
 				
 				gamble.MISS.Add(rw_info);
 				
@@ -1072,7 +1072,7 @@ public class NWParser
 	{
 		 // The list is created before the RC check, but on failure null is returned, not the empty
 		 // list.
-		 List<ACTIVITY_RANK> chestList = new List<ACTIVITY_RANK>();
+		 List<ACTIVITY_RANK> activityList = new List<ACTIVITY_RANK>();
 		JSONNode responseJSON = JSON.Parse(jsonString);
 		if(Check_ResultSuccess(responseJSON["RC"].AsInt))
 		{
@@ -1081,16 +1081,16 @@ public class NWParser
 			{
 				
 				ACTIVITY_RANK data = new ACTIVITY_RANK();
-				JSONNode chest = rankList[i];
-				data.RANK = chest["rank"].AsInt;
-				data.NICKNAME = (string)chest["nickname"];
-				data.POINT = chest["point"].AsInt;
-				data.IMG = (string)chest["img"];
+				JSONNode entry = rankList[i];
+				data.RANK = entry["rank"].AsInt;
+				data.NICKNAME = (string)entry["nickname"];
+				data.POINT = entry["point"].AsInt;
+				data.IMG = (string)entry["img"];
 				
-				chestList.Add(data);
+				activityList.Add(data);
 			}
 
-			return chestList;
+			return activityList;
 		}
 		else
 			return null;
