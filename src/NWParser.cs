@@ -57,8 +57,7 @@ public class NWParser
 		JSONNode responseJSON = JSON.Parse(jsonString);
 		if(Check_ResultSuccess(responseJSON["RC"].AsInt))
 		{
-			int current=responseJSON["TUTO"].AsInt;
-			return current;
+			return responseJSON["TUTO"].AsInt;
 		}
 		else 
 			return -1;
@@ -574,8 +573,7 @@ public class NWParser
 			{
 				// Runs once for each entry in "AID", but reads from "AT" by index. An "AT" shorter
 				// than "AID" gives a default 0 for the missing entries.
-				int AT = responseJSON["AT"][i].AsInt;
-				achlist.AID.Add(AT);
+				achlist.AID.Add(responseJSON["AT"][i].AsInt);
 				
 			}
 			return achlist;
