@@ -316,12 +316,12 @@ public class Network_Mgmt : MonoBehaviour {
 					});
 				Data_NetWork.Instance.UserRank = _myrank != null ? _myrank.Rank : 0;
 
-				int _chrlevel		= SaveLoad.instance.Get_Data().selectchr;
-				_chrindex			= _chrlevel + 600;
+				int _selectchr		= SaveLoad.instance.Get_Data().selectchr;
+				_chrindex			= _selectchr + 600;
 				int _petindex		= (int)BaseGame.sel_pet + 700;
-				int _chrlvindex		= Util_Game.Get_Chrlevel( _chrlevel );
+				int _chrlv			= Util_Game.Get_Chrlevel( _selectchr );
 				
-				StartCoroutine( _nmrequest.Net_Playstart( _chrindex,_chrlvindex,_petindex,CALLBACK_PLAYSTART ) );
+				StartCoroutine( _nmrequest.Net_Playstart( _chrindex,_chrlv,_petindex,CALLBACK_PLAYSTART ) );
 			}
 			break;
 		
@@ -363,12 +363,12 @@ public class Network_Mgmt : MonoBehaviour {
 
 		case NetState.PLAY_STARTDUNGEON:
 			{
-				int _chrlevel		= SaveLoad.instance.Get_Data().selectchr;
-				_chrindex			= _chrlevel + 600;
+				int _selectchr		= SaveLoad.instance.Get_Data().selectchr;
+				_chrindex			= _selectchr + 600;
 				int _petindex		= (int)BaseGame.sel_pet + 700;
-				int _chrlvindex		= Util_Game.Get_Chrlevel( _chrlevel );
+				int _chrlv			= Util_Game.Get_Chrlevel( _selectchr );
 				
-				StartCoroutine( _nmrequest.Net_PlayStartDungeon( _chrindex,_chrlvindex,_petindex,CALLBACK_PLAYSTARTDUNGEON ) );
+				StartCoroutine( _nmrequest.Net_PlayStartDungeon( _chrindex,_chrlv,_petindex,CALLBACK_PLAYSTARTDUNGEON ) );
 			}
 			break;
 		
