@@ -640,11 +640,11 @@ public class Network_Mgmt : MonoBehaviour {
 			if( _robj != null )
 			{
 				Data_NetWork.Instance.noticedata		= _robj;
-				foreach( NT_DATA _chr in Data_NetWork.Instance.noticedata.NT )
+				foreach( NT_DATA _nt in Data_NetWork.Instance.noticedata.NT )
 				{
-					if( _chr.EIDX == 100 )
+					if( _nt.EIDX == 100 )
 					{
-						Data_NetWork.Instance.notice_event		= _chr.EIDX;
+						Data_NetWork.Instance.notice_event		= _nt.EIDX;
 					}
 				}
 				
