@@ -919,10 +919,6 @@ public class Network_Mgmt : MonoBehaviour {
 				Data_NetWork.Instance.MainFriendsinfo			= _robj;
 				Util_Game.Create_FrData();
 				
-				if( _robj.Count > 0 )
-				{
-					long _cur_time			= Util.Get_NowTime();
-				}
 				// FRISuccess resets retrycount like Success and also asks the main menu to rebuild
 				// the friend ranking, if that menu is loaded.
 				Set_NetProcess( NetProcess.FRISuccess );
@@ -1232,7 +1228,6 @@ public class Network_Mgmt : MonoBehaviour {
 				Data_NetWork.Instance.frinvdata		= _robj;				
 				Data_NetWork.Instance.invate_cnt	= _robj.INVCNT;
 				Util_Game.Add_GamePoint( _robj.ADDGP );
-				long _cur_time	= Util.Get_NowTime();
 
 				Set_ComResultData( _robj.SHOPDATA );
 				Set_NetProcess( NetProcess.Success );
@@ -1334,7 +1329,6 @@ public class Network_Mgmt : MonoBehaviour {
 				Data_NetWork.Instance.punchdata		= _robj;
 				
 				Util_Game.Add_GamePoint( _robj.ADDGP );
-				long _cur_time	= Util.Get_NowTime();				
 
 				Util_Game.Plus_WCount( WCOUNT_TYPE.SENDPUNCH , 1 );
 				
