@@ -1045,12 +1045,12 @@ public class Network_Mgmt : MonoBehaviour {
 				Debug.Log( " CALLBACK_ACCOPTPUSH <<<addCallback>>>\n" + www.text );
 			}
 			
-			RC_RESPONSE _robj 			= (RC_RESPONSE)parser.parseRcFromJsonString( www.text );
+			int _rc 					= parser.parseRcFromJsonString( www.text );
 			
 			// parseRcFromJsonString returns a code, not an object, and 0 means success.
-			if( _robj == 0  )
+			if( _rc == 0  )
 			{
-				if( (int)_robj == 0 )
+				if( _rc == 0 )
 				{
 					Set_NetProcess( NetProcess.Success );
 				}else{
@@ -1072,9 +1072,9 @@ public class Network_Mgmt : MonoBehaviour {
 			{
 				Debug.Log( "CALLBACK_ACCWITHDRAW <<<addCallback>>>\n" + www.text );
 			}
-			RC_RESPONSE _robj 			= (RC_RESPONSE)parser.parseRcFromJsonString( www.text );
+			int _rc 					= parser.parseRcFromJsonString( www.text );
 			
-			if( (int)_robj == 0 )
+			if( _rc == 0 )
 			{
 				Set_NetProcess( NetProcess.Success );
 			}else{
