@@ -185,8 +185,8 @@ public class zenterix : MonoBehaviour
 	{
 		if (www.error == null)
 		{
-			NWParser nWParser = new NWParser();
-			UserInfo userInfo = nWParser.ParserAccLoginFromJsonString(www.text);
+			NWParser parser = new NWParser();
+			UserInfo userInfo = parser.ParserAccLoginFromJsonString(www.text);
 			if (userInfo != null)
 			{
 				print("用户ID" + userInfo.userid + "用户名" + userInfo.username);
@@ -221,8 +221,8 @@ public class zenterix : MonoBehaviour
 		if (www.error == null)
 		{
 			print("接收报文 loading");
-			NWParser nWParser = new NWParser();
-			UserInfo userInfo = nWParser.ParserAccLoginQuickFromJsonString(www.text);
+			NWParser parser = new NWParser();
+			UserInfo userInfo = parser.ParserAccLoginQuickFromJsonString(www.text);
 			if (userInfo != null)
 			{
 				Globle.User_Info.userid = userInfo.userid;
