@@ -23,7 +23,7 @@ public class zenterix : MonoBehaviour
 	public UITexture TextureUI;
 	public GameObject Updata;
 
-	private int i;
+	private int textureIndex;
 
 	private float nextFire;
 	public UILabel version;
@@ -55,13 +55,13 @@ public class zenterix : MonoBehaviour
 	{
 		if (ActivateWait)
 		{
-			if (this.i < this.ActivatorTexture.Length)
+			if (this.textureIndex < this.ActivatorTexture.Length)
 			{
 				if (Time.time > this.nextFire)
 				{
 					this.nextFire = Time.time + this.fireRate;
-					TextureUI.mainTexture = (Texture)Resources.Load("13/" + this.ActivatorTexture[this.i], typeof(Texture2D));
-					this.i++;
+					TextureUI.mainTexture = (Texture)Resources.Load("13/" + this.ActivatorTexture[this.textureIndex], typeof(Texture2D));
+					this.textureIndex++;
 				}
 				return;
 			}
