@@ -32,7 +32,7 @@ public class zenterix : MonoBehaviour
 	{
 		SetPart("90");
 		ActivateWait = true;
-		base.StartCoroutine(this.Net_Version(new NMRequestCallback(CallBack_AccVersion)));
+		StartCoroutine(Net_Version(CallBack_AccVersion));
 	}
 	public void SetPart(string info)
 	{
@@ -153,7 +153,7 @@ public class zenterix : MonoBehaviour
 			if (userInfo.userid == "NULL")
 			{
 				long _time = Util.Get_NowTime();
-				base.StartCoroutine(Net_AccQuickLogin(_time, CallBack_AccQuickLogin));
+				StartCoroutine(Net_AccQuickLogin(_time, CallBack_AccQuickLogin));
 			}
 			else
 			{
