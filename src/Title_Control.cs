@@ -186,7 +186,7 @@ public class Title_Control : MonoBehaviour
 		}
 		
 		long _time=Util.Get_NowTime();
-		StartCoroutine(Net_AccRankaward(  _time,new NMRequestCallback(CallBack_AccRankaward)));
+		StartCoroutine(Net_AccRankaward(  _time,CallBack_AccRankaward));
 		
 	}
 
@@ -222,7 +222,7 @@ public class Title_Control : MonoBehaviour
 
 		long _time=Util.Get_NowTime();
 
-		StartCoroutine(Net_AccTutorialPart( _time,new NMRequestCallback(CallBack_AccTutorialPart)));
+		StartCoroutine(Net_AccTutorialPart( _time,CallBack_AccTutorialPart));
 
     }
 
