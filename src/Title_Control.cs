@@ -179,10 +179,10 @@ public class Title_Control : MonoBehaviour
 	{
 		if(www.error == null){
 			NWParser parser = new NWParser ();
-			MONTHCARD_DATA _access = parser.ParserAccMonthcardFromJsonString (www.text);
+			MONTHCARD_DATA _monthcard = parser.ParserAccMonthcardFromJsonString (www.text);
 			
 			MonoBehaviour.print("月卡"+www.text); //値を設定したのでサーバーから帰ってくるもの
-			Data_NetWork.Instance.Monthcard = _access;
+			Data_NetWork.Instance.Monthcard = _monthcard;
 		}
 		
 		long _time=Util.Get_NowTime();
@@ -214,10 +214,10 @@ public class Title_Control : MonoBehaviour
         if (www.error == null)
         {
             NWParser parser = new NWParser();
-            RANKAWARD_DATA _access = parser.ParserAccRankawardFromJsonString(www.text);
+            RANKAWARD_DATA _rankaward = parser.ParserAccRankawardFromJsonString(www.text);
 
             MonoBehaviour.print("排行奖励" + www.text); //値を設定したのでサーバーから帰ってくるもの
-            Data_NetWork.Instance.rankward = _access;
+            Data_NetWork.Instance.rankward = _rankaward;
         }
 
 		long _time=Util.Get_NowTime();
