@@ -26,7 +26,7 @@ public class Loading_Control : MonoBehaviour {
         {
             // On 720x960 screens, within ±0.005 of a 0.75 ratio, the background is stretched to a
             // height of 620.
-            back_img.transform.localScale = new Vector3(back_img.transform.localScale.x, 615 + 5, 1);
+            back_img.transform.localScale = new Vector3(back_img.transform.localScale.x, 620, 1);
         }    
         
 
