@@ -19,9 +19,9 @@ public class NoticeRank : MonoBehaviour
     {
 		Network_Mgmt.Instance.Request_Process(NetState.ACC_ACIVITYLIST, Event_NetWork);
         UIEventListener.Get(GoReturn).onClick += On_ClickReturn;
-		foreach (Notice i in Data_NetWork.Instance.Notices) {
-			if (i.Is_rank == 1) {
-				title.text = i.Content;
+		foreach (Notice notice in Data_NetWork.Instance.Notices) {
+			if (notice.Is_rank == 1) {
+				title.text = notice.Content;
 			}	
 		}
     }
