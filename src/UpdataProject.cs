@@ -9,7 +9,7 @@ public class UpdataProject : MonoBehaviour
     public UILabel progress;
     private FileStream fs;
     long countLength;
-    private string t = string.Empty;
+    private string downloadInfo = string.Empty;
 
     // Use this for initialization
     void Start()
@@ -34,22 +34,22 @@ public class UpdataProject : MonoBehaviour
         Stream sIn = wr.GetResponseStream();
         FileStream fs = new FileStream(LocalPath, FileMode.Create, FileAccess.Write);
         long length = wr.ContentLength;
-        long i = 0;
-        decimal j = 0;
-        while (i < length)
+        long downloaded = 0;
+        decimal percent = 0;
+        while (downloaded < length)
         {
             byte[] buffer = new byte[1024];
             int read = sIn.Read(buffer, 0, buffer.Length);
             if (read <= 0) break;
-            i += read;
+            downloaded += read;
             fs.Write(buffer, 0, read);
-            if (i % 1024 == 0)
+            if (downloaded % 1024 == 0)
             {
-                j = Math.Round(Convert.ToDecimal((Convert.ToDouble(i) / Convert.ToDouble(length)) * 100), 4); //保留4位小数，格式化需要显示
-                t = "当前下载文件大小:" + length + "字节   当前下载大小:" + i + "字节" + " 下载进度" + j + "%";
+                percent = Math.Round(Convert.ToDecimal((Convert.ToDouble(downloaded) / Convert.ToDouble(length)) * 100), 4); //保留4位小数，格式化需要显示
+                downloadInfo = "当前下载文件大小:" + length + "字节   当前下载大小:" + downloaded + "字节" + " 下载进度" + percent + "%";
             }
             else
-                t = "当前下载文件大小:" + length + "字节   当前下载大小:" + i + "字节"; ;
+                downloadInfo = "当前下载文件大小:" + length + "字节   当前下载大小:" + downloaded + "字节"; ;
             yield return false;
         }
         sIn.Close();
@@ -70,7 +70,7 @@ public class UpdataProject : MonoBehaviour
             if (countLength - lStartPos <= 0)
             {
                 fs.Close();
-                t = "已经";
+                downloadInfo = "已经";
                 CallAndroid(saveFile);
                 yield break;
             }
@@ -97,7 +97,7 @@ public class UpdataProject : MonoBehaviour
             nReadSize = ns.Read(nbytes, 0, len);
             progress.text = "已下载:" + fs.Length / 1024 + "kb /" + countLength / 1024 + "kb";
             UIProess.sliderValue = (float)fs.Length / (float)countLength;
-            print(t);
+            print(downloadInfo);
             yield return false;
         }
         ns.Close();
