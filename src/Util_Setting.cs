@@ -218,9 +218,9 @@ static class Util_Setting
     public static SERVER_TYPE Get_Server()
     {
         SERVER_TYPE _servertype = SERVER_TYPE.TEST;
-                                        // The assignment above is always overwritten, so REAL is
-                                        // returned.
-                                        _servertype = SERVER_TYPE.REAL;
+        // The assignment above is always overwritten, so REAL is
+        // returned.
+        _servertype = SERVER_TYPE.REAL;
 
         return _servertype;
     }
