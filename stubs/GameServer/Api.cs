@@ -1,4 +1,4 @@
-// Stands in for the game's server: one handler per HTTP endpoint of protocol.md §4 (replies of §10).
+// Stands in for the game's server: one handler per HTTP endpoint of the game and login APIs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -439,7 +439,7 @@ namespace GameServer {
             int id = r.Int("ITID"), chid = r.Int("CHID"), price = r.Int("DCP");
             bool inst = r.Bool("INST");
             if (price < 0) throw new Rc(1);
-            bool balls;                                            // the currency follows from the item (protocol.md §4.5)
+            bool balls;                                            // the currency follows from the item
             if (id >= 201 && id <= 206 || id >= 301 && id <= 306) balls = true;
             else if (id >= 400 && id <= 403 || id >= 500 && id <= 503) { ChrOf(u, chid); balls = false; }
             else if (id >= 510 && id <= 516) balls = false;

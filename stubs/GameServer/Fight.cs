@@ -1,4 +1,4 @@
-// Stands in for the game's fight socket server (protocol.md §8): lobby, matchmaking of two players, score relay, results.
+// Stands in for the game's fight socket server: lobby, matchmaking of two players, score relay, results.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -240,7 +240,7 @@ namespace GameServer {
             if (u.Pn >= MaxPn) u.PnNext = 0;
         }
 
-        /// <summary>The balance keys every reply carries (protocol.md §1.4): totals after the change.</summary>
+        /// <summary>The balance keys every reply carries: totals after the change.</summary>
         JsonObject Bal(User u, JsonObject o) {
             Regen(u);
             o["GD"] = u.Gd; o["BL"] = u.Bl; o["PN"] = u.Pn;
