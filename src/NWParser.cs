@@ -135,12 +135,12 @@ public class NWParser
 			for(int i=0;i<responseJSON["NT"].Count;i++)
 			{
 	
-				JSONNode frList = responseJSON["NT"][i];
+				JSONNode nt = responseJSON["NT"][i];
 				NT_DATA data = new NT_DATA();
-				data.TYP=frList["TYP"].AsInt;
-				data.TX=frList["TX"].Value.ToString();
-				data.EIDX=frList["EIDX"].AsInt;
-				data.LINK=frList["LINK"].Value.ToString();
+				data.TYP=nt["TYP"].AsInt;
+				data.TX=nt["TX"].Value.ToString();
+				data.EIDX=nt["EIDX"].AsInt;
+				data.LINK=nt["LINK"].Value.ToString();
 				notice.NT.Add(data);
 				
 			}
@@ -284,11 +284,11 @@ public class NWParser
 			for(int i=0;i<responseJSON["AT"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["AT"][i];
+				JSONNode day = responseJSON["AT"][i];
 				AT_INFO data = new AT_INFO();
-				data.DAY=frList["DAY"].AsInt;
-				data.ID=frList["ID"].AsInt;
-				data.CNT=frList["CNT"].AsInt;
+				data.DAY=day["DAY"].AsInt;
+				data.ID=day["ID"].AsInt;
+				data.CNT=day["CNT"].AsInt;
 				
 				ATTENDANCES.AT.Add(data);
 				
@@ -516,23 +516,23 @@ public class NWParser
 			for(int i=0;i<responseJSON["MS"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["MS"][i];
+				JSONNode stage = responseJSON["MS"][i];
 				MS_DATA data = new MS_DATA();
 				
-				data.GN=frList["GN"].AsInt;
-				data.MID=frList["MID"].AsInt;
-				data.VL=frList["VL"].AsInt;
+				data.GN=stage["GN"].AsInt;
+				data.MID=stage["MID"].AsInt;
+				data.VL=stage["VL"].AsInt;
 				
 				
-				data.MID2=frList["MID2"].AsInt;
-				data.VL2=frList["VL2"].AsInt;
+				data.MID2=stage["MID2"].AsInt;
+				data.VL2=stage["VL2"].AsInt;
 				
-				data.RWID=frList["RWID"].AsInt;
-				data.RWVL=frList["RWVL"].AsInt;
-				data.RWID2=frList["RWID2"].AsInt;
-				data.RWVL2=frList["RWVL2"].AsInt;
+				data.RWID=stage["RWID"].AsInt;
+				data.RWVL=stage["RWVL"].AsInt;
+				data.RWID2=stage["RWID2"].AsInt;
+				data.RWVL2=stage["RWVL2"].AsInt;
 				
-				data.PUNCH=frList["PUNCH"].AsInt;
+				data.PUNCH=stage["PUNCH"].AsInt;
 				
 				
 				week.MS.Add(data);
@@ -541,14 +541,14 @@ public class NWParser
 			for(int i=0;i<responseJSON["AC"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["AC"][i];
+				JSONNode ach = responseJSON["AC"][i];
 				AC_DATA data = new AC_DATA();
-				data.AIDX=frList["AIDX"].AsInt;
-				data.TID=frList["TID"].AsInt;
-				data.AID=frList["AID"].AsInt;
-				data.VL=frList["VL"].AsInt;
-				data.RWID=frList["RWID"].AsInt;
-				data.RWVL=frList["RWVL"].AsInt;
+				data.AIDX=ach["AIDX"].AsInt;
+				data.TID=ach["TID"].AsInt;
+				data.AID=ach["AID"].AsInt;
+				data.VL=ach["VL"].AsInt;
+				data.RWID=ach["RWID"].AsInt;
+				data.RWVL=ach["RWVL"].AsInt;
 				
 				week.AC.Add(data);
 				
@@ -642,12 +642,12 @@ public class NWParser
 			for(int i=0;i<responseJSON["RW"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["RW"][i];
+				JSONNode reward = responseJSON["RW"][i];
 				RW_INFO data = new RW_INFO();
 				
-				data.IDX=frList["IDX"].AsInt;
-				data.ITID=frList["ITID"].AsInt;
-				data.ITCNT=frList["ITCNT"].AsInt;
+				data.IDX=reward["IDX"].AsInt;
+				data.ITID=reward["ITID"].AsInt;
+				data.ITCNT=reward["ITCNT"].AsInt;
 				
 				
 				
@@ -742,16 +742,16 @@ public class NWParser
 			for(int i=0;i<responseJSON["M"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["M"][i];
+				JSONNode mail = responseJSON["M"][i];
 				MailData data = new MailData();
 				
-				data.KEY=frList["KEY"].AsInt;
-				data.FID=frList["FID"].Value.ToString();
-				data.TXT=frList["TXT"].Value.ToString();
-				data.ITID=frList["ITID"].AsInt;
-				data.CNT=frList["CNT"].AsInt;
-				data.DT=frList["DT"].AsInt;
-				data.ISFRIREQMAIL=frList["ISFRIREQMAIL"].AsBool;
+				data.KEY=mail["KEY"].AsInt;
+				data.FID=mail["FID"].Value.ToString();
+				data.TXT=mail["TXT"].Value.ToString();
+				data.ITID=mail["ITID"].AsInt;
+				data.CNT=mail["CNT"].AsInt;
+				data.DT=mail["DT"].AsInt;
+				data.ISFRIREQMAIL=mail["ISFRIREQMAIL"].AsBool;
 				
 				list.Add(data);
 				
