@@ -319,18 +319,18 @@ public class NWParser
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				RankFriendInfo data = new RankFriendInfo();
-				data.ID=frList["FID"].Value.ToString();
-				data.CLV=frList["CLV"].AsInt;
-				data.Chid=frList["CHID"].AsInt;
-				data.pid=frList["PID"].AsInt;
-				data.Push=frList["PUSH"].AsBool;
-				data.PNDT =  frList["PNDT"].AsInt;
-				data.NickName = frList["NICKNAME"].ToString();
+				data.ID=friend["FID"].Value.ToString();
+				data.CLV=friend["CLV"].AsInt;
+				data.Chid=friend["CHID"].AsInt;
+				data.pid=friend["PID"].AsInt;
+				data.Push=friend["PUSH"].AsBool;
+				data.PNDT =  friend["PNDT"].AsInt;
+				data.NickName = friend["NICKNAME"].ToString();
 				// IMGURL is "small" or "small,large". With any other number of parts, both image
 				// fields stay unset.
-				string[] url = frList["IMGURL"].Value.ToString().Split(',');
+				string[] url = friend["IMGURL"].Value.ToString().Split(',');
 				if(url.Length==1)
 				{
 					data.SmallImgurl=url[0];
@@ -340,8 +340,8 @@ public class NWParser
 					data.SmallImgurl=url[0];
 					data.LargeImgurl=url[1];
 				}
-				data.Rank=frList["PK"].AsInt;
-				data.Score=frList["SC"].AsInt;
+				data.Rank=friend["PK"].AsInt;
+				data.Score=friend["SC"].AsInt;
 				data.isShowPush=true;
 				data.texture=null;
 				list.Add(data);
@@ -364,16 +364,16 @@ public class NWParser
 			
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				RankFriendInfo data = new RankFriendInfo();
-				data.ID=frList["FID"].Value.ToString();
-				data.CLV=frList["CLV"].AsInt;
-				data.Chid=frList["CHID"].AsInt;
-				data.pid=frList["PID"].AsInt;
-				data.Push=frList["PUSH"].AsBool;
-				data.PNDT =  frList["PNDT"].AsInt;
-				data.NickName = frList["NICKNAME"].ToString();
-				string[] url = frList["IMGURL"].Value.ToString().Split(',');
+				data.ID=friend["FID"].Value.ToString();
+				data.CLV=friend["CLV"].AsInt;
+				data.Chid=friend["CHID"].AsInt;
+				data.pid=friend["PID"].AsInt;
+				data.Push=friend["PUSH"].AsBool;
+				data.PNDT =  friend["PNDT"].AsInt;
+				data.NickName = friend["NICKNAME"].ToString();
+				string[] url = friend["IMGURL"].Value.ToString().Split(',');
 				if(url.Length==1)
 				{
 					data.SmallImgurl=url[0];
@@ -383,8 +383,8 @@ public class NWParser
 					data.SmallImgurl=url[0];
 					data.LargeImgurl=url[1];
 				}
-				data.Rank=frList["PK"].AsInt;
-				data.Score=frList["SC"].AsInt;
+				data.Rank=friend["PK"].AsInt;
+				data.Score=friend["SC"].AsInt;
 				data.isShowPush=false;
 				data.texture=null;
 				list.Add(data);
@@ -410,23 +410,23 @@ public class NWParser
 			
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				RankFriendInfo data = new RankFriendInfo();
-				data.ID=frList["FID"].Value.ToString();
-				data.CLV=frList["CLV"].AsInt;
-				data.Chid=frList["CHID"].AsInt;
-				data.pid=frList["PID"].AsInt;
-				data.Push=frList["PUSH"].AsBool;
-				data.PNDT =  frList["PNDT"].AsInt;
-				data.NickName = frList["NICKNAME"].ToString();
+				data.ID=friend["FID"].Value.ToString();
+				data.CLV=friend["CLV"].AsInt;
+				data.Chid=friend["CHID"].AsInt;
+				data.pid=friend["PID"].AsInt;
+				data.Push=friend["PUSH"].AsBool;
+				data.PNDT =  friend["PNDT"].AsInt;
+				data.NickName = friend["NICKNAME"].ToString();
 				// Only the first part is used here, and Split always returns at least one element,
 				// so url[0] is always present.
-				string[] url = frList["IMGURL"].Value.ToString().Split(',');
+				string[] url = friend["IMGURL"].Value.ToString().Split(',');
 				data.SmallImgurl=url[0];
-				data.Rank=frList["PK"].AsInt;
-				data.Score=frList["SC"].AsInt;
-				data.ISFRI=frList["ISFRI"].AsBool;
-				data.ISREQ=frList["ISREQ"].AsBool;
+				data.Rank=friend["PK"].AsInt;
+				data.Score=friend["SC"].AsInt;
+				data.ISFRI=friend["ISFRI"].AsBool;
+				data.ISREQ=friend["ISREQ"].AsBool;
 				data.isShowPush=false;
 				data.texture=null;
 				list.Add(data);
@@ -625,15 +625,15 @@ public class NWParser
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				WF_DATA data = new WF_DATA();
 				
-				data.FID=frList["FID"].Value.ToString();
-				data.RK=frList["RK"].AsInt;
+				data.FID=friend["FID"].Value.ToString();
+				data.RK=friend["RK"].AsInt;
 				// CPT is read as a double and then truncated to long, so values beyond the int
 				// range survive but any fraction is dropped.
-				data.CPT=(long)frList["CPT"].AsDouble;
-				data.CGN=frList["CGN"].AsInt;
+				data.CPT=(long)friend["CPT"].AsDouble;
+				data.CGN=friend["CGN"].AsInt;
 				
 				
 				WEEKRW.F.Add(data);
@@ -714,13 +714,13 @@ public class NWParser
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				WF_DATA data = new WF_DATA();
 				
-				data.FID=frList["FID"].Value.ToString();
-				data.RK=frList["RK"].AsInt;
-				data.CPT=(long)frList["CPT"].AsDouble;
-				data.CGN=frList["CGN"].AsInt;
+				data.FID=friend["FID"].Value.ToString();
+				data.RK=friend["RK"].AsInt;
+				data.CPT=(long)friend["CPT"].AsDouble;
+				data.CGN=friend["CGN"].AsInt;
 				
 				RANKTOTAL.F.Add(data);
 				
