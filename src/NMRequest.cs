@@ -558,19 +558,19 @@ public class NMRequest
 		
 		string id = Util_Setting.Get_UserId();
 		int sk = Data_NetWork.Instance.logindata.SK;
-		int _chindex1 = SaveLoad.instance.Get_Data().selectchr;
+		int _selectchr = SaveLoad.instance.Get_Data().selectchr;
 		// The mail CHID is the selected character index offset by 600. For example, selectchr 2
 		// posts CHID 602. The chid parameter is ignored.
-		int _chid1 = _chindex1+600;
+		int _chrindex = _selectchr+600;
 		if (Network_Mgmt.Instance.IsDebug) {
-			Debug.Log ("Mail领取物品 url = " +url+" ID = " + id + " SK = " + sk.ToString() + "CHID= "+_chid1);
+			Debug.Log ("Mail领取物品 url = " +url+" ID = " + id + " SK = " + sk.ToString() + "CHID= "+_chrindex);
 		}
 		
 		WWWForm form = new WWWForm();
 		form.AddField("ID",id);
 		form.AddField("SK",sk.ToString());
 		form.AddField("KEY",key);
-		form.AddField("CHID",_chid1);
+		form.AddField("CHID",_chrindex);
 		
 		WWW www = new WWW(url, form);
 		yield return www;
