@@ -102,7 +102,7 @@ public class Network_Mgmt : MonoBehaviour {
 		// Server character IDs are the local character slot plus 600. Slot 2, for example, is sent
 		// as 602. Pets use +700 and equipment +500, and the login parser reverses these same
 		// offsets.
-		int _chrindex			= SaveLoad.instance.Get_Data().selectchr + 600;					// 캐릭터 인덱스
+		int _chrindex			= SaveLoad.instance.Get_Data().selectchr + ITEMS.CHR_0;			// 캐릭터 인덱스
 		// param[0] is read here for ACC_EVENTDIRECTRW. Callers must fill param[0] before calling
 		// Request_Process for any state that uses it.
 		string _itemtar			= Instance.param[ 0 ];
@@ -317,8 +317,8 @@ public class Network_Mgmt : MonoBehaviour {
 				Data_NetWork.Instance.UserRank = _myrank != null ? _myrank.Rank : 0;
 
 				int _selectchr		= SaveLoad.instance.Get_Data().selectchr;
-				_chrindex			= _selectchr + 600;
-				int _petindex		= (int)BaseGame.sel_pet + 700;
+				_chrindex			= _selectchr + ITEMS.CHR_0;
+				int _petindex		= (int)BaseGame.sel_pet + ITEMS.PET_0;
 				int _chrlv			= Util_Game.Get_Chrlevel( _selectchr );
 				
 				StartCoroutine( _nmrequest.Net_Playstart( _chrindex,_chrlv,_petindex,CALLBACK_PLAYSTART ) );
@@ -364,8 +364,8 @@ public class Network_Mgmt : MonoBehaviour {
 		case NetState.PLAY_STARTDUNGEON:
 			{
 				int _selectchr		= SaveLoad.instance.Get_Data().selectchr;
-				_chrindex			= _selectchr + 600;
-				int _petindex		= (int)BaseGame.sel_pet + 700;
+				_chrindex			= _selectchr + ITEMS.CHR_0;
+				int _petindex		= (int)BaseGame.sel_pet + ITEMS.PET_0;
 				int _chrlv			= Util_Game.Get_Chrlevel( _selectchr );
 				
 				StartCoroutine( _nmrequest.Net_PlayStartDungeon( _chrindex,_chrlv,_petindex,CALLBACK_PLAYSTARTDUNGEON ) );
@@ -775,7 +775,7 @@ public class Network_Mgmt : MonoBehaviour {
 		{
 			// Undoes the +600 offset. Server ID 602 writes slot 2, and IDs outside the local range
 			// will index out of bounds.
-			_chrIndex					= logindata.CH[ ix ].ID - 600;
+			_chrIndex					= logindata.CH[ ix ].ID - ITEMS.CHR_0;
 			Util_Game.Set_ChrLevel( _chrIndex , logindata.CH[ ix ].LV );
 			
 			_itemCount					= logindata.CH[ ix ].EQ.Count;
@@ -783,14 +783,14 @@ public class Network_Mgmt : MonoBehaviour {
 			{
 				// Equipment IDs are offset by 500 and skill IDs by 400. An equipment ID of 503,
 				// for example, is item_level[3].
-				_itemIndex				= logindata.CH[ ix ].EQ[ ik ].ID - 500;
+				_itemIndex				= logindata.CH[ ix ].EQ[ ik ].ID - ITEMS.ABILITY_MASK;
 				Data_NetWork.Instance.chr_data[ _chrIndex ].item_level[ _itemIndex ]		= logindata.CH[ ix ].EQ[ ik ].LV;
 			}
 			
 			_itemCount					= logindata.CH[ ix ].SKL.Count;
 			for( int ik = 0 ; ik < _itemCount ; ik++ )
 			{
-				_itemIndex				= logindata.CH[ ix ].SKL[ ik ].ID - 400;
+				_itemIndex				= logindata.CH[ ix ].SKL[ ik ].ID - ITEMS.SKILL_CPUNCH;
 				Data_NetWork.Instance.chr_data[ _chrIndex ].skill_level[ _itemIndex ]		= logindata.CH[ ix ].SKL[ ik ].LV;
 				Data_NetWork.Instance.chr_data[ _chrIndex ].skill_count[ _itemIndex ]		= logindata.CH[ ix ].SKL[ ik ].CNT;
 			}
@@ -808,7 +808,7 @@ public class Network_Mgmt : MonoBehaviour {
 		
 		for( int ix = 0 ; ix < _chrCount ; ix++ )
 		{
-			_itemIndex				= logindata.PET[ ix ].ID - 700;
+			_itemIndex				= logindata.PET[ ix ].ID - ITEMS.PET_0;
 			Util_Game.Set_PetLevel( _itemIndex , logindata.PET[ ix ].LV );
 		}
 		
@@ -823,7 +823,7 @@ public class Network_Mgmt : MonoBehaviour {
 		for( int ix = 0 ; ix < _chrCount ; ix++ )
 		{
 			// Menu item IDs start at 510, so ID 512 sets menuitem_buy[2].
-			_itemIndex										= logindata.IT[ ix ].ID - 510;
+			_itemIndex										= logindata.IT[ ix ].ID - ITEMS.SHOP_JUMP;
 			Data_NetWork.Instance.menuitem_buy[ _itemIndex ]	= logindata.IT[ ix ].CNT;
 		}
 		
