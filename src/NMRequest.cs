@@ -561,7 +561,7 @@ public class NMRequest
 		int _selectchr = SaveLoad.instance.Get_Data().selectchr;
 		// The mail CHID is the selected character index offset by 600. For example, selectchr 2
 		// posts CHID 602. The chid parameter is ignored.
-		int _chrindex = _selectchr+600;
+		int _chrindex = _selectchr+ITEMS.CHR_0;
 		if (Network_Mgmt.Instance.IsDebug) {
 			Debug.Log ("Mail领取物品 url = " +url+" ID = " + id + " SK = " + sk.ToString() + "CHID= "+_chrindex);
 		}
