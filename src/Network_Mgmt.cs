@@ -715,7 +715,7 @@ public class Network_Mgmt : MonoBehaviour {
 		Util_Game.Init_GamePoint( logindata.GP );
 		
         // 푸시셋팅
-		SaveLoad.instance.Get_Data().option[ 2 ]			= logindata.PUSH;
+		SaveLoad.instance.Get_Data().option[ (int)OPTION_STATE.PUSH ]			= logindata.PUSH;
 		
         // 스테이지 데이터셋팅
 		int _lastcommon				= 0;
