@@ -57,8 +57,7 @@ public class NWParser
 		JSONNode responseJSON = JSON.Parse(jsonString);
 		if(Check_ResultSuccess(responseJSON["RC"].AsInt))
 		{
-			int current=responseJSON["TUTO"].AsInt;
-			return current;
+			return responseJSON["TUTO"].AsInt;
 		}
 		else 
 			return -1;
@@ -136,12 +135,12 @@ public class NWParser
 			for(int i=0;i<responseJSON["NT"].Count;i++)
 			{
 	
-				JSONNode frList = responseJSON["NT"][i];
+				JSONNode nt = responseJSON["NT"][i];
 				NT_DATA data = new NT_DATA();
-				data.TYP=frList["TYP"].AsInt;
-				data.TX=frList["TX"].Value.ToString();
-				data.EIDX=frList["EIDX"].AsInt;
-				data.LINK=frList["LINK"].Value.ToString();
+				data.TYP=nt["TYP"].AsInt;
+				data.TX=nt["TX"].Value.ToString();
+				data.EIDX=nt["EIDX"].AsInt;
+				data.LINK=nt["LINK"].Value.ToString();
 				notice.NT.Add(data);
 				
 			}
@@ -285,11 +284,11 @@ public class NWParser
 			for(int i=0;i<responseJSON["AT"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["AT"][i];
+				JSONNode day = responseJSON["AT"][i];
 				AT_INFO data = new AT_INFO();
-				data.DAY=frList["DAY"].AsInt;
-				data.ID=frList["ID"].AsInt;
-				data.CNT=frList["CNT"].AsInt;
+				data.DAY=day["DAY"].AsInt;
+				data.ID=day["ID"].AsInt;
+				data.CNT=day["CNT"].AsInt;
 				
 				ATTENDANCES.AT.Add(data);
 				
@@ -320,18 +319,18 @@ public class NWParser
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				RankFriendInfo data = new RankFriendInfo();
-				data.ID=frList["FID"].Value.ToString();
-				data.CLV=frList["CLV"].AsInt;
-				data.Chid=frList["CHID"].AsInt;
-				data.pid=frList["PID"].AsInt;
-				data.Push=frList["PUSH"].AsBool;
-				data.PNDT =  frList["PNDT"].AsInt;
-				data.NickName = frList["NICKNAME"].ToString();
+				data.ID=friend["FID"].Value.ToString();
+				data.CLV=friend["CLV"].AsInt;
+				data.Chid=friend["CHID"].AsInt;
+				data.pid=friend["PID"].AsInt;
+				data.Push=friend["PUSH"].AsBool;
+				data.PNDT =  friend["PNDT"].AsInt;
+				data.NickName = friend["NICKNAME"].ToString();
 				// IMGURL is "small" or "small,large". With any other number of parts, both image
 				// fields stay unset.
-				string[] url = frList["IMGURL"].Value.ToString().Split(',');
+				string[] url = friend["IMGURL"].Value.ToString().Split(',');
 				if(url.Length==1)
 				{
 					data.SmallImgurl=url[0];
@@ -341,8 +340,8 @@ public class NWParser
 					data.SmallImgurl=url[0];
 					data.LargeImgurl=url[1];
 				}
-				data.Rank=frList["PK"].AsInt;
-				data.Score=frList["SC"].AsInt;
+				data.Rank=friend["PK"].AsInt;
+				data.Score=friend["SC"].AsInt;
 				data.isShowPush=true;
 				data.texture=null;
 				list.Add(data);
@@ -365,16 +364,16 @@ public class NWParser
 			
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				RankFriendInfo data = new RankFriendInfo();
-				data.ID=frList["FID"].Value.ToString();
-				data.CLV=frList["CLV"].AsInt;
-				data.Chid=frList["CHID"].AsInt;
-				data.pid=frList["PID"].AsInt;
-				data.Push=frList["PUSH"].AsBool;
-				data.PNDT =  frList["PNDT"].AsInt;
-				data.NickName = frList["NICKNAME"].ToString();
-				string[] url = frList["IMGURL"].Value.ToString().Split(',');
+				data.ID=friend["FID"].Value.ToString();
+				data.CLV=friend["CLV"].AsInt;
+				data.Chid=friend["CHID"].AsInt;
+				data.pid=friend["PID"].AsInt;
+				data.Push=friend["PUSH"].AsBool;
+				data.PNDT =  friend["PNDT"].AsInt;
+				data.NickName = friend["NICKNAME"].ToString();
+				string[] url = friend["IMGURL"].Value.ToString().Split(',');
 				if(url.Length==1)
 				{
 					data.SmallImgurl=url[0];
@@ -384,8 +383,8 @@ public class NWParser
 					data.SmallImgurl=url[0];
 					data.LargeImgurl=url[1];
 				}
-				data.Rank=frList["PK"].AsInt;
-				data.Score=frList["SC"].AsInt;
+				data.Rank=friend["PK"].AsInt;
+				data.Score=friend["SC"].AsInt;
 				data.isShowPush=false;
 				data.texture=null;
 				list.Add(data);
@@ -411,23 +410,23 @@ public class NWParser
 			
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				RankFriendInfo data = new RankFriendInfo();
-				data.ID=frList["FID"].Value.ToString();
-				data.CLV=frList["CLV"].AsInt;
-				data.Chid=frList["CHID"].AsInt;
-				data.pid=frList["PID"].AsInt;
-				data.Push=frList["PUSH"].AsBool;
-				data.PNDT =  frList["PNDT"].AsInt;
-				data.NickName = frList["NICKNAME"].ToString();
+				data.ID=friend["FID"].Value.ToString();
+				data.CLV=friend["CLV"].AsInt;
+				data.Chid=friend["CHID"].AsInt;
+				data.pid=friend["PID"].AsInt;
+				data.Push=friend["PUSH"].AsBool;
+				data.PNDT =  friend["PNDT"].AsInt;
+				data.NickName = friend["NICKNAME"].ToString();
 				// Only the first part is used here, and Split always returns at least one element,
 				// so url[0] is always present.
-				string[] url = frList["IMGURL"].Value.ToString().Split(',');
+				string[] url = friend["IMGURL"].Value.ToString().Split(',');
 				data.SmallImgurl=url[0];
-				data.Rank=frList["PK"].AsInt;
-				data.Score=frList["SC"].AsInt;
-				data.ISFRI=frList["ISFRI"].AsBool;
-				data.ISREQ=frList["ISREQ"].AsBool;
+				data.Rank=friend["PK"].AsInt;
+				data.Score=friend["SC"].AsInt;
+				data.ISFRI=friend["ISFRI"].AsBool;
+				data.ISREQ=friend["ISREQ"].AsBool;
 				data.isShowPush=false;
 				data.texture=null;
 				list.Add(data);
@@ -517,23 +516,23 @@ public class NWParser
 			for(int i=0;i<responseJSON["MS"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["MS"][i];
+				JSONNode stage = responseJSON["MS"][i];
 				MS_DATA data = new MS_DATA();
 				
-				data.GN=frList["GN"].AsInt;
-				data.MID=frList["MID"].AsInt;
-				data.VL=frList["VL"].AsInt;
+				data.GN=stage["GN"].AsInt;
+				data.MID=stage["MID"].AsInt;
+				data.VL=stage["VL"].AsInt;
 				
 				
-				data.MID2=frList["MID2"].AsInt;
-				data.VL2=frList["VL2"].AsInt;
+				data.MID2=stage["MID2"].AsInt;
+				data.VL2=stage["VL2"].AsInt;
 				
-				data.RWID=frList["RWID"].AsInt;
-				data.RWVL=frList["RWVL"].AsInt;
-				data.RWID2=frList["RWID2"].AsInt;
-				data.RWVL2=frList["RWVL2"].AsInt;
+				data.RWID=stage["RWID"].AsInt;
+				data.RWVL=stage["RWVL"].AsInt;
+				data.RWID2=stage["RWID2"].AsInt;
+				data.RWVL2=stage["RWVL2"].AsInt;
 				
-				data.PUNCH=frList["PUNCH"].AsInt;
+				data.PUNCH=stage["PUNCH"].AsInt;
 				
 				
 				week.MS.Add(data);
@@ -542,14 +541,14 @@ public class NWParser
 			for(int i=0;i<responseJSON["AC"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["AC"][i];
+				JSONNode ach = responseJSON["AC"][i];
 				AC_DATA data = new AC_DATA();
-				data.AIDX=frList["AIDX"].AsInt;
-				data.TID=frList["TID"].AsInt;
-				data.AID=frList["AID"].AsInt;
-				data.VL=frList["VL"].AsInt;
-				data.RWID=frList["RWID"].AsInt;
-				data.RWVL=frList["RWVL"].AsInt;
+				data.AIDX=ach["AIDX"].AsInt;
+				data.TID=ach["TID"].AsInt;
+				data.AID=ach["AID"].AsInt;
+				data.VL=ach["VL"].AsInt;
+				data.RWID=ach["RWID"].AsInt;
+				data.RWVL=ach["RWVL"].AsInt;
 				
 				week.AC.Add(data);
 				
@@ -574,8 +573,7 @@ public class NWParser
 			{
 				// Runs once for each entry in "AID", but reads from "AT" by index. An "AT" shorter
 				// than "AID" gives a default 0 for the missing entries.
-				int AT = responseJSON["AT"][i].AsInt;
-				achlist.AID.Add(AT);
+				achlist.AID.Add(responseJSON["AT"][i].AsInt);
 				
 			}
 			return achlist;
@@ -627,15 +625,15 @@ public class NWParser
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				WF_DATA data = new WF_DATA();
 				
-				data.FID=frList["FID"].Value.ToString();
-				data.RK=frList["RK"].AsInt;
+				data.FID=friend["FID"].Value.ToString();
+				data.RK=friend["RK"].AsInt;
 				// CPT is read as a double and then truncated to long, so values beyond the int
 				// range survive but any fraction is dropped.
-				data.CPT=(long)frList["CPT"].AsDouble;
-				data.CGN=frList["CGN"].AsInt;
+				data.CPT=(long)friend["CPT"].AsDouble;
+				data.CGN=friend["CGN"].AsInt;
 				
 				
 				WEEKRW.F.Add(data);
@@ -644,12 +642,12 @@ public class NWParser
 			for(int i=0;i<responseJSON["RW"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["RW"][i];
+				JSONNode reward = responseJSON["RW"][i];
 				RW_INFO data = new RW_INFO();
 				
-				data.IDX=frList["IDX"].AsInt;
-				data.ITID=frList["ITID"].AsInt;
-				data.ITCNT=frList["ITCNT"].AsInt;
+				data.IDX=reward["IDX"].AsInt;
+				data.ITID=reward["ITID"].AsInt;
+				data.ITCNT=reward["ITCNT"].AsInt;
 				
 				
 				
@@ -716,13 +714,13 @@ public class NWParser
 			for(int i=0;i<responseJSON["F"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["F"][i];
+				JSONNode friend = responseJSON["F"][i];
 				WF_DATA data = new WF_DATA();
 				
-				data.FID=frList["FID"].Value.ToString();
-				data.RK=frList["RK"].AsInt;
-				data.CPT=(long)frList["CPT"].AsDouble;
-				data.CGN=frList["CGN"].AsInt;
+				data.FID=friend["FID"].Value.ToString();
+				data.RK=friend["RK"].AsInt;
+				data.CPT=(long)friend["CPT"].AsDouble;
+				data.CGN=friend["CGN"].AsInt;
 				
 				RANKTOTAL.F.Add(data);
 				
@@ -744,16 +742,16 @@ public class NWParser
 			for(int i=0;i<responseJSON["M"].Count;i++)
 			{
 				
-				JSONNode frList = responseJSON["M"][i];
+				JSONNode mail = responseJSON["M"][i];
 				MailData data = new MailData();
 				
-				data.KEY=frList["KEY"].AsInt;
-				data.FID=frList["FID"].Value.ToString();
-				data.TXT=frList["TXT"].Value.ToString();
-				data.ITID=frList["ITID"].AsInt;
-				data.CNT=frList["CNT"].AsInt;
-				data.DT=frList["DT"].AsInt;
-				data.ISFRIREQMAIL=frList["ISFRIREQMAIL"].AsBool;
+				data.KEY=mail["KEY"].AsInt;
+				data.FID=mail["FID"].Value.ToString();
+				data.TXT=mail["TXT"].Value.ToString();
+				data.ITID=mail["ITID"].AsInt;
+				data.CNT=mail["CNT"].AsInt;
+				data.DT=mail["DT"].AsInt;
+				data.ISFRIREQMAIL=mail["ISFRIREQMAIL"].AsBool;
 				
 				list.Add(data);
 				
@@ -884,11 +882,11 @@ public class NWParser
 			for(int i=0;i<responseJSON["MISS"].Count;i++)
 			{
 				
-				JSONNode grList = responseJSON["MISS"][i];
+				JSONNode miss = responseJSON["MISS"][i];
 				RW_INFO rw_info = new RW_INFO();
 				
-				rw_info.ITID=grList["ITID"].AsInt;
-				rw_info.ITCNT=grList["ITCNT"].AsInt;
+				rw_info.ITID=miss["ITID"].AsInt;
+				rw_info.ITCNT=miss["ITCNT"].AsInt;
 				
 				gamble.MISS.Add(rw_info);
 				
@@ -985,26 +983,26 @@ public class NWParser
 			List<Mission> list=new List<Mission>();
 			for(int i=0;i<responseJSON["taskInfoList"].Count;i++)
 			{
-				JSONNode gaterank = responseJSON["taskInfoList"][i];
+				JSONNode task = responseJSON["taskInfoList"][i];
 				Mission MISSION = new Mission();
-				MISSION.ID=gaterank["id"].AsInt;
-				MISSION.Mission_Classify=gaterank["taskType"].AsInt;
-				MISSION.Mission_Type=(MissionType)gaterank["taskCategory"].AsInt;
-				MISSION.Name=gaterank["taskName"].Value;
+				MISSION.ID=task["id"].AsInt;
+				MISSION.Mission_Classify=task["taskType"].AsInt;
+				MISSION.Mission_Type=(MissionType)task["taskCategory"].AsInt;
+				MISSION.Name=task["taskName"].Value;
 				// A line break sent as a backslash and n ("\\n" in the JSON) becomes a real one.
-				MISSION.Describe=gaterank["taskDescribe"].Value.Replace("\\n","\n");
-				MISSION.AllProgessOne=gaterank["taskTarget"].AsInt;
-				MISSION.ProgessOne=gaterank["taskProgess"].AsInt;
-				MISSION.AllProgessTwo=gaterank["taskTarget1"].AsInt;
-				MISSION.ProgessTwo=gaterank["taskProgess1"].AsInt;
-				MISSION.Mission_State=(MissionState)gaterank["taskState"].AsInt;
-				MISSION.Url=gaterank["img"].ToString();
+				MISSION.Describe=task["taskDescribe"].Value.Replace("\\n","\n");
+				MISSION.AllProgessOne=task["taskTarget"].AsInt;
+				MISSION.ProgessOne=task["taskProgess"].AsInt;
+				MISSION.AllProgessTwo=task["taskTarget1"].AsInt;
+				MISSION.ProgessTwo=task["taskProgess1"].AsInt;
+				MISSION.Mission_State=(MissionState)task["taskState"].AsInt;
+				MISSION.Url=task["img"].ToString();
 				
 				// taskReward holds type,count pairs in sequence, e.g. "1,50,2,10" becomes two
 				// awards: type 1 x50 and type 2 x10. ToString() keeps the JSON quotes, which
 				// Trim('"') strips before splitting. An empty list gives no award, and a last part
 				// without its count is skipped.
-				string[] award=gaterank["taskReward"].ToString().Trim('"').Split(',');
+				string[] award=task["taskReward"].ToString().Trim('"').Split(',');
 				MISSION.Mission_Award=new List<MissionAward>();
 				for(int j=0;j+1<award.Length;j=j+2){
 					MissionAward mis_award;
@@ -1072,7 +1070,7 @@ public class NWParser
 	{
 		 // The list is created before the RC check, but on failure null is returned, not the empty
 		 // list.
-		 List<ACTIVITY_RANK> chestList = new List<ACTIVITY_RANK>();
+		 List<ACTIVITY_RANK> activityList = new List<ACTIVITY_RANK>();
 		JSONNode responseJSON = JSON.Parse(jsonString);
 		if(Check_ResultSuccess(responseJSON["RC"].AsInt))
 		{
@@ -1081,16 +1079,16 @@ public class NWParser
 			{
 				
 				ACTIVITY_RANK data = new ACTIVITY_RANK();
-				JSONNode chest = rankList[i];
-				data.RANK = chest["rank"].AsInt;
-				data.NICKNAME = (string)chest["nickname"];
-				data.POINT = chest["point"].AsInt;
-				data.IMG = (string)chest["img"];
+				JSONNode entry = rankList[i];
+				data.RANK = entry["rank"].AsInt;
+				data.NICKNAME = (string)entry["nickname"];
+				data.POINT = entry["point"].AsInt;
+				data.IMG = (string)entry["img"];
 				
-				chestList.Add(data);
+				activityList.Add(data);
 			}
 
-			return chestList;
+			return activityList;
 		}
 		else
 			return null;

@@ -179,14 +179,14 @@ public class Title_Control : MonoBehaviour
 	{
 		if(www.error == null){
 			NWParser parser = new NWParser ();
-			MONTHCARD_DATA _access = parser.ParserAccMonthcardFromJsonString (www.text);
+			MONTHCARD_DATA _monthcard = parser.ParserAccMonthcardFromJsonString (www.text);
 			
 			MonoBehaviour.print("月卡"+www.text); //値を設定したのでサーバーから帰ってくるもの
-			Data_NetWork.Instance.Monthcard = _access;
+			Data_NetWork.Instance.Monthcard = _monthcard;
 		}
 		
 		long _time=Util.Get_NowTime();
-		StartCoroutine(Net_AccRankaward(  _time,new NMRequestCallback(CallBack_AccRankaward)));
+		StartCoroutine(Net_AccRankaward(  _time,CallBack_AccRankaward));
 		
 	}
 
@@ -214,15 +214,15 @@ public class Title_Control : MonoBehaviour
         if (www.error == null)
         {
             NWParser parser = new NWParser();
-            RANKAWARD_DATA _access = parser.ParserAccRankawardFromJsonString(www.text);
+            RANKAWARD_DATA _rankaward = parser.ParserAccRankawardFromJsonString(www.text);
 
             MonoBehaviour.print("排行奖励" + www.text); //値を設定したのでサーバーから帰ってくるもの
-            Data_NetWork.Instance.rankward = _access;
+            Data_NetWork.Instance.rankward = _rankaward;
         }
 
 		long _time=Util.Get_NowTime();
 
-		StartCoroutine(Net_AccTutorialPart( _time,new NMRequestCallback(CallBack_AccTutorialPart)));
+		StartCoroutine(Net_AccTutorialPart( _time,CallBack_AccTutorialPart));
 
     }
 

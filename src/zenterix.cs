@@ -23,7 +23,7 @@ public class zenterix : MonoBehaviour
 	public UITexture TextureUI;
 	public GameObject Updata;
 
-	private int i;
+	private int textureIndex;
 
 	private float nextFire;
 	public UILabel version;
@@ -32,7 +32,7 @@ public class zenterix : MonoBehaviour
 	{
 		SetPart("90");
 		ActivateWait = true;
-		base.StartCoroutine(this.Net_Version(new NMRequestCallback(CallBack_AccVersion)));
+		StartCoroutine(Net_Version(CallBack_AccVersion));
 	}
 	public void SetPart(string info)
 	{
@@ -55,13 +55,13 @@ public class zenterix : MonoBehaviour
 	{
 		if (ActivateWait)
 		{
-			if (this.i < this.ActivatorTexture.Length)
+			if (this.textureIndex < this.ActivatorTexture.Length)
 			{
 				if (Time.time > this.nextFire)
 				{
 					this.nextFire = Time.time + this.fireRate;
-					TextureUI.mainTexture = (Texture)Resources.Load("13/" + this.ActivatorTexture[this.i], typeof(Texture2D));
-					this.i++;
+					TextureUI.mainTexture = (Texture)Resources.Load("13/" + this.ActivatorTexture[this.textureIndex], typeof(Texture2D));
+					this.textureIndex++;
 				}
 				return;
 			}
@@ -153,7 +153,7 @@ public class zenterix : MonoBehaviour
 			if (userInfo.userid == "NULL")
 			{
 				long _time = Util.Get_NowTime();
-				base.StartCoroutine(Net_AccQuickLogin(_time, CallBack_AccQuickLogin));
+				StartCoroutine(Net_AccQuickLogin(_time, CallBack_AccQuickLogin));
 			}
 			else
 			{
@@ -185,8 +185,8 @@ public class zenterix : MonoBehaviour
 	{
 		if (www.error == null)
 		{
-			NWParser nWParser = new NWParser();
-			UserInfo userInfo = nWParser.ParserAccLoginFromJsonString(www.text);
+			NWParser parser = new NWParser();
+			UserInfo userInfo = parser.ParserAccLoginFromJsonString(www.text);
 			if (userInfo != null)
 			{
 				print("用户ID" + userInfo.userid + "用户名" + userInfo.username);
@@ -221,8 +221,8 @@ public class zenterix : MonoBehaviour
 		if (www.error == null)
 		{
 			print("接收报文 loading");
-			NWParser nWParser = new NWParser();
-			UserInfo userInfo = nWParser.ParserAccLoginQuickFromJsonString(www.text);
+			NWParser parser = new NWParser();
+			UserInfo userInfo = parser.ParserAccLoginQuickFromJsonString(www.text);
 			if (userInfo != null)
 			{
 				Globle.User_Info.userid = userInfo.userid;
