@@ -154,8 +154,8 @@ public class Bg_Control : MonoBehaviour
             }
         }
 
-        // Scrolling turns on only when saved option 3 is set.
-        Set_Wave(SaveLoad.instance.Get_Data().option[3]);
+        // Scrolling turns on only when the saved quality option is set.
+        Set_Wave(SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.QUALITY]);
     }
     #endregion
 
