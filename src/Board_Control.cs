@@ -246,11 +246,11 @@ public class Board_Control : MonoBehaviour {
 	}
 	/// <summary>
 	/// Takes a pooled object first. A new instance is registered in the lists so that it moves.
-	/// Decorations are skipped when option 3 is off.
+	/// Decorations are skipped when the quality option is off.
 	/// </summary>
 	public void Create_GameObject(OBJ_KIND _sel_kind, int _seltype, Vector3 _pos, Vector3 _scale, Vector3[] _subpos, Vector3[] _subscale)
 	{
-		if (SaveLoad.instance.Get_Data().option[3] == false && _sel_kind == OBJ_KIND.DECO)
+		if (SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.QUALITY] == false && _sel_kind == OBJ_KIND.DECO)
 			return;
 
 
