@@ -201,8 +201,8 @@ public class Board_Control : MonoBehaviour {
 			if(loadinfo.data[i,2] > 0)
 			{
 				// data[i,2] is the number of sub-parts. A count of zero leaves both arrays null.
-				_pos = new Vector3[(int)loadinfo.data[i, 2]];
-				_scale = new Vector3[(int)loadinfo.data[i, 2]];
+				_pos = new Vector3[loadinfo.data[i, 2]];
+				_scale = new Vector3[loadinfo.data[i, 2]];
 				for(int k=0; k<loadinfo.data[i, 2]; k++)
 				{
 					_pos[k].x = loadinfo.subpos[i, k, 0];
