@@ -75,8 +75,7 @@ public class Bg_Control : MonoBehaviour
 
         if (wave_obj == null)
         {
-            float[] speed = { 0.4f, 0.5f, 0.6f, 0.65f };
-            wave_speed = speed;
+            wave_speed = new float[] { 0.4f, 0.5f, 0.6f, 0.65f };
             wave_obj = new Transform[wave_layer, wave_Count];
             wave_MaxSize = new float[wave_layer];
 
