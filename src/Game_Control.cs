@@ -173,8 +173,8 @@ public class Game_Control : MonoBehaviour
 				else
 				{
 					// Picks one of two adjacent tracks: Random.Range with ints excludes the upper
-					// bound, so the value is 2 or 3.
-					BaseGame.sound.Play_Music((Re_Sound)( 2 + Random.Range(0, 2)), true);
+					// bound, so the track is BGM_INGAME1 or BGM_INGAME2.
+					BaseGame.sound.Play_Music((Re_Sound)((int)Re_Sound.BGM_INGAME1 + Random.Range(0, 2)), true);
 				}
 			}
 			break;
