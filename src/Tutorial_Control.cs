@@ -97,7 +97,7 @@ public class Tutorial_Control : MonoBehaviour
 		map0.transform.localPosition=new Vector3 (-3.0f, 0.0f);
 		
 		// sound
-        BaseGame.sound.Play_Music((Re_Sound)(2 + UnityEngine.Random.Range(0, 2)), true);
+        BaseGame.sound.Play_Music((Re_Sound)((int)Re_Sound.BGM_INGAME1 + UnityEngine.Random.Range(0, 2)), true);
 	}
 
 	/// <summary>
