@@ -17,7 +17,7 @@ public class Game_Control : MonoBehaviour
 	{
 		if( BaseGame.gamecontrol == null)
 		{	
-			BaseGame.gamecontrol = GetComponent<Game_Control>();;
+			BaseGame.gamecontrol = GetComponent<Game_Control>();
 		}
 
 		// Resets to NULL so the GAME_CHECK request below is never skipped by the same-state check.
