@@ -248,7 +248,7 @@ public class Tutorial_Control : MonoBehaviour
                 BaseGame.effectfont.Init_Effect();
                 // Chains straight into VIEW in the same call, so LOAD is never the state seen by
                 // Update.
-                Change_TutorialState(global::TUTORIAL_STATE.VIEW);
+                Change_TutorialState(TUTORIAL_STATE.VIEW);
                 break;
 
             case TUTORIAL_STATE.VIEW:
@@ -269,7 +269,7 @@ public class Tutorial_Control : MonoBehaviour
 
             case TUTORIAL_STATE.TUTORIAL_1_2:
                 tutorialpopup.Hide_Popup();
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
                 break;
 
             // tutorial 2 state
@@ -278,7 +278,7 @@ public class Tutorial_Control : MonoBehaviour
                 Set_Indecate(Get_ObjectPos("200_punch_btn"), 0.0f, true);
                 point.SetActive(true);
                 point.GetComponent<UISprite>().spriteName = "ingame_btn_attack";
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_001"));
                 break;
@@ -286,8 +286,8 @@ public class Tutorial_Control : MonoBehaviour
             case TUTORIAL_STATE.TUTORIAL_2_2:
                 // Switches to RUN first, then PUNCH1, so the punch starts from running rather than
                 // from READY.
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.PUNCH1);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.PUNCH1);
                 tutorialpopup.Hide_Popup();
                 break;
 
@@ -296,8 +296,8 @@ public class Tutorial_Control : MonoBehaviour
 
             case TUTORIAL_STATE.TUTORIAL_5_2:
                 Set_Indecate(Get_ObjectPos("200_punch_btn"), 0.0f, false);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.PUNCH1);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.PUNCH1);
                 tutorialpopup.Hide_Popup();
                 break;
 
@@ -318,18 +318,18 @@ public class Tutorial_Control : MonoBehaviour
                 Set_Indecate(Get_ObjectPos("201_jump_btn"), 0.0f, false);
 
                 tutorialpopup.Hide_Popup();
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
                 // Same order as the punch step: RUN, then the jump.
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.JUMP_UP);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.JUMP_UP);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_8:
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_9:
                 ReplaceTUTO(103);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 Set_Indecate(Get_ObjectPos("201_jump_btn"), 0.0f, true);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_005"));
@@ -341,8 +341,8 @@ public class Tutorial_Control : MonoBehaviour
 
             case TUTORIAL_STATE.TUTORIAL_10:
                 Set_Indecate(Get_ObjectPos("201_jump_btn"), 0.0f, false);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.JUMP_UP);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.JUMP_UP);
                 // The jump press stays held from here until TUTORIAL_12 clears it.
                 BaseGame.isjumpPress = true;
                 tutorialpopup.Hide_Popup();
@@ -373,13 +373,13 @@ public class Tutorial_Control : MonoBehaviour
                 Set_Indecate(Get_ObjectPos("05_warp_gauge"), 0.0f, true);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_008"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_15:
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_009"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
 
                 break;
 
@@ -391,7 +391,7 @@ public class Tutorial_Control : MonoBehaviour
                 Set_Indecate(Vector3.zero, 0.0f, false);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_010"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_18:
@@ -401,20 +401,20 @@ public class Tutorial_Control : MonoBehaviour
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_011"));
 
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_19:
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_012"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_20:
                 ReplaceTUTO(106);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_013"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_21:
@@ -423,13 +423,13 @@ public class Tutorial_Control : MonoBehaviour
                 Set_Indecate(Get_ObjectPos("01_hp_gauge"), 0.0f, true);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_014"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_22:
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_015"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_23:
@@ -437,13 +437,13 @@ public class Tutorial_Control : MonoBehaviour
                 Set_Indecate(Get_ObjectPos("02_jump_gauge"), 3.0f, true);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_016"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_24:
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_017"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_25:
@@ -451,11 +451,11 @@ public class Tutorial_Control : MonoBehaviour
                 Set_Indecate(Get_ObjectPos("03_fever_gauge"), -10.0f, true);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_018"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_26:
-                Change_TutorialState(global::TUTORIAL_STATE.TUTORIAL_27);
+                Change_TutorialState(TUTORIAL_STATE.TUTORIAL_27);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_27:
@@ -468,7 +468,7 @@ public class Tutorial_Control : MonoBehaviour
                 string rewardstr = string.Format(Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_021"), "3000", "铜币");
 
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_022"), rewardstr);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_28:
@@ -552,7 +552,7 @@ public class Tutorial_Control : MonoBehaviour
                 // those must be filled before this state is entered.
                 string severcomplete = string.Format(Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_021"), Util_Game.Get_ItemName(Data_NetWork.Instance.rtnitemdata.ITID), Data_NetWork.Instance.rtnitemdata.ITCNT);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_022"), severcomplete);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_END:
@@ -572,7 +572,7 @@ public class Tutorial_Control : MonoBehaviour
             case TUTORIAL_STATE.TUTORIAL_49:
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_030"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_50:
@@ -581,35 +581,35 @@ public class Tutorial_Control : MonoBehaviour
                 BaseGame.chrscript.Change_JumpStay(-60f);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_030"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_50_2:
                 tutorialpopup.Hide_Popup();
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_51:
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_031"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_51_2:
                 tutorialpopup.Hide_Popup();
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_52:
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_032"));
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_52_2:
                 lc.gameObject.SetActive(true);
                 tutorialpopup.Hide_Popup();
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_53:
@@ -618,7 +618,7 @@ public class Tutorial_Control : MonoBehaviour
                 point.SetActive(true);
                 point.GetComponent<UISprite>().spriteName = "ingame_btn_attack";
                 Set_Indecate(Get_ObjectPos("200_punch_btn"), 0.0f, true);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_033"));
                 break;
@@ -649,9 +649,9 @@ public class Tutorial_Control : MonoBehaviour
             case TUTORIAL_STATE.TUTORIAL_54_2:
                 Set_Indecate(Get_ObjectPos("05_warp_gauge"), 0.0f, false);
                 point.SetActive(false);
-                BaseGame.chrscript.Change_ChrState (global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState (CHR_STATE.RUN);
                 // RUN before JUMP_WARP1, as in the other action steps.
-                BaseGame.chrscript.Change_ChrState (global::CHR_STATE.JUMP_WARP1);
+                BaseGame.chrscript.Change_ChrState (CHR_STATE.JUMP_WARP1);
                 tutorialpopup.Hide_Popup();
                 break;
 
@@ -659,7 +659,7 @@ public class Tutorial_Control : MonoBehaviour
                 ReplaceTUTO(105);
                 Set_Indecate(Get_ObjectPos("05_warp_gauge"), 0.0f, true);
                 point.SetActive(true);
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_035"));
                 break;
@@ -667,8 +667,8 @@ public class Tutorial_Control : MonoBehaviour
             case TUTORIAL_STATE.TUTORIAL_55_2:
                 Set_Indecate(Get_ObjectPos("05_warp_gauge"), 0.0f, false);
                 point.SetActive(false);
-                BaseGame.chrscript.Change_ChrState (global::CHR_STATE.RUN);
-                BaseGame.chrscript.Change_ChrState (global::CHR_STATE.JUMP_WARP2);
+                BaseGame.chrscript.Change_ChrState (CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState (CHR_STATE.JUMP_WARP2);
                 tutorialpopup.Hide_Popup();
                 break;
 
@@ -676,25 +676,25 @@ public class Tutorial_Control : MonoBehaviour
                 // Meteors start before the popup, so they already move when the player resumes in
                 // TUTORIAL_56_2.
                 mc.Start_Meteo();
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_036"));
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_56_2:
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
                 tutorialpopup.Hide_Popup();
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_56_3:
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.RUN);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.RUN);
                 tutorialpopup.Hide_Popup();
                 break;
 
             case TUTORIAL_STATE.TUTORIAL_57:
                 // Meteors stop before the final popup.
                 mc.Stop_Meteo();
-                BaseGame.chrscript.Change_ChrState(global::CHR_STATE.READY);
+                BaseGame.chrscript.Change_ChrState(CHR_STATE.READY);
                 tutorialpopup.Set_Popup(Text_Game.Get_text(TestType.Tutorial, "TITLE"),
                                         Text_Game.Get_text(TestType.Tutorial, "TUTORIAL_038"));
                 break;
