@@ -479,7 +479,7 @@ public class Tutorial_Control : MonoBehaviour
                 tutorialpopup.Hide_Popup();
                 UI_Main.SetActive(false);
                 mrn.gameObject.SetActive(true);
-                mrn.GetComponent<menu_result_new>().SetTurorialResult();
+                mrn.SetTurorialResult();
                 // Both result buttons stay unclickable until the coroutine enables only the main
                 // button.
                 menu_result_new_main_btn.enabled = false;
@@ -742,7 +742,7 @@ public class Tutorial_Control : MonoBehaviour
 		// Advances by enum ordinal, so the declaration order of TUTORIAL_STATE is the tutorial
 		// script: inserting or reordering a member changes which step follows which. The value
 		// after the last member is not handled by any case, so only m_state changes.
-		Change_TutorialState((TUTORIAL_STATE)(int)((int)m_state + 1));
+		Change_TutorialState((TUTORIAL_STATE)((int)m_state + 1));
 	}
 
 	/// <summary>
