@@ -108,14 +108,14 @@ public class Tutorial_Control : MonoBehaviour
 	{
 		// The gauge is hidden by moving it to x -1000, off screen, instead of deactivating it, so
 		// GameObject.Find still locates it for Get_ObjectPos.
-		Transform jump_Transform = GameObject.Find("05_warp_gauge").GetComponent<Transform>();
+		Transform warp_Transform = GameObject.Find("05_warp_gauge").GetComponent<Transform>();
 		if (_isActive)
 		{
-			jump_Transform.localPosition = new Vector3(-200.0f, -193.0f, -50.0F / 100.0f);
+			warp_Transform.localPosition = new Vector3(-200.0f, -193.0f, -50.0F / 100.0f);
 		}
 		else
 		{
-			jump_Transform.localPosition = new Vector3(-1000.0f, -193.0f, -50.0F / 100.0f);
+			warp_Transform.localPosition = new Vector3(-1000.0f, -193.0f, -50.0F / 100.0f);
 		}
 	}
 
