@@ -423,8 +423,8 @@ public class Game_Mgmt : MonoBehaviour
                 // Time for this mission runs three times faster than deltaTime, which offsets the
                 // call happening only on about one frame in four.
                 Plus_Count(MCOUNT_TYPE.TIME, Time.deltaTime * 3f);
-                // Index 8 of game_count is read here as the time counter added to just above.
-                float _timeF = BaseGame.mission[_index].type_goal - BaseGame.game_count[8];
+                // The TIME count read here is the one added to just above.
+                float _timeF = BaseGame.mission[_index].type_goal - BaseGame.game_count[(int)MCOUNT_TYPE.TIME];
 
                 // When the limit runs out, the missions are judged right away, during play.
                 if(_timeF <= 0)
@@ -706,9 +706,9 @@ public class Game_Mgmt : MonoBehaviour
             case "npc_body":
                 _per_add = BaseGame.fever_cntMax / 5f;
                 Plus_Count(MCOUNT_TYPE.NPC, 1);
-                // An NPC hit gives 80 when game_count[1] is exactly 1 and 40 otherwise, scaled by
+                // An NPC hit gives 80 when the NPC count is exactly 1 and 40 otherwise, scaled by
                 // the pet multiplier.
-                BaseGame.score_npc += (int)(((BaseGame.game_count[1] == 1f)? 80: 40) * Set_PetScore());
+                BaseGame.score_npc += (int)(((BaseGame.game_count[(int)MCOUNT_TYPE.NPC] == 1f)? 80: 40) * Set_PetScore());
                 break;
             case "meteo":
                 BaseGame.score_combo += 500;
