@@ -197,8 +197,8 @@ public class Game_Mgmt : MonoBehaviour
         {
             Set_Count((MCOUNT_TYPE)i, 0);
         }
-        // game_sdata is cleared over 16 slots while game_count has 15.
-        for(int i=0; i<16;i++)
+        // game_sdata is cleared over its SGAME_DATA.TOTAL (16) slots while game_count has 15.
+        for(int i=0; i<(int)SGAME_DATA.TOTAL;i++)
             BaseGame.game_sdata[i] = 0f;
     }
     //게임변수에 값 더하기
