@@ -30,8 +30,8 @@ class BaseGame
         }
         if (game_sdata == null)
         {
-            game_sdata = new float[16];
-            for (int i = 0; i < 16; i++) game_sdata[i] = 0;
+            game_sdata = new float[(int)SGAME_DATA.TOTAL];
+            for (int i = 0; i < (int)SGAME_DATA.TOTAL; i++) game_sdata[i] = 0;
         }
         if (weekms_index == null)
         {
