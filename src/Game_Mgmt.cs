@@ -147,13 +147,13 @@ public class Game_Mgmt : MonoBehaviour
             {
                 // Each item bought from the server is spent one at a time: one use is taken here,
                 // the item is marked selected for this round and saved, and its use is recorded
-                // under the id i + 510.
+                // under the id ITEMS.SHOP_JUMP + i.
                 if (Data_NetWork.Instance.menuitem_buy[i] > 0)
                 {
                     Data_NetWork.Instance.menuitem_buy[i]--;
                     Util_Game.Set_SelItem(i, true);
                     SaveLoad.instance.Get_Data().menuitem_select[i] = 1;
-                    Util_Game.Plus_GameUseItem(i + 510, 1);
+                    Util_Game.Plus_GameUseItem(ITEMS.SHOP_JUMP + i, 1);
                 }
                 else
                 {
@@ -632,12 +632,12 @@ public class Game_Mgmt : MonoBehaviour
         if(_isskill)
         {
             int _level = Util_Game.Get_ChrSkilllevel(BaseGame.sel_chr, 1);
-            int _skill = 401;
+            int _skill = ITEMS.SKILL_CLOUD;
             BaseGame.fever_cntMax = Util_Game.Get_SkillUseTime(_skill, _level);
         }
         else//아니면 펫 능력치 레벨에 따른 피버타임을 얻어옴
         {
-            BaseGame.fever_cntMax = Util_Game.Get_PetFeverTime((int)BaseGame.sel_pet + 700);
+            BaseGame.fever_cntMax = Util_Game.Get_PetFeverTime(ITEMS.PET_0 + (int)BaseGame.sel_pet);
         }
 
         if (_isSet)
@@ -766,7 +766,7 @@ public class Game_Mgmt : MonoBehaviour
         if (BaseGame.isfever && BaseGame.sel_pet == PET_TYPE.TURTLE)
         {
             int _level = Util_Game.Get_PetLevel((int)BaseGame.sel_pet);
-            float value = Util_Game.Get_Ability((int)BaseGame.sel_pet + 700, _level);
+            float value = Util_Game.Get_Ability(ITEMS.PET_0 + (int)BaseGame.sel_pet, _level);
             _score_per = value;
         }
         return _score_per;
