@@ -247,8 +247,9 @@ public class Game_Mgmt : MonoBehaviour
     void Set_MissionRandom(int _index)
     {
         int _goal = 0;
-        // Random.Range with ints excludes the upper bound, so the type is drawn from 100 to 113.
-        MISSION_TYPE _mission = (MISSION_TYPE)Random.Range(100, 114);
+        // Random.Range with ints excludes the upper bound, so the type is drawn from S_WALL to
+        // S_JUMPSTAY.
+        MISSION_TYPE _mission = (MISSION_TYPE)Random.Range((int)MISSION_TYPE.S_WALL, (int)MISSION_TYPE.TOTAL);
         if(_index == 1)
         {
             // The second slot may not also be a time-limit mission, and it gets a different type
@@ -256,7 +257,7 @@ public class Game_Mgmt : MonoBehaviour
             if (_mission == MISSION_TYPE.S_TIME_LIMITE)
                 _mission = MISSION_TYPE.S_NULL;
             else if (BaseGame.mission[0].type == _mission)
-                _mission = (MISSION_TYPE)Util.Except_Random(100, 114, (int)BaseGame.mission[0].type);
+                _mission = (MISSION_TYPE)Util.Except_Random((int)MISSION_TYPE.S_WALL, (int)MISSION_TYPE.TOTAL, (int)BaseGame.mission[0].type);
         }
 
         switch(_mission)
