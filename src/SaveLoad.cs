@@ -124,14 +124,14 @@ public class SaveLoad {
         {
             MS_DATA tempms = _week.MS[i];
             int[] tempdata = m_data.stage_data[tempms.GN].data;
-            tempdata[0] = tempms.MID;
-            tempdata[1] = tempms.VL;
-            tempdata[2] = tempms.RWID;
-            tempdata[3] = tempms.RWVL;
-            tempdata[4] = tempms.MID2;
-            tempdata[5] = tempms.VL2;
-            tempdata[6] = tempms.RWID2;
-            tempdata[7] = tempms.RWVL2;
+            tempdata[(int)MISSION_VALUE.MID] = tempms.MID;
+            tempdata[(int)MISSION_VALUE.VL] = tempms.VL;
+            tempdata[(int)MISSION_VALUE.RWID] = tempms.RWID;
+            tempdata[(int)MISSION_VALUE.RWVL] = tempms.RWVL;
+            tempdata[(int)MISSION_VALUE.MID2] = tempms.MID2;
+            tempdata[(int)MISSION_VALUE.VL2] = tempms.VL2;
+            tempdata[(int)MISSION_VALUE.RWID2] = tempms.RWID2;
+            tempdata[(int)MISSION_VALUE.RWVL2] = tempms.RWVL2;
         }
 
         for (int i = 0; i < _week.AC.Count; i++)
