@@ -298,10 +298,10 @@ public class Game_Mgmt : MonoBehaviour
         {
             // Each stage row holds eight values: type, goal, reward item and reward amount for
             // mission 0, then the same four for mission 1.
-            BaseGame.mission[0].Set_Data((MISSION_TYPE)_mission[_stage][0], _mission[_stage][1],
-                                            (SHOP_ITEM)_mission[_stage][2], _mission[_stage][3]);
-            BaseGame.mission[1].Set_Data((MISSION_TYPE)_mission[_stage][4], _mission[_stage][5],
-                                            (SHOP_ITEM)_mission[_stage][6], _mission[_stage][7]);
+            BaseGame.mission[0].Set_Data((MISSION_TYPE)_mission[_stage][(int)MISSION_VALUE.MID], _mission[_stage][(int)MISSION_VALUE.VL],
+                                            (SHOP_ITEM)_mission[_stage][(int)MISSION_VALUE.RWID], _mission[_stage][(int)MISSION_VALUE.RWVL]);
+            BaseGame.mission[1].Set_Data((MISSION_TYPE)_mission[_stage][(int)MISSION_VALUE.MID2], _mission[_stage][(int)MISSION_VALUE.VL2],
+                                            (SHOP_ITEM)_mission[_stage][(int)MISSION_VALUE.RWID2], _mission[_stage][(int)MISSION_VALUE.RWVL2]);
         }
         else
         {
