@@ -721,9 +721,9 @@ public class Game_Mgmt : MonoBehaviour
             // After two fevers, a wall with a maximum of 10 gives 1 / 3 of a point; having item 2
             // selected doubles it.
             if (BaseGame.fever_active_cnt > 0)
-                _fever = (float)_per_add / (BaseGame.fever_active_cnt + 1);
+                _fever = _per_add / (BaseGame.fever_active_cnt + 1);
             else
-                _fever = (float)_per_add;
+                _fever = _per_add;
 
             if (Util_Game.Check_SelItem(2))
                 Plus_Fever(_fever * 2f);
@@ -767,8 +767,7 @@ public class Game_Mgmt : MonoBehaviour
         if (BaseGame.isfever && BaseGame.sel_pet == PET_TYPE.TURTLE)
         {
             int _level = Util_Game.Get_PetLevel((int)BaseGame.sel_pet);
-            float value = Util_Game.Get_Ability(ITEMS.PET_0 + (int)BaseGame.sel_pet, _level);
-            _score_per = value;
+            _score_per = Util_Game.Get_Ability(ITEMS.PET_0 + (int)BaseGame.sel_pet, _level);
         }
         return _score_per;
     }
