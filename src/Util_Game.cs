@@ -1167,9 +1167,9 @@ public class Util_Game : MonoBehaviour {
         }
         else if (templ == 7)
         {
-            // Index 7 survives only while game_count[14] is 0 and game_vieworb is at most 1.
+            // Index 7 survives only while the ORB count is 0 and game_vieworb is at most 1.
             // Otherwise it is rerolled into 0 to 5, which limits how often it can appear in a run.
-            if (BaseGame.game_count[14] > 0 || BaseGame.game_vieworb > 1)
+            if (BaseGame.game_count[(int)MCOUNT_TYPE.ORB] > 0 || BaseGame.game_vieworb > 1)
             {
                 templ = Random.Range(0, 6);
             }
