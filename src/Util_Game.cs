@@ -748,9 +748,9 @@ public class Util_Game : MonoBehaviour {
             case ITEMS.PET_3:
             case ITEMS.PET_4:
             case ITEMS.PET_5:
-            // PET_0 + 6 is handled like the other pets, so pet_level must have at least seven
+            // PET_6 is handled like the other pets, so pet_level must have at least seven
             // slots.
-            case ITEMS.PET_0 + 6:
+            case (int)SHOP_ITEM.PET_6:
                 tempchar = _index - ITEMS.PET_0;
                 templ = Get_PetLevel(tempchar);
                 // Get_PetLevel returns -1 for a pet not yet owned, and that first purchase sets
