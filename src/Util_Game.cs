@@ -264,11 +264,9 @@ public class Util_Game : MonoBehaviour {
     /// <returns></returns>
     public static int Get_Upgrade_ItemPrice(int _index, int _level)
     {
-        int templ = _level;
-
         // The upgrade cost grows linearly with level: base upspirce plus upepirce for each level.
         // With base 100, step 50 and level 3, the cost is 250.
-        return Data_Game.instance.datagame[_index].upspirce + (Data_Game.instance.datagame[_index].upepirce * templ);
+        return Data_Game.instance.datagame[_index].upspirce + (Data_Game.instance.datagame[_index].upepirce * _level);
     }
 
     /// <summary>
@@ -1808,15 +1806,12 @@ public class Util_Game : MonoBehaviour {
     {
         // Sorts ascending by Rank. Ties compare as equal, and List.Sort is not stable, so friends
         // with the same rank may end up in any order.
-        RankFriendInfo item1 = p1;
-        RankFriendInfo item2 = p2;
-
         // 1차 정렬 기준: 순위
-        if (item1.Rank < item2.Rank)
+        if (p1.Rank < p2.Rank)
         {
             return -1;
         }
-        else if (item1.Rank > item2.Rank)
+        else if (p1.Rank > p2.Rank)
         {
             return 1;
         }
