@@ -892,9 +892,7 @@ public class Util_Game : MonoBehaviour {
     /// <returns></returns>
     public static int Get_ChrItemlevel(int _selchr, int _index)
     {
-        int templevel = Data_NetWork.Instance.chr_data[_selchr].item_level[_index];
-
-        return templevel;
+        return Data_NetWork.Instance.chr_data[_selchr].item_level[_index];
     }
 
     /// <summary>
@@ -905,9 +903,7 @@ public class Util_Game : MonoBehaviour {
     /// <returns></returns>
     public static int Get_ChrSkilllevel(int _selchr, int _index)
     {
-        int templevel = Data_NetWork.Instance.chr_data[_selchr].skill_level[_index];
-
-        return templevel;
+        return Data_NetWork.Instance.chr_data[_selchr].skill_level[_index];
     }
 
     /// <summary>
@@ -918,9 +914,7 @@ public class Util_Game : MonoBehaviour {
     /// <returns></returns>
     public static int Get_ChrSkillCount(int _selchr, int _index)
     {
-        int templevel = Data_NetWork.Instance.chr_data[_selchr].skill_count[_index];
-
-        return templevel;
+        return Data_NetWork.Instance.chr_data[_selchr].skill_count[_index];
     }
 
     /// <summary>
