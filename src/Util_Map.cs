@@ -16,9 +16,9 @@ public class Util_Map : MonoBehaviour {
     {
         if (root_object == null)
         {
-            // Seven slots, one per tag returned by Get_ObjectArrayTag; Create_MapParent fills them
-            // in that same order.
-            root_object = new GameObject[7];
+            // Seven slots, one per tag returned by Get_ObjectArrayTag (the OBJ_KIND order);
+            // Create_MapParent fills them in that same order.
+            root_object = new GameObject[(int)OBJ_KIND.TOTAL];
         }
     }
 
