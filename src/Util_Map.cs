@@ -32,26 +32,19 @@ public class Util_Map : MonoBehaviour {
         switch (_gameobject.tag)
         {
             case "deco":
-                game_deco decoscript = _gameobject.GetComponent<game_deco>();
-                return decoscript;
+                return _gameobject.GetComponent<game_deco>();
             case "wall":
-                game_wall wallscript = _gameobject.GetComponent<game_wall>();
-                return wallscript;
+                return _gameobject.GetComponent<game_wall>();
             case "road":
-                game_road roadscript = _gameobject.GetComponent<game_road>();
-                return roadscript;
+                return _gameobject.GetComponent<game_road>();
             case "item":
-                game_item itemscript = _gameobject.GetComponent<game_item>();
-                return itemscript;
+                return _gameobject.GetComponent<game_item>();
             case "trap":
-                game_trap trapscript = _gameobject.GetComponent<game_trap>();
-                return trapscript;
+                return _gameobject.GetComponent<game_trap>();
             case "cannon":
-                game_cannon cannonscript = _gameobject.GetComponent<game_cannon>();
-                return cannonscript;
+                return _gameobject.GetComponent<game_cannon>();
             case "event":
-                game_event eventscript = _gameobject.GetComponent<game_event>();
-                return eventscript;
+                return _gameobject.GetComponent<game_event>();
             default:
                 return null;
         }
