@@ -238,9 +238,9 @@ public class Garbage_Control: MonoBehaviour
         //회귀
         for (int k = 0; k < root_item.Length; k++)
         {
-            Transform[] children1 = root_item[k].GetComponentsInChildren<Transform>();
+            Transform[] children = root_item[k].GetComponentsInChildren<Transform>();
 
-            foreach (Transform child in children1)
+            foreach (Transform child in children)
             {
                 switch (child.tag)
                 {
@@ -252,9 +252,9 @@ public class Garbage_Control: MonoBehaviour
         //회귀
         for (int k = 0; k < root_wall.Length; k++)
         {
-            Transform[] children1 = root_wall[k].GetComponentsInChildren<Transform>();
+            Transform[] children = root_wall[k].GetComponentsInChildren<Transform>();
 
-            foreach (Transform child in children1)
+            foreach (Transform child in children)
             {
                 switch (child.tag)
                 {
