@@ -457,6 +457,6 @@ public class Garbage_Control: MonoBehaviour
             _gameobj.transform.parent = root_obj[startindex].transform;
 
         // Spreads parked objects along x so they don't pile up on the same point.
-        _gameobj.transform.localPosition = new Vector3((float)objcnt, 0f, 0f);
+        _gameobj.transform.localPosition = new Vector3(objcnt, 0f, 0f);
     }
 }
