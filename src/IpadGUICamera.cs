@@ -20,8 +20,8 @@ public class IpadGUICamera : MonoBehaviour {
 			w = Screen.height;
 		}
 		
-		float s_h = (float)root.manualHeight / (float)w ;
-		float s_w = (float)480.0f / (float)h;
+		float s_h = root.manualHeight / w ;
+		float s_w = 480.0f / h;
 		
 		float s = s_h > s_w ? s_h : s_w;
 		
