@@ -18,13 +18,11 @@ public class MoveUI : MonoBehaviour
 
     void UI_OnClick(GameObject go)
     {
-        TweenPosition tween = new TweenPosition();
         TweenPosition.Begin(moveObj, 0.5f, new Vector3(0.0f, 0.0f, -100.0f));
     }
 
     void Return_OnClick(GameObject go)
     {
-        TweenPosition tween = new TweenPosition();
         TweenPosition.Begin(moveObj, 0.5f, new Vector3(-1000.0f, 0.0f, -100.0f));
     }
 
