@@ -31,7 +31,7 @@ public class Tutorial_Menu_Control : MonoBehaviour
 		// The shared UI registry is only updated in the main menu scene.
 		if(Application.loadedLevelName == Scene_Type.Menu_Main.ToString())
 		{
-			BaseGame.uicontrol.Set_UiActive(((GameObject)this.gameObject).name,false);
+			BaseGame.uicontrol.Set_UiActive(this.gameObject.name,false);
 		}
 	}
 
@@ -126,8 +126,7 @@ public class Tutorial_Menu_Control : MonoBehaviour
     {
         // Relies on the enum values being consecutive in step order; calling this at
         // TUTORIALMENU_9 yields a value with no case, so nothing happens.
-        TUTORIAL_MENU_STATE m_nextState = m_state + 1;
-        Change_TutorialState(m_nextState);
+        Change_TutorialState(m_state + 1);
     }
 	
 	#region 小弹窗和箭头设置
