@@ -632,7 +632,7 @@ public class Game_Mgmt : MonoBehaviour
         // 스킬샆의 세팅된 형태로 피버타임시간 얻어옴
         if(_isskill)
         {
-            int _level = Util_Game.Get_ChrSkilllevel(BaseGame.sel_chr, 1);
+            int _level = Util_Game.Get_ChrSkilllevel(BaseGame.sel_chr, ITEMS.SKILL_CLOUD - ITEMS.SKILL_CPUNCH);
             int _skill = ITEMS.SKILL_CLOUD;
             BaseGame.fever_cntMax = Util_Game.Get_SkillUseTime(_skill, _level);
         }
@@ -718,14 +718,14 @@ public class Game_Mgmt : MonoBehaviour
         float _fever = 1f;
         if (!BaseGame.isfever)
         {
-            // After two fevers, a wall with a maximum of 10 gives 1 / 3 of a point; having item 2
-            // selected doubles it.
+            // After two fevers, a wall with a maximum of 10 gives 1 / 3 of a point; having the
+            // SHOP_FEVER item selected doubles it.
             if (BaseGame.fever_active_cnt > 0)
                 _fever = _per_add / (BaseGame.fever_active_cnt + 1);
             else
                 _fever = _per_add;
 
-            if (Util_Game.Check_SelItem(2))
+            if (Util_Game.Check_SelItem(ITEMS.SHOP_FEVER - ITEMS.SHOP_JUMP))
                 Plus_Fever(_fever * 2f);
             else
                 Plus_Fever(_fever);
@@ -750,9 +750,9 @@ public class Game_Mgmt : MonoBehaviour
     public int Get_ComboScore()
     {
         // Score is 10 plus 5 for each combo step counted from one, times the pet multiplier; a
-        // combo of 2 gives 25, and item level 2 adds 20% for 30.
+        // combo of 2 gives 25, and hand item level 2 adds 20% for 30.
         int _score = (int)((10f + (Util_Game.Get_SCount(SGAME_DATA.COMBO) + 1) * 5f) * Set_PetScore());
-        int _chritem_level = Util_Game.Get_ChrItemlevel(BaseGame.sel_chr, 2);
+        int _chritem_level = Util_Game.Get_ChrItemlevel(BaseGame.sel_chr, (int)SHOP_EQUIPMENT.HAND);
         if(_chritem_level > 0)
         {
             _score += (int)(_score * (0.1f * _chritem_level));
