@@ -1105,9 +1105,9 @@ public class Util_Game : MonoBehaviour {
             temptime = Get_Ability(_itemindex, Get_PetLevel(templev));
         }
 
-        // Item slot 0 of the selected character adds the mask ability to every pet's time once it
-        // is at level 1 or above.
-        int temp = Get_ChrItemlevel(BaseGame.sel_chr, 0);
+        // The head item slot of the selected character adds the mask ability to every pet's time
+        // once it is at level 1 or above.
+        int temp = Get_ChrItemlevel(BaseGame.sel_chr, (int)SHOP_EQUIPMENT.HEAD);
         if (temp > 0)
         {
             temptime += Get_Ability(ITEMS.ABILITY_MASK, temp);
