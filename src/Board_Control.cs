@@ -34,7 +34,7 @@ public class Board_Control : MonoBehaviour {
 	private bool		isFirst = false, m_ismapAction=false;
 	public bool			isStart = false;
 	//! 맵 데이터들.
-	private int[,] m_maploaddata2 = 
+	private int[,] m_maploaddata = 
 	{
 		{ 5, 4, 3, 1, 1, 1 }, 
 		{ 4, 3, 2, 1, 1, 1 }, 
@@ -372,10 +372,10 @@ public class Board_Control : MonoBehaviour {
 			{
 				// 50 slots per level times 6 columns gives 300 slots. Only types 0..14 of each
 				// level are filled.
-				m_loadinfo = new LoadInfo[m_maplevelGapDataCnt * m_maploaddata2.GetLength(1)];
+				m_loadinfo = new LoadInfo[m_maplevelGapDataCnt * m_maploaddata.GetLength(1)];
 				int _load_idx = 0;
 				int _idx = 0;
-				for(int i=0; i<m_maploaddata2.GetLength(1); i++)
+				for(int i=0; i<m_maploaddata.GetLength(1); i++)
 				{
 					for(int j=0; j<m_maplevelDataMaxCnt; j++)
 					{
@@ -409,10 +409,10 @@ public class Board_Control : MonoBehaviour {
 			{
 				if(m_loadinfo == null)
 				{
-					m_loadinfo = new LoadInfo[m_maplevelGapDataCnt * m_maploaddata2.GetLength(1)];
+					m_loadinfo = new LoadInfo[m_maplevelGapDataCnt * m_maploaddata.GetLength(1)];
 					int _load_idx = 0;
 					int _idx = 0;
-					for(int i=0; i<m_maploaddata2.GetLength(1); i++)
+					for(int i=0; i<m_maploaddata.GetLength(1); i++)
 					{
 						for(int j=0; j<m_maplevelDataMaxCnt; j++)
 						{
@@ -492,7 +492,7 @@ public class Board_Control : MonoBehaviour {
 		load_map_index = 0;
 	}
 	/// <summary>
-	/// Counts chunks played at the current level. The row of m_maploaddata2 is the stage (or
+	/// Counts chunks played at the current level. The row of m_maploaddata is the stage (or
 	/// EndlessState) and the column is the level. Once the count passes that cell, the level goes
 	/// up and the sky advances. A cell of 0 therefore lasts one chunk. Row 0, {5,4,3,1,1,1}, gives
 	/// 5 chunks at level 0, then 4 at level 1, and so on.
@@ -504,29 +504,29 @@ public class Board_Control : MonoBehaviour {
 		{
 			// EndlessState must be a valid row (0..41). Add_MapData sets it only after
 			// Get_MapIndex has run, so this check uses the previous roll.
-			if(load_map_index > m_maploaddata2[EndlessState,BaseGame.load_map_level])
+			if(load_map_index > m_maploaddata[EndlessState,BaseGame.load_map_level])
 			{
 				load_map_index = 1;
 				BaseGame.bgcontrol.Set_SkyColor(BaseGame.bgcontrol.Get_SkyIndex()+1, true);
 				BaseGame.load_map_level ++;
 				// Past the last column (5), the level drops back to 3, so levels 3 to 5 repeat
 				// from then on.
-				if(BaseGame.load_map_level > m_maploaddata2.GetLength(1)-1)
+				if(BaseGame.load_map_level > m_maploaddata.GetLength(1)-1)
 				{
-					BaseGame.load_map_level = m_maploaddata2.GetLength(1)-3;
+					BaseGame.load_map_level = m_maploaddata.GetLength(1)-3;
 				}
 			}					
 		}
 		else
 		{
-			if(load_map_index > m_maploaddata2[BaseGame.game_stage,BaseGame.load_map_level])
+			if(load_map_index > m_maploaddata[BaseGame.game_stage,BaseGame.load_map_level])
 			{
 				load_map_index = 1;
 				BaseGame.bgcontrol.Set_SkyColor(BaseGame.bgcontrol.Get_SkyIndex()+1, true);
 				BaseGame.load_map_level ++;
-				if(BaseGame.load_map_level > m_maploaddata2.GetLength(1)-1)
+				if(BaseGame.load_map_level > m_maploaddata.GetLength(1)-1)
 				{
-					BaseGame.load_map_level = m_maploaddata2.GetLength(1)-3;
+					BaseGame.load_map_level = m_maploaddata.GetLength(1)-3;
 				}
 			}					
 		}
