@@ -75,8 +75,7 @@ public class Bg_Control : MonoBehaviour
 
         if (wave_obj == null)
         {
-            float[] speed = { 0.4f, 0.5f, 0.6f, 0.65f };
-            wave_speed = speed;
+            wave_speed = new float[] { 0.4f, 0.5f, 0.6f, 0.65f };
             wave_obj = new Transform[wave_layer, wave_Count];
             wave_MaxSize = new float[wave_layer];
 
@@ -154,8 +153,8 @@ public class Bg_Control : MonoBehaviour
             }
         }
 
-        // Scrolling turns on only when saved option 3 is set.
-        Set_Wave(SaveLoad.instance.Get_Data().option[3]);
+        // Scrolling turns on only when the saved quality option is set.
+        Set_Wave(SaveLoad.instance.Get_Data().option[(int)OPTION_STATE.QUALITY]);
     }
     #endregion
 

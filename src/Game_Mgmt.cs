@@ -147,13 +147,13 @@ public class Game_Mgmt : MonoBehaviour
             {
                 // Each item bought from the server is spent one at a time: one use is taken here,
                 // the item is marked selected for this round and saved, and its use is recorded
-                // under the id i + 510.
+                // under the id ITEMS.SHOP_JUMP + i.
                 if (Data_NetWork.Instance.menuitem_buy[i] > 0)
                 {
                     Data_NetWork.Instance.menuitem_buy[i]--;
                     Util_Game.Set_SelItem(i, true);
                     SaveLoad.instance.Get_Data().menuitem_select[i] = 1;
-                    Util_Game.Plus_GameUseItem(i + 510, 1);
+                    Util_Game.Plus_GameUseItem(ITEMS.SHOP_JUMP + i, 1);
                 }
                 else
                 {
@@ -197,8 +197,8 @@ public class Game_Mgmt : MonoBehaviour
         {
             Set_Count((MCOUNT_TYPE)i, 0);
         }
-        // game_sdata is cleared over 16 slots while game_count has 15.
-        for(int i=0; i<16;i++)
+        // game_sdata is cleared over its SGAME_DATA.TOTAL (16) slots while game_count has 15.
+        for(int i=0; i<(int)SGAME_DATA.TOTAL;i++)
             BaseGame.game_sdata[i] = 0f;
     }
     //게임변수에 값 더하기
@@ -247,8 +247,9 @@ public class Game_Mgmt : MonoBehaviour
     void Set_MissionRandom(int _index)
     {
         int _goal = 0;
-        // Random.Range with ints excludes the upper bound, so the type is drawn from 100 to 113.
-        MISSION_TYPE _mission = (MISSION_TYPE)Random.Range(100, 114);
+        // Random.Range with ints excludes the upper bound, so the type is drawn from S_WALL to
+        // S_JUMPSTAY.
+        MISSION_TYPE _mission = (MISSION_TYPE)Random.Range((int)MISSION_TYPE.S_WALL, (int)MISSION_TYPE.TOTAL);
         if(_index == 1)
         {
             // The second slot may not also be a time-limit mission, and it gets a different type
@@ -256,7 +257,7 @@ public class Game_Mgmt : MonoBehaviour
             if (_mission == MISSION_TYPE.S_TIME_LIMITE)
                 _mission = MISSION_TYPE.S_NULL;
             else if (BaseGame.mission[0].type == _mission)
-                _mission = (MISSION_TYPE)Util.Except_Random(100, 114, (int)BaseGame.mission[0].type);
+                _mission = (MISSION_TYPE)Util.Except_Random((int)MISSION_TYPE.S_WALL, (int)MISSION_TYPE.TOTAL, (int)BaseGame.mission[0].type);
         }
 
         switch(_mission)
@@ -297,10 +298,10 @@ public class Game_Mgmt : MonoBehaviour
         {
             // Each stage row holds eight values: type, goal, reward item and reward amount for
             // mission 0, then the same four for mission 1.
-            BaseGame.mission[0].Set_Data((MISSION_TYPE)_mission[_stage][0], _mission[_stage][1],
-                                            (SHOP_ITEM)_mission[_stage][2], _mission[_stage][3]);
-            BaseGame.mission[1].Set_Data((MISSION_TYPE)_mission[_stage][4], _mission[_stage][5],
-                                            (SHOP_ITEM)_mission[_stage][6], _mission[_stage][7]);
+            BaseGame.mission[0].Set_Data((MISSION_TYPE)_mission[_stage][(int)MISSION_VALUE.MID], _mission[_stage][(int)MISSION_VALUE.VL],
+                                            (SHOP_ITEM)_mission[_stage][(int)MISSION_VALUE.RWID], _mission[_stage][(int)MISSION_VALUE.RWVL]);
+            BaseGame.mission[1].Set_Data((MISSION_TYPE)_mission[_stage][(int)MISSION_VALUE.MID2], _mission[_stage][(int)MISSION_VALUE.VL2],
+                                            (SHOP_ITEM)_mission[_stage][(int)MISSION_VALUE.RWID2], _mission[_stage][(int)MISSION_VALUE.RWVL2]);
         }
         else
         {
@@ -423,8 +424,8 @@ public class Game_Mgmt : MonoBehaviour
                 // Time for this mission runs three times faster than deltaTime, which offsets the
                 // call happening only on about one frame in four.
                 Plus_Count(MCOUNT_TYPE.TIME, Time.deltaTime * 3f);
-                // Index 8 of game_count is read here as the time counter added to just above.
-                float _timeF = BaseGame.mission[_index].type_goal - BaseGame.game_count[8];
+                // The TIME count read here is the one added to just above.
+                float _timeF = BaseGame.mission[_index].type_goal - BaseGame.game_count[(int)MCOUNT_TYPE.TIME];
 
                 // When the limit runs out, the missions are judged right away, during play.
                 if(_timeF <= 0)
@@ -631,13 +632,13 @@ public class Game_Mgmt : MonoBehaviour
         // 스킬샆의 세팅된 형태로 피버타임시간 얻어옴
         if(_isskill)
         {
-            int _level = Util_Game.Get_ChrSkilllevel(BaseGame.sel_chr, 1);
-            int _skill = 401;
+            int _level = Util_Game.Get_ChrSkilllevel(BaseGame.sel_chr, ITEMS.SKILL_CLOUD - ITEMS.SKILL_CPUNCH);
+            int _skill = ITEMS.SKILL_CLOUD;
             BaseGame.fever_cntMax = Util_Game.Get_SkillUseTime(_skill, _level);
         }
         else//아니면 펫 능력치 레벨에 따른 피버타임을 얻어옴
         {
-            BaseGame.fever_cntMax = Util_Game.Get_PetFeverTime((int)BaseGame.sel_pet + 700);
+            BaseGame.fever_cntMax = Util_Game.Get_PetFeverTime(ITEMS.PET_0 + (int)BaseGame.sel_pet);
         }
 
         if (_isSet)
@@ -706,9 +707,9 @@ public class Game_Mgmt : MonoBehaviour
             case "npc_body":
                 _per_add = BaseGame.fever_cntMax / 5f;
                 Plus_Count(MCOUNT_TYPE.NPC, 1);
-                // An NPC hit gives 80 when game_count[1] is exactly 1 and 40 otherwise, scaled by
+                // An NPC hit gives 80 when the NPC count is exactly 1 and 40 otherwise, scaled by
                 // the pet multiplier.
-                BaseGame.score_npc += (int)(((BaseGame.game_count[1] == 1f)? 80: 40) * Set_PetScore());
+                BaseGame.score_npc += (int)(((BaseGame.game_count[(int)MCOUNT_TYPE.NPC] == 1f)? 80: 40) * Set_PetScore());
                 break;
             case "meteo":
                 BaseGame.score_combo += 500;
@@ -717,14 +718,14 @@ public class Game_Mgmt : MonoBehaviour
         float _fever = 1f;
         if (!BaseGame.isfever)
         {
-            // After two fevers, a wall with a maximum of 10 gives 1 / 3 of a point; having item 2
-            // selected doubles it.
+            // After two fevers, a wall with a maximum of 10 gives 1 / 3 of a point; having the
+            // SHOP_FEVER item selected doubles it.
             if (BaseGame.fever_active_cnt > 0)
-                _fever = (float)_per_add / (BaseGame.fever_active_cnt + 1);
+                _fever = _per_add / (BaseGame.fever_active_cnt + 1);
             else
-                _fever = (float)_per_add;
+                _fever = _per_add;
 
-            if (Util_Game.Check_SelItem(2))
+            if (Util_Game.Check_SelItem(ITEMS.SHOP_FEVER - ITEMS.SHOP_JUMP))
                 Plus_Fever(_fever * 2f);
             else
                 Plus_Fever(_fever);
@@ -749,9 +750,9 @@ public class Game_Mgmt : MonoBehaviour
     public int Get_ComboScore()
     {
         // Score is 10 plus 5 for each combo step counted from one, times the pet multiplier; a
-        // combo of 2 gives 25, and item level 2 adds 20% for 30.
+        // combo of 2 gives 25, and hand item level 2 adds 20% for 30.
         int _score = (int)((10f + (Util_Game.Get_SCount(SGAME_DATA.COMBO) + 1) * 5f) * Set_PetScore());
-        int _chritem_level = Util_Game.Get_ChrItemlevel(BaseGame.sel_chr, 2);
+        int _chritem_level = Util_Game.Get_ChrItemlevel(BaseGame.sel_chr, (int)SHOP_EQUIPMENT.HAND);
         if(_chritem_level > 0)
         {
             _score += (int)(_score * (0.1f * _chritem_level));
@@ -766,8 +767,7 @@ public class Game_Mgmt : MonoBehaviour
         if (BaseGame.isfever && BaseGame.sel_pet == PET_TYPE.TURTLE)
         {
             int _level = Util_Game.Get_PetLevel((int)BaseGame.sel_pet);
-            float value = Util_Game.Get_Ability((int)BaseGame.sel_pet + 700, _level);
-            _score_per = value;
+            _score_per = Util_Game.Get_Ability(ITEMS.PET_0 + (int)BaseGame.sel_pet, _level);
         }
         return _score_per;
     }

@@ -238,9 +238,9 @@ public class Garbage_Control: MonoBehaviour
         //회귀
         for (int k = 0; k < root_item.Length; k++)
         {
-            Transform[] children1 = root_item[k].GetComponentsInChildren<Transform>();
+            Transform[] children = root_item[k].GetComponentsInChildren<Transform>();
 
-            foreach (Transform child in children1)
+            foreach (Transform child in children)
             {
                 switch (child.tag)
                 {
@@ -252,9 +252,9 @@ public class Garbage_Control: MonoBehaviour
         //회귀
         for (int k = 0; k < root_wall.Length; k++)
         {
-            Transform[] children1 = root_wall[k].GetComponentsInChildren<Transform>();
+            Transform[] children = root_wall[k].GetComponentsInChildren<Transform>();
 
-            foreach (Transform child in children1)
+            foreach (Transform child in children)
             {
                 switch (child.tag)
                 {
@@ -457,6 +457,6 @@ public class Garbage_Control: MonoBehaviour
             _gameobj.transform.parent = root_obj[startindex].transform;
 
         // Spreads parked objects along x so they don't pile up on the same point.
-        _gameobj.transform.localPosition = new Vector3((float)objcnt, 0f, 0f);
+        _gameobj.transform.localPosition = new Vector3(objcnt, 0f, 0f);
     }
 }

@@ -264,11 +264,9 @@ public class Util_Game : MonoBehaviour {
     /// <returns></returns>
     public static int Get_Upgrade_ItemPrice(int _index, int _level)
     {
-        int templ = _level;
-
         // The upgrade cost grows linearly with level: base upspirce plus upepirce for each level.
         // With base 100, step 50 and level 3, the cost is 250.
-        return Data_Game.instance.datagame[_index].upspirce + (Data_Game.instance.datagame[_index].upepirce * templ);
+        return Data_Game.instance.datagame[_index].upspirce + (Data_Game.instance.datagame[_index].upepirce * _level);
     }
 
     /// <summary>
@@ -748,9 +746,9 @@ public class Util_Game : MonoBehaviour {
             case ITEMS.PET_3:
             case ITEMS.PET_4:
             case ITEMS.PET_5:
-            // PET_0 + 6 is handled like the other pets, so pet_level must have at least seven
+            // PET_6 is handled like the other pets, so pet_level must have at least seven
             // slots.
-            case ITEMS.PET_0 + 6:
+            case (int)SHOP_ITEM.PET_6:
                 tempchar = _index - ITEMS.PET_0;
                 templ = Get_PetLevel(tempchar);
                 // Get_PetLevel returns -1 for a pet not yet owned, and that first purchase sets
@@ -894,9 +892,7 @@ public class Util_Game : MonoBehaviour {
     /// <returns></returns>
     public static int Get_ChrItemlevel(int _selchr, int _index)
     {
-        int templevel = Data_NetWork.Instance.chr_data[_selchr].item_level[_index];
-
-        return templevel;
+        return Data_NetWork.Instance.chr_data[_selchr].item_level[_index];
     }
 
     /// <summary>
@@ -907,9 +903,7 @@ public class Util_Game : MonoBehaviour {
     /// <returns></returns>
     public static int Get_ChrSkilllevel(int _selchr, int _index)
     {
-        int templevel = Data_NetWork.Instance.chr_data[_selchr].skill_level[_index];
-
-        return templevel;
+        return Data_NetWork.Instance.chr_data[_selchr].skill_level[_index];
     }
 
     /// <summary>
@@ -920,9 +914,7 @@ public class Util_Game : MonoBehaviour {
     /// <returns></returns>
     public static int Get_ChrSkillCount(int _selchr, int _index)
     {
-        int templevel = Data_NetWork.Instance.chr_data[_selchr].skill_count[_index];
-
-        return templevel;
+        return Data_NetWork.Instance.chr_data[_selchr].skill_count[_index];
     }
 
     /// <summary>
@@ -1113,9 +1105,9 @@ public class Util_Game : MonoBehaviour {
             temptime = Get_Ability(_itemindex, Get_PetLevel(templev));
         }
 
-        // Item slot 0 of the selected character adds the mask ability to every pet's time once it
-        // is at level 1 or above.
-        int temp = Get_ChrItemlevel(BaseGame.sel_chr, 0);
+        // The head item slot of the selected character adds the mask ability to every pet's time
+        // once it is at level 1 or above.
+        int temp = Get_ChrItemlevel(BaseGame.sel_chr, (int)SHOP_EQUIPMENT.HEAD);
         if (temp > 0)
         {
             temptime += Get_Ability(ITEMS.ABILITY_MASK, temp);
@@ -1167,9 +1159,9 @@ public class Util_Game : MonoBehaviour {
         }
         else if (templ == 7)
         {
-            // Index 7 survives only while game_count[14] is 0 and game_vieworb is at most 1.
+            // Index 7 survives only while the ORB count is 0 and game_vieworb is at most 1.
             // Otherwise it is rerolled into 0 to 5, which limits how often it can appear in a run.
-            if (BaseGame.game_count[14] > 0 || BaseGame.game_vieworb > 1)
+            if (BaseGame.game_count[(int)MCOUNT_TYPE.ORB] > 0 || BaseGame.game_vieworb > 1)
             {
                 templ = Random.Range(0, 6);
             }
@@ -1808,15 +1800,12 @@ public class Util_Game : MonoBehaviour {
     {
         // Sorts ascending by Rank. Ties compare as equal, and List.Sort is not stable, so friends
         // with the same rank may end up in any order.
-        RankFriendInfo item1 = p1;
-        RankFriendInfo item2 = p2;
-
         // 1차 정렬 기준: 순위
-        if (item1.Rank < item2.Rank)
+        if (p1.Rank < p2.Rank)
         {
             return -1;
         }
-        else if (item1.Rank > item2.Rank)
+        else if (p1.Rank > p2.Rank)
         {
             return 1;
         }
