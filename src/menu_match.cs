@@ -59,7 +59,7 @@ public class menu_match : MonoBehaviour
 	void Start () {
 		// Handlers must be removed in OnDestroy, or the socket keeps calling into a destroyed
 		// panel.
-		NetSocket.GetInstance().SocketMessageEvent += new NetSocket.DelegateSocketMessage(menu_fight_SocketMessageEvent);
+		NetSocket.GetInstance().SocketMessageEvent += new NetSocket.DelegateSocketMessage(menu_match_SocketMessageEvent);
 	}
 	
 	#region Socket
@@ -67,7 +67,7 @@ public class menu_match : MonoBehaviour
 	/// Runs off the main thread path of the socket, so it only stores data and sets flags; Update
 	/// does the Unity UI work.
 	/// </summary>
-	private void menu_fight_SocketMessageEvent(PackageCmd packageCmd)
+	private void menu_match_SocketMessageEvent(PackageCmd packageCmd)
 	{
 		switch (packageCmd.Cmd)
 		{
@@ -487,6 +487,6 @@ public class menu_match : MonoBehaviour
 	void OnDestroy()
 	{
 		
-		NetSocket.GetInstance().SocketMessageEvent-= new NetSocket.DelegateSocketMessage(menu_fight_SocketMessageEvent);
+		NetSocket.GetInstance().SocketMessageEvent-= new NetSocket.DelegateSocketMessage(menu_match_SocketMessageEvent);
 	}
 }
