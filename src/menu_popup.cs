@@ -379,9 +379,9 @@ public class menu_popup : MonoBehaviour
 	private void Set_PopupType(Message_State _state)
 	{
 		message_state = _state;
-		// 0 is compared against popup_type, so this branch runs for every panel type whose enum
-		// value is not 0. The else branches size the message box.
-		if (popup_type != 0)
+		// This branch runs for every panel type but MESSAGE. The else branches size the message
+		// box.
+		if (popup_type != POPUP_TYPE.MESSAGE)
 		{
 			m_item_number = (int)BaseGame.buyinfo[BaseGame.buy_select].buy_item;
 			if (BaseGame.buyinfo[BaseGame.buy_select].buy_item_type == SHOP_TYPE.CHR_BODY)
