@@ -72,9 +72,9 @@ public class menu_bottom : MonoBehaviour
 
 	}
 	void Set_Indicator() {
-		// Bottom buttons start at game state value 5, so state 5 maps to btn_back[0]; any later
-		// state is clamped onto the last button. States below 5 would give a negative index.
-		int bottom = (int)BaseGame.game_state - 5;
+		// Bottom buttons start at MENU_MAIN, so MENU_MAIN maps to btn_back[0]; any later state is
+		// clamped onto the last button. States before MENU_MAIN would give a negative index.
+		int bottom = (int)BaseGame.game_state - (int)GAME_STATE.MENU_MAIN;
 		if(bottom > btn_back.Length - 1)
 			bottom = btn_back.Length - 1;
 
