@@ -120,7 +120,7 @@ public class menu_urlview : MonoBehaviour
 			{
 				if(m_eventid != 100)
 				{
-					if((int)Get_SaveEvent(m_eventid) > 1)
+					if(Get_SaveEvent(m_eventid) > REVIEW_TYPE.OK)
 					{
 						VALUE = false;
 					}
