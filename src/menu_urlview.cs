@@ -114,7 +114,7 @@ public class menu_urlview : MonoBehaviour
 		}
 		else
 		{
-			bool VALUE = true;
+			bool isShow = true;
 			m_eventid = Data_NetWork.Instance.noticedata.NT[m_pageindex].EIDX;
 			if(m_eventid > -1)
 			{
@@ -122,11 +122,11 @@ public class menu_urlview : MonoBehaviour
 				{
 					if(Get_SaveEvent(m_eventid) > REVIEW_TYPE.OK)
 					{
-						VALUE = false;
+						isShow = false;
 					}
 				}
 			}
-			if(VALUE)
+			if(isShow)
 			{
 				if(Data_NetWork.Instance.noticedata.NT[m_pageindex].TYP == 0)
 				{
