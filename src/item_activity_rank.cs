@@ -51,7 +51,7 @@ public class item_activity_rank : MonoBehaviour
 		}
 		else
 		{
-			Texture2D _Texture = www.texture as Texture2D;
+			Texture2D _Texture = www.texture;
 			_Texture.Compress (true);
 			_obj.mainTexture = _Texture;
 			

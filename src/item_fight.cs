@@ -69,7 +69,7 @@ public class item_fight : MonoBehaviour
 		}
 		else
 		{
-			Texture2D _Texture = www.texture as Texture2D;
+			Texture2D _Texture = www.texture;
 			_Texture.Compress (true);
 			_obj.mainTexture = _Texture;
 			
