@@ -228,7 +228,7 @@ public class menu_fight : MonoBehaviour
         // frame and childCount would otherwise never drop, looping forever.
         while (fightGrid.transform.childCount > 0)
         {
-            GameObject obj = (GameObject)fightGrid.transform.GetChild(0).gameObject;
+            GameObject obj = fightGrid.transform.GetChild(0).gameObject;
 
             obj.transform.parent = null;
             Destroy(obj);

@@ -322,7 +322,7 @@ public class menu_main : MonoBehaviour {
 		// Children are unparented before Destroy, because Destroy runs at frame end and Reposition
 		// would still see them.
 		while(m_grid.transform.childCount > 0) {
-			GameObject obj = (GameObject)m_grid.transform.GetChild(0).gameObject;
+			GameObject obj = m_grid.transform.GetChild(0).gameObject;
 			obj.transform.parent = null;
 			Destroy(obj);
 		}
@@ -349,7 +349,7 @@ public class menu_main : MonoBehaviour {
 	/// </summary>
 	public void Create_AllFriendsRank () {
 		while(m_grid2.transform.childCount > 0) {
-			GameObject obj = (GameObject)m_grid2.transform.GetChild(0).gameObject;
+			GameObject obj = m_grid2.transform.GetChild(0).gameObject;
 			obj.transform.parent = null;
 			Destroy(obj);
 		}
