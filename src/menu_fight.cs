@@ -32,7 +32,6 @@ public class menu_fight : MonoBehaviour
                 print("10000" + packageCmd.Str);
                 // For 10000, info[1] holds the win counts and info[0][i] holds rows whose fields 1
                 // and 2 are reward and cost; the loop length comes from info[1] only.
-                JSONNode node = info[1];
                 for (int i = 0; i < info[1].Count; i++)
                 {
                     Data_NetWork.Instance.fight_info.WinAgain[i] = info[1][i].AsInt;

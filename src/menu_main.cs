@@ -327,7 +327,6 @@ public class menu_main : MonoBehaviour {
 			Destroy(obj);
 		}
 	
-		long now = Util.Get_NowTime();
 		for(int i=0; i<Data_NetWork.Instance.MainFriendsinfo.Count; i++) 
 		{
 			GameObject obj	= (GameObject)Instantiate(m_item_obj);
@@ -354,7 +353,6 @@ public class menu_main : MonoBehaviour {
 			Destroy(obj);
 		}
 	
-		long now = Util.Get_NowTime();
 		for(int i=0; i<Data_NetWork.Instance.ALLFriendsinfo.Count; i++) 
 		{
 			GameObject obj	= (GameObject)Instantiate(m_item_obj);
