@@ -70,8 +70,7 @@ public class menu_main : MonoBehaviour {
 	/// </summary>
 	void Init_GamePoint () {
 		isview_gamepoint = false;
-		float i = Data_NetWork.Instance.gamepoint;
-		View_GamePoint(i);
+		View_GamePoint(Data_NetWork.Instance.gamepoint);
 	}
 	
 	/// <summary>
