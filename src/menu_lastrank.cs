@@ -216,11 +216,9 @@ public class menu_lastrank : MonoBehaviour {
 	}
 	
 	int SortList(RankFriendInfo p1 , RankFriendInfo p2) { 
-        RankFriendInfo item1 = p1;      
-        RankFriendInfo item2 = p2; 
-        if(item1.Rank < item2.Rank) 
+        if(p1.Rank < p2.Rank) 
             return -1; 
-        else if (item1.Rank > item2.Rank) 
+        else if (p1.Rank > p2.Rank) 
             return 1; 
             return 0; 
     }
