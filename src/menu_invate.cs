@@ -137,9 +137,9 @@ public class menu_invate : MonoBehaviour {
 				if ( Data_NetWork.Instance.frinvdata.INVRIDX > -1 )
 				{
 					int idx = Data_NetWork.Instance.frinvdata.INVRIDX;
-					int[] cnt = Util.Get_Split(Data_NetWork.Instance.logindata.INV_ITINFO);
+					int[] items = Util.Get_Split(Data_NetWork.Instance.logindata.INV_ITINFO);
 			
-					string text = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_021"), Util_Game.Get_InvateItemSub(cnt, idx));
+					string text = string.Format(Text_Game.Get_text(TestType.Common, "TEXT_021"), Util_Game.Get_InvateItemSub(items, idx));
 					menu_popup.instance.Set_PopupText(Message_State.ONLY_MESSAGE, text);
 				}
 				else
