@@ -85,9 +85,9 @@ public class menu_message : MonoBehaviour {
 			item.transform.localScale = Vector3.one;
 			item.transform.name = string.Format("message_item_{0}", i++);			
 			
-			item_message m_item = item.GetComponent<item_message>();
+			item_message mail = item.GetComponent<item_message>();
 			
-			m_item.Set_MessageItem(Data_NetWork.Instance.MailDatas[j]);
+			mail.Set_MessageItem(Data_NetWork.Instance.MailDatas[j]);
 			
 			m_itemlist.Add(item);				
 		}
