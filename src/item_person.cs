@@ -32,7 +32,7 @@ public class item_person : MonoBehaviour
 		}
 	}
 	
-	private IEnumerator load_Image(UITexture _obj, Texture _obj2, string _img_url)
+	private IEnumerator load_Image(UITexture _obj, Texture _texture, string _img_url)
 	{
 		WWW www = new WWW(_img_url);
 		float elapsedTime = 0.0f;
@@ -49,7 +49,7 @@ public class item_person : MonoBehaviour
 		if (!www.isDone || !string.IsNullOrEmpty(www.error))
 		{
 			_obj.mainTexture = Util_Game.Get_NormalImg();
-			_obj2 = null;
+			_texture = null;
 			www.Dispose();
 			yield break;
 		}
@@ -67,7 +67,7 @@ public class item_person : MonoBehaviour
 		}
 	}
 	
-	private IEnumerator load_local_Image(UITexture _obj, Texture _obj2, string _img_url)
+	private IEnumerator load_local_Image(UITexture _obj, Texture _texture, string _img_url)
 	{
 		string filePath = "file:///" + path + _img_url.GetHashCode();
 		WWW www = new WWW(filePath);
