@@ -159,8 +159,8 @@ public class menu_top : MonoBehaviour {
 
 	public void Update_Paddle()
 	{
-		long k = Util_Game.Get_Joomuck();
-		long exceed = k - 5;
+		long joomuck = Util_Game.Get_Joomuck();
+		long exceed = joomuck - 5;
 		if(exceed >= 0)
 		{
 			m_ViewTimeCount = 1000;
