@@ -171,10 +171,9 @@ public class menu_top : MonoBehaviour {
 		m_ViewTimeCount = 10;
 		long timeStamp = Common.ConvertJavaTimeStamp(System.DateTime.Now) / 1000;
 		long joomucktime = Data_NetWork.Instance.joomucktime;
-		long distance = joomucktime - timeStamp;
 
 		// 남지 않은  타임 계산
-		long leaveTime = distance;
+		long leaveTime = joomucktime - timeStamp;
 		if(leaveTime > 0)
 		{
 			m_joomuck_plus.text = Util.Convert_TimeText(leaveTime);
