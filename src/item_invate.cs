@@ -13,7 +13,7 @@ public class item_invate : MonoBehaviour
 	{
 		m_sendbtn.GetComponentInChildren<UILabel>().text = Text_Game.Get_text(TestType.Common, "TEXT_INVATE", 0); 
 		
-		m_uitexture.GetComponent<UITexture>().depth = 40;
+		m_uitexture.depth = 40;
 	}
 	
 	public void Send_ItemBtn()
