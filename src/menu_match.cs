@@ -50,7 +50,7 @@ public class menu_match : MonoBehaviour
 	public UISprite result2_reward_type;
 
 	
-	bool Win_Failed;
+	bool isWin;
 
 	RankFriendInfo otherUser;
 	RankFriendInfo fightUser = new RankFriendInfo ();
@@ -129,7 +129,7 @@ public class menu_match : MonoBehaviour
 			JSONNode data_result = JSON.Parse(packageCmd.Str);
 			// Payload is [win, [player, player], coins, dragonballs]; coin and ball totals are
 			// replaced, not added.
-			Win_Failed = data_result [0].AsBool;
+			isWin = data_result [0].AsBool;
 			
 			GameParms.SetCoin (data_result [2].AsInt);
 			GameParms.Set_Dragonball (data_result [3].AsInt);
@@ -154,7 +154,7 @@ public class menu_match : MonoBehaviour
 			}
 			
 			print ("10005" + packageCmd.Str);
-			Debug.Log ("resultXXXXX" + Win_Failed + "  " + fightUser.Score + "   " + fightUser.isShowPush);
+			Debug.Log ("resultXXXXX" + isWin + "  " + fightUser.Score + "   " + fightUser.isShowPush);
 			isFightOver = true;
 			break;
 		case 10006:
@@ -450,9 +450,9 @@ public class menu_match : MonoBehaviour
 		if (isFightOver) {
 			isFightOver =false;
 			// No result shows until the opponent has finished; otherwise the wait panel stays.
-			if (fightUser.isOver && Win_Failed) {
+			if (fightUser.isOver && isWin) {
 				Show_Result2 (true);
-			} else if (fightUser.isOver && !Win_Failed) {
+			} else if (fightUser.isOver && !isWin) {
 				Show_Result2 (false);
 			}
 			
