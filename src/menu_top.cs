@@ -181,11 +181,9 @@ public class menu_top : MonoBehaviour {
 		else
 		{
 			int plus_num = 1;
-			int time_k = 0;
 			for(int index = Util_Game.Get_Joomuck() + 1;index < 5 ; index ++)
 			{
-				time_k = Update_PaddleTime(index);
-				leaveTime += time_k;
+				leaveTime += Update_PaddleTime(index);
 				if(leaveTime <= 0)
 				{
 					plus_num += 1;
