@@ -117,9 +117,9 @@ public class FightJobsTests
         menu_match match = GameObject.Find("73_Match_popup").GetComponent<menu_match>();
         string me = "{\"appId\":\"" + Globle.User_Info.userid + "\",\"nickName\":\"我\",\"img\":\"\",\"point\":9,\"over\":false}";
         string rival = "{\"appId\":\"rival3\",\"nickName\":\"对手\",\"img\":\"\",\"point\":5,\"over\":true}";
-        Rig.Call(match, "menu_fight_SocketMessageEvent", new PackageCmd(10002, "[10001,[" + rival + "," + me + "]]"));
+        Rig.Call(match, "menu_match_SocketMessageEvent", new PackageCmd(10002, "[10001,[" + rival + "," + me + "]]"));
         Assert.Equal("rival3", Globle.otherUser.ID);
-        Rig.Call(match, "menu_fight_SocketMessageEvent", new PackageCmd(10005, "[true,[" + rival + "," + me + "],4000,5]"));
+        Rig.Call(match, "menu_match_SocketMessageEvent", new PackageCmd(10005, "[true,[" + rival + "," + me + "],4000,5]"));
         Play.Do("wait 0.1");
         Assert.Equal("对手", match.result2_nickname1_label.text);
     }
