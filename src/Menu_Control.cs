@@ -9,7 +9,7 @@ public class Menu_Control : MonoBehaviour
 		// Keeps the first instance as the global menu controller; OnDestroy clears it so the next
 		// scene can register.
 		if (BaseGame.menucontrol == null)
-			BaseGame.menucontrol  = GetComponent<Menu_Control>();		
+			BaseGame.menucontrol  = this;		
 	}
 
 
