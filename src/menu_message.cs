@@ -75,7 +75,6 @@ public class menu_message : MonoBehaviour {
 			m_message_text.alpha = 0;
 		}
 		
-		int i = 0;
         for (int j = 0; j < len; j++)
         {					
 			GameObject item = (GameObject)Instantiate(m_message_item);
@@ -83,7 +82,7 @@ public class menu_message : MonoBehaviour {
 			// Rows are 52 units apart; Reposition then lays out the grid.
 			item.transform.localPosition = new Vector3(0, j * 52, -0.1f);
 			item.transform.localScale = Vector3.one;
-			item.transform.name = string.Format("message_item_{0}", i++);			
+			item.transform.name = string.Format("message_item_{0}", j);			
 			
 			item_message mail = item.GetComponent<item_message>();
 			
