@@ -13,7 +13,7 @@ public class item_invate : MonoBehaviour
 	{
 		m_sendbtn.GetComponentInChildren<UILabel>().text = Text_Game.Get_text(TestType.Common, "TEXT_INVATE", 0); 
 		
-		m_uitexture.GetComponent<UITexture>().depth = 40;
+		m_uitexture.depth = 40;
 	}
 	
 	public void Send_ItemBtn()
@@ -75,7 +75,7 @@ public class item_invate : MonoBehaviour
 		}
 		else
 		{
-			Texture2D _Texture = www.texture as Texture2D;
+			Texture2D _Texture = www.texture;
 			_Texture.Compress (true);
 			_obj.mainTexture = _Texture;
 			

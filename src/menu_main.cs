@@ -70,8 +70,7 @@ public class menu_main : MonoBehaviour {
 	/// </summary>
 	void Init_GamePoint () {
 		isview_gamepoint = false;
-		float i = Data_NetWork.Instance.gamepoint;
-		View_GamePoint(i);
+		View_GamePoint(Data_NetWork.Instance.gamepoint);
 	}
 	
 	/// <summary>
@@ -322,12 +321,11 @@ public class menu_main : MonoBehaviour {
 		// Children are unparented before Destroy, because Destroy runs at frame end and Reposition
 		// would still see them.
 		while(m_grid.transform.childCount > 0) {
-			GameObject obj = (GameObject)m_grid.transform.GetChild(0).gameObject;
+			GameObject obj = m_grid.transform.GetChild(0).gameObject;
 			obj.transform.parent = null;
 			Destroy(obj);
 		}
 	
-		long now = Util.Get_NowTime();
 		for(int i=0; i<Data_NetWork.Instance.MainFriendsinfo.Count; i++) 
 		{
 			GameObject obj	= (GameObject)Instantiate(m_item_obj);
@@ -349,12 +347,11 @@ public class menu_main : MonoBehaviour {
 	/// </summary>
 	public void Create_AllFriendsRank () {
 		while(m_grid2.transform.childCount > 0) {
-			GameObject obj = (GameObject)m_grid2.transform.GetChild(0).gameObject;
+			GameObject obj = m_grid2.transform.GetChild(0).gameObject;
 			obj.transform.parent = null;
 			Destroy(obj);
 		}
 	
-		long now = Util.Get_NowTime();
 		for(int i=0; i<Data_NetWork.Instance.ALLFriendsinfo.Count; i++) 
 		{
 			GameObject obj	= (GameObject)Instantiate(m_item_obj);

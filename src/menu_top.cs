@@ -159,8 +159,8 @@ public class menu_top : MonoBehaviour {
 
 	public void Update_Paddle()
 	{
-		long k = Util_Game.Get_Joomuck();
-		long exceed = k - 5;
+		long joomuck = Util_Game.Get_Joomuck();
+		long exceed = joomuck - 5;
 		if(exceed >= 0)
 		{
 			m_ViewTimeCount = 1000;
@@ -171,10 +171,9 @@ public class menu_top : MonoBehaviour {
 		m_ViewTimeCount = 10;
 		long timeStamp = Common.ConvertJavaTimeStamp(System.DateTime.Now) / 1000;
 		long joomucktime = Data_NetWork.Instance.joomucktime;
-		long distance = joomucktime - timeStamp;
 
 		// 남지 않은  타임 계산
-		long leaveTime = distance;
+		long leaveTime = joomucktime - timeStamp;
 		if(leaveTime > 0)
 		{
 			m_joomuck_plus.text = Util.Convert_TimeText(leaveTime);
@@ -182,11 +181,9 @@ public class menu_top : MonoBehaviour {
 		else
 		{
 			int plus_num = 1;
-			int time_k = 0;
 			for(int index = Util_Game.Get_Joomuck() + 1;index < 5 ; index ++)
 			{
-				time_k = Update_PaddleTime(index);
-				leaveTime += time_k;
+				leaveTime += Update_PaddleTime(index);
 				if(leaveTime <= 0)
 				{
 					plus_num += 1;

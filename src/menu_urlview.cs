@@ -114,19 +114,19 @@ public class menu_urlview : MonoBehaviour
 		}
 		else
 		{
-			bool VALUE = true;
+			bool isShow = true;
 			m_eventid = Data_NetWork.Instance.noticedata.NT[m_pageindex].EIDX;
 			if(m_eventid > -1)
 			{
 				if(m_eventid != 100)
 				{
-					if((int)Get_SaveEvent(m_eventid) > 1)
+					if(Get_SaveEvent(m_eventid) > REVIEW_TYPE.OK)
 					{
-						VALUE = false;
+						isShow = false;
 					}
 				}
 			}
-			if(VALUE)
+			if(isShow)
 			{
 				if(Data_NetWork.Instance.noticedata.NT[m_pageindex].TYP == 0)
 				{
